@@ -1,5 +1,4 @@
 using CaltaNiaUtility;
-using FCADataServiceCommonUtility;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -26,7 +25,7 @@ namespace NorlaRex
             DataSet objDataSet;
             try
             {
-                objDataSet = iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.Company, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.LoadAllBillingSetup,
+                objDataSet = iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.Company, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.LoadAllBillingSetup,
                     strDataDBName, new object[] { divisionID, string.Empty });
                 // An invalid or empty result still returns a setup object whose six dictionaries
                 // are all empty, not null.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using FCASoftUtility;
+using CaltaNiaUtility;
 
 namespace NorlaRex
 {

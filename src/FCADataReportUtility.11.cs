@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using CaltaNiaUtility;
 using System.Windows.Forms;
-using FCADataServiceCommonUtility;
 using System.Linq;
 
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using CaltaNiaUtility;
-using FCADataServiceCommonUtility;
 
 namespace NorlaRex
 {

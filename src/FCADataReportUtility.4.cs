@@ -7,7 +7,6 @@ using System.Xml.XPath;
 using System.Data;
 
 using CaltaNiaUtility;
-using FCADataServiceCommonUtility;
 
 namespace NorlaRex
 {

@@ -6,11 +6,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CaltaNiaUtility;
-using CaltaNiaUtility.FCADBQueries;
-using CaltaNiaUtility.ReflectionCache;
-using FCADataServiceCommonUtility;
+using static CaltaNiaUtility.FCADBQueries;
 using System.Xml.Serialization;
-using CaltaNiaUtility.FCAFormSetup;
 
 
 namespace NorlaRex

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using CaltaNiaUtility;
-using FCADataServiceCommonUtility;
 
 namespace NorlaRex
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Drawing;
 
 using CaltaNiaUtility;
-using FCADataServiceCommonUtility;
 
 namespace NorlaRex
 {

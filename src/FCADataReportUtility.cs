@@ -1,14 +1,13 @@
 #region NameSpaces
 
-using FCADataServiceCommonUtility;
-using FCASoftUtility;
+using CaltaNiaUtility;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using FCAGetQueryType = FCASoftUtility.FCADBQueries.FCAGetQueryType;
-using FCAGetQuerySubType = FCASoftUtility.FCADBQueries.FCAGetQuerySubType;
+using FCAGetQueryType = CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType;
+using FCAGetQuerySubType = CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType;
 
 #endregion NameSpaces
 

@@ -24,7 +24,7 @@ namespace NorlaRex
     /// </summary>
     public interface IFCAUtilityDataAccess
     {
-        DataSet GetData(FCADBQueries.LANRERIAGetQueryType queryType, FCADBQueries.LANRERIAGetQuerySubType querySubType, string strDBName, object[] objParameters);
+        DataSet GetData(FCADBQueries.LANRERIAGetQueryType queryType, FCADBQueries.LANRERIAGetQuerySubType querySubType, string strDBName, params object[] objParameters);
         /// <summary>
         /// inSearchParams follows the order of the placeholder indexes passed to CommaSeperatedIDs
         /// when the query was built.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using CaltaNiaUtility;
-using LANRERIADataServiceCommonUtility;
 namespace NorlaRex
 {
     public partial class LANRERIADataReportUtility

@@ -4,8 +4,8 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using LANRERIASoftUtility;
-using static LANRERIASoftUtility.FCADBQueries;
+using CaltaNiaUtility;
+using static CaltaNiaUtility.FCADBQueries;
 
 namespace NorlaRex
 {

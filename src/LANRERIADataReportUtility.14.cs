@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-using LANRERIASoftUtility;
-using LANRERIADataServiceUtility;
+using CaltaNiaUtility;
 
 namespace NorlaRex
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using CaltaNiaUtility;
-using LANRERIADataServiceCommonUtility;
 
 namespace NorlaRex
 {

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Resources;
 using CaltaNiaUtility;
-using LANRERIADataServiceCommonUtility;
 
 #endregion
 

@@ -5,8 +5,7 @@ using System.Data;
 using System.Text;
 using System.Collections.Generic;
 
-using LANRERIASoftUtility;
-using LANRERIADataServiceCommonUtility;
+using CaltaNiaUtility;
 #endregion
 
 namespace NorlaRex

@@ -1,4 +1,3 @@
-using LANRERIADataServiceCommonUtility;
 using CaltaNiaUtility;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,3 @@
-using LANRERIADataServiceCommonUtility.DBConstants;
-using LANRERIADataServiceCommonUtility.DatabaseServices;
-using LANRERIADataServiceCommonUtility.ErrorReporting;
-using NorlaRex.LANRERIADataServiceOperations;
 using CaltaNiaUtility;
 using System;
 using System.Collections.Generic;

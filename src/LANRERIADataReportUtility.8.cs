@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using CaltaNiaUtility;
-using LANRERIADataServiceCommonUtility;
 
 namespace NorlaRex
 {

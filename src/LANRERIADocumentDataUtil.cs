@@ -224,6 +224,10 @@ namespace NorlaRex
         /// Keyed by screen, then by group ID, giving the default sub-item ID for that group.
         /// </summary>
         public Dictionary<LANRERIAMenuMaster, Dictionary<Guid, Guid>> dicDefaultSubItem = new Dictionary<LANRERIAMenuMaster, Dictionary<Guid, Guid>>();
+        /// <summary>
+        /// The default sub-detail attributes of the screen this property belongs to.
+        /// </summary>
+        public List<FCANDocumentDefaultSDAttribute> DefaultSDAttributeList_forGroup = new List<FCANDocumentDefaultSDAttribute>();
 
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using LANRERIADataServiceCommonUtility;
 using LANRERIAGetQueryType = CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType;
 using LANRERIAGetQuerySubType = CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
-using LANRERIASoftUtility;
-using LANRERIADataServiceCommonUtility;
+using CaltaNiaUtility;
 
 namespace NorlaRex
 {

@@ -1,5 +1,5 @@
 using System;
-using LANRERIASoftUtility;
+using CaltaNiaUtility;
 
 namespace NorlaRex
 {

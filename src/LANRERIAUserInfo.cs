@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Drawing;
 using CaltaNiaUtility;
-using LANRERIADataServiceCommonUtility;
 using LANRERIAGetQueryType = CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType;
 using LANRERIAGetQuerySubType = CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType;
 
@@ -158,8 +157,8 @@ namespace NorlaRex
             // Setting the language here also sets the application resource language as a side
             // effect.
             userInfo.Basic.LanguageID = LANRERIALanguageType.English;
-            userInfo.Basic.TimeFrom = LANRERIAConvert.ToDateTime(row["ToTime"]);
-            userInfo.Basic.TimeTo = LANRERIAConvert.ToDateTime(row["FromTime"]);
+            userInfo.Basic.TimeFrom = LANRERIAConvert.ToDateTime(row["FromTime"]);
+            userInfo.Basic.TimeTo = LANRERIAConvert.ToDateTime(row["ToTime"]);
             userInfo.Basic.Theme = LANRERIAConvert.IntToMenuMaster(LANRERIAConvert.ToInt(row["ThemeID"]));
             userInfo.Basic.AutoLaunchUI = LANRERIAConvert.IntToMenuMaster(LANRERIAConvert.ToInt(row["AutoLaunchUIID"]));
             userInfo.Basic.Password = LANRERIAConvert.ToString(row["Password"]);

@@ -1,0 +1,170 @@
+namespace CaltaNiaUtility
+{
+    public static partial class FCADBQueries
+    {
+        public enum FCADBUtilityQuerySubType
+        {
+            LEDGER_QUERY = 0,
+            SIZEWISERATE = 1,
+        }
+
+        public enum LANRERIAGetQuerySubType
+        {
+            GiftVoucherPPCDetails = 0,
+            FCAGGetQueryTypeSubUserSelection = 1,
+            LoadAllBillingSetup = 2,
+            LastPurchaseRateWithMarkup = 3,
+            LastItemTransactionRate = 4,
+            LastListedPurchaseRate = 5,
+            COMPANY_DETAILS_OWN = 6,
+            PartyItemRateDetails = 7,
+            RateListItemwiseRate = 8,
+            ItemAllRateDetails = 9,
+            UtilityItemMinReorderLevelInfo = 10,
+            TemplatewisePartyDiscountDetail = 11,
+            ItemAllChargesDetails = 12,
+            ItemCharges2Details = 13,
+            GetAddition_Surcharge_TaxRate = 14,
+            GetGSTTaxCode = 15,
+            NonStandard = 16,
+            ItemUPCDetailsForEditMode = 17,
+            SubItemDetailsForEditMode = 18,
+            ItemExciseRate = 19,
+            LANRERIA_947_CompanyDivisionsetup = 947,
+            LANRERIA_630_CompanyConfiguration = 630,
+            ItemDiscount = 20,
+            GetTaxCodeNew = 21,
+            LANRERIAPivotForReport = 22,
+            GetBalanceDetails = 23,
+            GetStockBalance = 24,
+            DB_QRY_SELECT = 25,
+            ItemGLMappingBrowse = 26,
+            ExecuteSql = 27,
+            ItemPropertyBrowse = 28,
+            GetUtilityDetails = 29,
+            DefDivisionBrowse = 30,
+            TaxCodeBrowse = 31,
+            CurrencyInfoBrowse = 32,
+            ItemUnitConversionBrowse = 33,
+            GetBusinessPartner = 34,
+            BranchGodownPropertyBrowse = 35,
+            SubPartyBrowse = 36,
+            StringConversionBrowse = 37,
+            GETLOCKPERIODINFO_725 = 725,
+            REPORTQUERY = 38,
+            LoadGarStyleSelectedData = 39,
+            GetLedgerOfKeyRatioComponent = 40,
+            REPORT_GETKEYRATIOCOMPONENTVALUE = 41,
+            REBookingTransferLoadData = 42,
+            LANRERIA_854_CompanyCurrency = 854,
+            LANRERIA_685_CompanyOrderConfig = 685,
+            FCARptUtility_OpeningRowInsertion = 43,
+            GetSubLedgerOpeningBalance = 44,
+            GetCashBankBookOpeningForSLLedgerWiseReport = 45,
+            InfoClusterReportFormDetail = 46,
+            ReportFilterMasterList = 47,
+            FCAGetQueryGetChequesInHandForPartyLedger = 48,
+            FCAGetQueryGetPDCInHandForPartyLedger = 49,
+            FCAGetQueryExecuteSqlQuery = 50,
+            RptDataReportStockValuationItemRateDetailFromStockTransFile = 51,
+            RptDataReportStockValuationItemRateFromItemPriceList = 52,
+            RptDataReportStockValuationItemTaxRateFromItemPriceList = 53,
+            ItemPurchasePOSComboRates = 54,
+            ItemRateMasterBasedSTK = 55,
+            ItemWiseTaxDetail = 56,
+            ChequeInhand = 57,
+            PDCInhand = 58,
+            FCA_DATA_REPORT_SOVERSUS_VERSAND_DISPATCH = 59,
+            WithValues = 60,
+            UTL_Query_LetterReport_SelectOverDueList_Not_Parameterised = 61,
+            UTL_Query_LetterReport_SelectLetterCatalog_Not_Parameterised = 62,
+            UTL_Query_LetterReport_SelectOverDueListByBookingID_Not_Parameterised = 63,
+            Q_TempQuery = 64,
+            LANRERIA_QUERY_AT_LEVELDETAILS = 65,
+            LANRERIA_QUERY_RECCURSIVE_PAYROLL_MASTER_LIST_PAY_MST_EMPLOYEE_POSTING = 66,
+            LANRERIA_QUERY_RECCURSIVE_MASTER_LIST = 67,
+            GetPendingCountForStatistics = 68,
+            GetDayBookCIRQuery = 69,
+            GetPartyPDCInHand = 70,
+            SMS = 71,
+            ReportDetail = 72,
+            ObjectWiseReportName = 73,
+            ReportObjectColumn = 74,
+            ObjectWiseReportFilters = 75,
+            GetOpeningBalance = 76,
+            GetFixedAssetTransaction = 77,
+            ReportQueryWithCount = 78,
+            AccSq_GetOutstandingWithConversionRate = 79,
+            RPT_OutstandingHeaderForAgeingFadDetail = 80,
+            SubGenQuery1 = 81,
+            MiscHead = 82,
+            Others = 83,
+            DataBaseExists = 84,
+            PermittedCompany = 85,
+        }
+
+        public enum LANRERIAGetQueryType
+        {
+            CommonQueries = 0,
+            UtilityGets = 1,
+            Company = 2,
+            Utilities = 3,
+            DATASET = 4,
+            Inventory = 5,
+            NonStandard = 6,
+            CommonData = 7,
+            CommonRetrivals = 8,
+            Reports = 9,
+            UTILITY_SP = 10,
+            GETQUERY_DIRECT_EXECQUERY = 11,
+            CaltaNiaQuery = 12,
+            Data = 13,
+            COMMON = 14,
+            DataForReport = 15,
+            DataForGrid = 16,
+            DT_SWITCH = 17,
+            DataReportUtility = 18,
+            Common = 19,
+            MasterForms_LedgerSL_LedgerSLOpeningBalance = 20,
+            DataReportQueries = 21,
+            ReportQueries = 22,
+            FCAGetQueryTypeDataReport = 23,
+            Report = 24,
+            FCA_DATA_REPORT = 25,
+            DataReportQuery = 26,
+            UTL_Query = 27,
+            Q_SP = 28,
+            Utility = 29,
+            DataFromTab = 30,
+            RecvPayDayBook = 31,
+            DDL = 32,
+            DML = 33,
+            DBTransaction = 34,
+            AccRpt = 35,
+            GenQuery = 36,
+            GetMaster = 37,
+            GetVouchers = 38,
+        }
+
+        public enum LANRERIASetQuerySubType
+        {
+            LANRERIA_1892_CompanyDivisionSetupVerticalStructure = 1892,
+            LANRERIA_114_DivisionFixValue = 114,
+        }
+
+        public enum LANRERIASetQueryType
+        {
+            CommonData = 0,
+        }
+
+        public enum commonquery
+        {
+            Utility_GetEmployeePayroll = 0,
+        }
+
+        public enum commonquerymntables
+        {
+            Utility_Customize_DataReportUtilityDataTables = 0,
+        }
+    }
+}
