@@ -5,7 +5,7 @@ using CaltaNiaUtility;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         /// <summary>
         /// Rebuilds the first table of the data set in place. Each incoming sales-order line
@@ -136,7 +136,7 @@ namespace NorlaRex
                 // The raw SQL is passed through the query builder before execution.
                 // strTableHeaders is shared by reference across every section.
                 strQueryToExecute =
-                    FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                    FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName,
                     strOutputParameter.ToArray());
 
@@ -197,7 +197,7 @@ namespace NorlaRex
                                     " Where P.SOItemID = '" + FCAConvert.ToGuid(drHeader["ID"]) +
                                     "' Order By VDate ";
 
-                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName, strOutputParameter.ToArray());
 
                 if (!FCAValidateData.IsNotValidDataSet(dsDetails))
@@ -257,7 +257,7 @@ namespace NorlaRex
                                     " Where RADet.SOItemID = '" + FCAConvert.ToGuid(drHeader["ID"]) + "' " +
                                     " Order By RADate, RANo ";
 
-                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName, strOutputParameter.ToArray());
 
                 if (!FCAValidateData.IsNotValidDataSet(dsDetails))
@@ -324,7 +324,7 @@ namespace NorlaRex
                                     " Where DrwDet.SOItemID = '" + FCAConvert.ToGuid(drHeader["ID"]) + "' " +
                                     " Order By DrwDate, DrwNo ";
 
-                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName, strOutputParameter.ToArray());
 
                 if (!FCAValidateData.IsNotValidDataSet(dsDetails))
@@ -393,7 +393,7 @@ namespace NorlaRex
                                     " And FMSDet.IDNo Not IN (Select IDNo From WDEtReelDetail Where SOItemID = FMSDet.SOItemID And Type = 1) " +
                                     " Order By FMSDate, FMSNo ";
 
-                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName, strOutputParameter.ToArray());
 
                 if (!FCAValidateData.IsNotValidDataSet(dsDetails))
@@ -458,7 +458,7 @@ namespace NorlaRex
                                     " Where RD.Type = 1 And RD.SOItemID = '" + FCAConvert.ToGuid(drHeader["ID"]) + "' " +
                                     " Order By RDate, RNo, IDNo ";
 
-                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName, strOutputParameter.ToArray());
 
                 // Reel sections are numbered inside the loop. No number is consumed when there are
@@ -548,7 +548,7 @@ namespace NorlaRex
                                     " Where W.SOItemID = '" + FCAConvert.ToGuid(drHeader["ID"]) +
                                     "'  Order By IDNo, ReelNo ";
 
-                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName, strOutputParameter.ToArray());
 
                 if (!FCAValidateData.IsNotValidDataSet(dsDetails))
@@ -622,7 +622,7 @@ namespace NorlaRex
                                     " Where D.VType = " + (int) FCAMenuMaster.EtDelivery + " And SOVsDisp.OrderItemID = '" + FCAConvert.ToGuid(drHeader["ID"]) +
                                     "'  Order By DispDate, DispNo ";
 
-                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.NonStandard, FCADBQueries.FCAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
+                strQueryToExecute = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.NonStandard, FCADBQueries.LANRERIAGetQuerySubType.NonStandard, ref strTableHeaders, strQueryToExecute);
                 dsDetails = m_iUtilityDataAccess.GetData(strQueryToExecute, m_InfoCluster.CompanyInfo.Basic.DBName, strOutputParameter.ToArray());
 
                 if (!FCAValidateData.IsNotValidDataSet(dsDetails))

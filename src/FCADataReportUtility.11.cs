@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace NorlaRex
                 // GetIssueValue later filters them per item and sub-item, sorted by VDate. A null
                 // SubItemID is mapped to an empty Guid so that it matches the key built from the
                 // report row.
-                DataSet dsLedgerDetails = m_iUtilityDataAccess.GetData(FCADBQueries.FCAGetQueryType.UTILITY_SP, (FCADBQueries.FCAGetQuerySubType)FCADBQueries.FCADBUtilityQuerySubType.LEDGER_QUERY, m_InfoCluster.CompanyInfo.Basic.DBName, " Select VDate, ItemID, ISNULL(SubItemID, '" + Guid.Empty + "') as SubItemID, StockQty, Rate "
+                DataSet dsLedgerDetails = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.UTILITY_SP, (FCADBQueries.LANRERIAGetQuerySubType)FCADBQueries.FCADBUtilityQuerySubType.LEDGER_QUERY, m_InfoCluster.CompanyInfo.Basic.DBName, " Select VDate, ItemID, ISNULL(SubItemID, '" + Guid.Empty + "') as SubItemID, StockQty, Rate "
                                                                             + " From EtStockTransFile " + " Where RITag = 0 "
                                                                             + " And VDate >= Convert(DateTime, '" + FromDate.Date + "', 103) And VDate <= Convert(DateTime, '" + ToDate.Date + "', 103) ");
 
@@ -578,7 +578,7 @@ namespace NorlaRex
         private void Customize_REBrokerageStatement(ref System.Data.DataSet dsToModify)
         {
             DataTable dt = dsToModify.Tables[0];
-            DataSet FlatsSizeWiseRateSetup = m_iUtilityDataAccess.GetData(FCADBQueries.FCAGetQueryType.UTILITY_SP, (FCADBQueries.FCAGetQuerySubType)FCADBQueries.FCADBUtilityQuerySubType.SIZEWISERATE, m_InfoCluster.CompanyInfo.Basic.DBName, null);
+            DataSet FlatsSizeWiseRateSetup = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.UTILITY_SP, (FCADBQueries.LANRERIAGetQuerySubType)FCADBQueries.FCADBUtilityQuerySubType.SIZEWISERATE, m_InfoCluster.CompanyInfo.Basic.DBName, null);
             DataRow[] FlatsRows = null;
             foreach (DataRow dr in dt.Rows)
             {

@@ -10,7 +10,7 @@ namespace NorlaRex
     /// <summary>
     /// FCA Report Utility Class, Encapsulates all Data Report Functions to Generate User Reports
     /// </summary>
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         #region ReportDataSetup
 
@@ -320,7 +320,7 @@ namespace NorlaRex
             // The hand-built query goes through GetQuery with the opening-row subtype before it
             // runs, and only the returned text is executed. The FCA_QUERY_FORMATDATE markers in
             // the query are part of that text.
-            sqlQueryToModify = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.DataReportUtility, FCADBQueries.FCAGetQuerySubType.FCARptUtility_OpeningRowInsertion, ref strVariableList, sqlQueryToModify);
+            sqlQueryToModify = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataReportUtility, FCADBQueries.LANRERIAGetQuerySubType.FCARptUtility_OpeningRowInsertion, ref strVariableList, sqlQueryToModify);
 
             // Get Dataset
             DataSet dtOpenings = m_iUtilityDataAccess.GetData(sqlQueryToModify, m_InfoCluster.CompanyInfo.Basic.DBName, lstParamValues.ToArray());
@@ -600,7 +600,7 @@ namespace NorlaRex
                     " Group By EtTransactionMaster.GLID, MstLedger.Name, EtTransactionMaster.SLID, MstSubLedger.Name " + strCombinedDivSelectionGroupByPart;
             }
 
-            sqlQueryToModify = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.DataReportUtility, FCADBQueries.FCAGetQuerySubType.FCARptUtility_OpeningRowInsertion, ref strVariableList, sqlQueryToModify);
+            sqlQueryToModify = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataReportUtility, FCADBQueries.LANRERIAGetQuerySubType.FCARptUtility_OpeningRowInsertion, ref strVariableList, sqlQueryToModify);
 
             // Get Dataset
             DataSet dtOpenings = m_iUtilityDataAccess.GetData(sqlQueryToModify, m_InfoCluster.CompanyInfo.Basic.DBName, lstParamValues.ToArray());

@@ -8,7 +8,7 @@ using CaltaNiaUtility;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         #region For Report purpose Opening Row Insert
         //Accounts => Statement => Sub Ledger Wise Ledger Detail
@@ -104,7 +104,7 @@ namespace NorlaRex
 
             // GetQuery receives the assembled SQL text and returns the statement that is actually
             // run. strQueryParams is passed by ref and starts as null.
-            sFCGroupByValue = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.MasterForms_LedgerSL_LedgerSLOpeningBalance, FCADBQueries.FCAGetQuerySubType.GetSubLedgerOpeningBalance, ref strQueryParams, sFCGroupByValue);
+            sFCGroupByValue = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.MasterForms_LedgerSL_LedgerSLOpeningBalance, FCADBQueries.LANRERIAGetQuerySubType.GetSubLedgerOpeningBalance, ref strQueryParams, sFCGroupByValue);
 
             // The values are passed in the same order as the placeholders numbered by nIndex.
             DataSet dsTemp = m_iUtilityDataAccess.GetData(sFCGroupByValue, m_InfoCluster.CompanyInfo.Basic.DBName, lstSelectedValues.ToArray());
@@ -298,7 +298,7 @@ namespace NorlaRex
             }
             // This uses the same query type and sub type as the sub-ledger opening balance.
             // GetQuery receives the assembled SQL text.
-            sFCGroupByValue = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.MasterForms_LedgerSL_LedgerSLOpeningBalance, FCADBQueries.FCAGetQuerySubType.GetSubLedgerOpeningBalance, ref strQueryParams, sFCGroupByValue);
+            sFCGroupByValue = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.MasterForms_LedgerSL_LedgerSLOpeningBalance, FCADBQueries.LANRERIAGetQuerySubType.GetSubLedgerOpeningBalance, ref strQueryParams, sFCGroupByValue);
 
             DataSet dsTemp = m_iUtilityDataAccess.GetData(sFCGroupByValue, m_InfoCluster.CompanyInfo.Basic.DBName, lstSelectedValues.ToArray());
 
@@ -461,8 +461,8 @@ namespace NorlaRex
 
             // Here GetQuery builds the statement from the from-date and the condition text. The
             // filter values themselves travel separately in lstSelectedValues.
-            strQuery = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.MasterForms_LedgerSL_LedgerSLOpeningBalance,
-                FCADBQueries.FCAGetQuerySubType.GetCashBankBookOpeningForSLLedgerWiseReport, ref arrQueryParams,
+            strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.MasterForms_LedgerSL_LedgerSLOpeningBalance,
+                FCADBQueries.LANRERIAGetQuerySubType.GetCashBankBookOpeningForSLLedgerWiseReport, ref arrQueryParams,
                 dFromDate, strCondition);
 
             DataSet dsTemp = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, lstSelectedValues.ToArray());

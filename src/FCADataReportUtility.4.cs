@@ -10,7 +10,7 @@ using CaltaNiaUtility;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         private void InsertOpeningRow_PartyLedger(ref DataSet dsToModify, FCADataReportParameters ReportParameters)
         {
@@ -43,13 +43,13 @@ namespace NorlaRex
             // null so the later loops skip that kind of cheque.
             if (showChequeOnHand == true)
             {
-                dsChequesOnHand = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.FCAGetQueryGetChequesInHandForPartyLedger, m_InfoCluster.CompanyInfo.Basic.DBName, null);
+                dsChequesOnHand = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.FCAGetQueryGetChequesInHandForPartyLedger, m_InfoCluster.CompanyInfo.Basic.DBName, null);
                 if (FCAValidateData.IsNotValidDataSet(dsChequesOnHand))
                     dsChequesOnHand = null;
 
                 // Post-dated cheques are fetched as of the report end date, while cheques in hand
                 // are fetched with no date argument.
-                dsPDCOnHand = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.FCAGetQueryGetPDCInHandForPartyLedger, m_InfoCluster.CompanyInfo.Basic.DBName, ToDate);
+                dsPDCOnHand = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.FCAGetQueryGetPDCInHandForPartyLedger, m_InfoCluster.CompanyInfo.Basic.DBName, ToDate);
                 if (FCAValidateData.IsNotValidDataSet(dsPDCOnHand))
                     dsPDCOnHand = null;
             }
@@ -93,7 +93,7 @@ namespace NorlaRex
             // when "All" is selected; other users are filtered only when a subset is chosen.
             if (SalesmanParam.Visible == true && SalesmanParam.ListItemCount > 0)
             {
-                if (m_InfoCluster.UserDataRights.EmployeeData == CaltaNiaUtility.FCAEmployeeData.FCANonSalesmanData ||
+                if (m_InfoCluster.UserDataRights.EmployeeData == CaltaNiaUtility.LANRERIAEmployeeData.FCANonSalesmanData ||
                     (SalesmanParam.ListState != FCADataReportListStateEnum.FCADRLSAll))
                 {
                     WhereClause += " And MstParty.SalesmanID IN (" + FCADBQueries.CommaSeperatedIDs(SalesmanParam.Value, ParamIndex) + ") ";
@@ -244,7 +244,7 @@ namespace NorlaRex
 
             // The raw text is wrapped by the shared query builder, which handles the
             // FCA_QUERY_FORMATDATE markers before execution.
-            l_Query = CaltaNiaUtility.FCADBQueries.GetQuery(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.FCAGetQueryExecuteSqlQuery, ref Replacements, l_Query);
+            l_Query = CaltaNiaUtility.FCADBQueries.GetQuery(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.FCAGetQueryExecuteSqlQuery, ref Replacements, l_Query);
             #endregion
             DataSet dsTran = m_iUtilityDataAccess.GetData(l_Query, m_InfoCluster.CompanyInfo.Basic.DBName, l_ParamValues.ToArray());
             // With no result set, the report is returned unchanged and no cheque rows are added
@@ -491,7 +491,7 @@ namespace NorlaRex
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " Where ISNULL(TM.Exclude,0) = 0 And TM.PartyID IS NOT NULL " + WhereClause +
                                 " Group By MstParty.ID, MstParty.Name ";
-            l_Query = CaltaNiaUtility.FCADBQueries.GetQuery(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.FCAGetQueryExecuteSqlQuery, ref Replacements, l_Query);
+            l_Query = CaltaNiaUtility.FCADBQueries.GetQuery(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.FCAGetQueryExecuteSqlQuery, ref Replacements, l_Query);
             #endregion
             DataSet dsTran = m_iUtilityDataAccess.GetData(l_Query, m_InfoCluster.CompanyInfo.Basic.DBName, l_ParamValues.ToArray());
             if (FCAValidateData.IsNotValidDataSet(dsTran))

@@ -12,7 +12,7 @@ using System.Xml.Serialization;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         #region Customization Of Report
 
@@ -27,7 +27,7 @@ namespace NorlaRex
             {
                 return;
             }
-            DataSet dsAddDeduct = m_iUtilityDataAccess.GetData(FCAGetQueryType.GetMaster, FCAGetQuerySubType.MiscHead, m_InfoCluster.CompanyInfo.Basic.DBName,
+            DataSet dsAddDeduct = m_iUtilityDataAccess.GetData(LANRERIAGetQueryType.GetMaster, LANRERIAGetQuerySubType.MiscHead, m_InfoCluster.CompanyInfo.Basic.DBName,
                                             m_InfoCluster.DivisionInfo.LoginDivisionID);
             if (FCAValidateData.IsNotValidDataSet(dsAddDeduct))
             {
@@ -239,7 +239,7 @@ namespace NorlaRex
                            " And DebitCredit = 0 " +
                            " And PartyID is not Null " + where + " Order by Vdate";
 
-            selectQuery = FCADBQueries.GetQuery(FCAGetQueryType.GetVouchers, FCAGetQuerySubType.Others, ref queryParameter, selectQuery);
+            selectQuery = FCADBQueries.GetQuery(LANRERIAGetQueryType.GetVouchers, LANRERIAGetQuerySubType.Others, ref queryParameter, selectQuery);
             DataSet dsAllParty = m_iUtilityDataAccess.GetData(selectQuery, m_InfoCluster.CompanyInfo.Basic.DBName, paramValues.ToArray());
             //start of main foreach
             foreach (DataRow row in dtFilteredDataSet.Rows)
@@ -428,7 +428,7 @@ namespace NorlaRex
                           " Where DD.VType = " + ((int)FCAMenuMaster.LFMaterialReceiptIssue) + " " +
                           " And SOVsDisp.OrderItemID IS NOT NULL " + where;
 
-            selectQuery = FCADBQueries.GetQuery(FCAGetQueryType.GetVouchers, FCAGetQuerySubType.Others, ref queryParameter, selectQuery);
+            selectQuery = FCADBQueries.GetQuery(LANRERIAGetQueryType.GetVouchers, LANRERIAGetQuerySubType.Others, ref queryParameter, selectQuery);
             DataSet dsDispatch = m_iUtilityDataAccess.GetData(selectQuery, m_InfoCluster.CompanyInfo.Basic.DBName, paramValues.ToArray());
 
 
@@ -474,7 +474,7 @@ namespace NorlaRex
                           " + (Case When ISNULL(A10.Name, '') <> '' then ' - ' + A10.Name Else '' End) ";
             #endregion
 
-            selectQuery = FCADBQueries.GetQuery(FCAGetQueryType.GetVouchers, FCAGetQuerySubType.Others, ref queryParameter, selectQuery);
+            selectQuery = FCADBQueries.GetQuery(LANRERIAGetQueryType.GetVouchers, LANRERIAGetQuerySubType.Others, ref queryParameter, selectQuery);
             DataSet dsStock = m_iUtilityDataAccess.GetData(selectQuery, m_InfoCluster.CompanyInfo.Basic.DBName, paramValues.ToArray());
 
             DataRow rowSO = null;

@@ -6,7 +6,7 @@ using CaltaNiaUtility;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         #region Sales Order Vs Dispatch - Verticle Customize Function
         private void Customize_SalesOrderVsDispatchVerticle(ref DataSet dsToModify, FCADataReportParameters ReportParameters)
@@ -31,9 +31,9 @@ namespace NorlaRex
             int ListCnt = 0;
             // Only one filter is applied: item IDs win over sub-group IDs, which win over group
             // IDs.
-            CaltaNiaUtility.FCADataReportParameterInfo m_ReportParameters_Id = ReportParameters.GetParamInfo(FCADataReportParameterNameEnum.OrderItemID);
-            CaltaNiaUtility.FCADataReportParameterInfo m_ReportParameters_SubGrp = ReportParameters.GetParamInfo(FCADataReportParameterNameEnum.OrderItemSubGroupID);
-            CaltaNiaUtility.FCADataReportParameterInfo m_ReportParameters_Grp = ReportParameters.GetParamInfo(FCADataReportParameterNameEnum.OrderItemGroupID);
+            CaltaNiaUtility.LANRERIADataReportParameterInfo m_ReportParameters_Id = ReportParameters.GetParamInfo(FCADataReportParameterNameEnum.OrderItemID);
+            CaltaNiaUtility.LANRERIADataReportParameterInfo m_ReportParameters_SubGrp = ReportParameters.GetParamInfo(FCADataReportParameterNameEnum.OrderItemSubGroupID);
+            CaltaNiaUtility.LANRERIADataReportParameterInfo m_ReportParameters_Grp = ReportParameters.GetParamInfo(FCADataReportParameterNameEnum.OrderItemGroupID);
 
             //*** Set Where Condition Values
             if (m_ReportParameters_Id.ListState == FCADataReportListStateEnum.CheckedList)
@@ -73,7 +73,7 @@ namespace NorlaRex
 
             // Both queries are built with the same WhereCon, so the same ParamList fits each of
             // them.
-            StrQuery = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.FCA_DATA_REPORT, FCADBQueries.FCAGetQuerySubType.FCA_DATA_REPORT_SOVERSUS_VERSAND_DISPATCH, ref Params, StrQuery);
+            StrQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.FCA_DATA_REPORT, FCADBQueries.LANRERIAGetQuerySubType.FCA_DATA_REPORT_SOVERSUS_VERSAND_DISPATCH, ref Params, StrQuery);
             DataSet dsDispatch = m_iUtilityDataAccess.GetData(StrQuery, m_InfoCluster.CompanyInfo.Basic.DBName, ParamList.ToArray());
 
             //*** Get Stock Data
@@ -108,7 +108,7 @@ namespace NorlaRex
                      + " + (Case When ISNULL(A10.Name,'') <> '' then ' - ' + A10.Name Else '' End) ";
 
             // Params is passed by ref and reused from the dispatch query.
-            StrQuery = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.FCA_DATA_REPORT, FCADBQueries.FCAGetQuerySubType.FCA_DATA_REPORT_SOVERSUS_VERSAND_DISPATCH, ref Params, StrQuery);
+            StrQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.FCA_DATA_REPORT, FCADBQueries.LANRERIAGetQuerySubType.FCA_DATA_REPORT_SOVERSUS_VERSAND_DISPATCH, ref Params, StrQuery);
             DataSet dsStock = m_iUtilityDataAccess.GetData(StrQuery, m_InfoCluster.CompanyInfo.Basic.DBName, ParamList.ToArray());
 
             DataRow drTotal, drDispatch, drPending, drStock, drBalance;

@@ -7,7 +7,7 @@ using NorlaRex;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         /// <summary>
         /// Fills minimum, reorder, required and net requirement quantities for each raw-material
@@ -97,7 +97,7 @@ namespace NorlaRex
                 // The raw query carries ID placeholders numbered by intIDNo; GetQuery and GetData
                 // bind them from lstToFilterIDs in the order added, so a new filter must append
                 // its placeholder and its value together and bump intIDNo.
-                strQuery  = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.DataReportQuery, FCADBQueries.FCAGetQuerySubType.WithValues, ref fieldNames, strQuery);
+                strQuery  = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataReportQuery, FCADBQueries.LANRERIAGetQuerySubType.WithValues, ref fieldNames, strQuery);
                 dsMinReorder = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, lstToFilterIDs.ToArray());
             }
 
@@ -206,7 +206,7 @@ namespace NorlaRex
                               " LEFT OUTER JOIN MstItem ON MstItem.ID = ST.ItemID " +
                               " Where ST.VDate < Convert(DateTime, '" + dtAsOn + "', 103) And ISNULL(ST.Exclude,0) = 0 " + strCondition +
                               " Group By MstItem.HSNCodeID ";
-            strQuery          = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.DataReportQuery, FCADBQueries.FCAGetQuerySubType.WithValues, ref fieldNames, strQuery);
+            strQuery          = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataReportQuery, FCADBQueries.LANRERIAGetQuerySubType.WithValues, ref fieldNames, strQuery);
             DataSet dsOpening = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, lstToFilterIDs.ToArray());
 
             // "NA" serves only to force a reset on the first row.

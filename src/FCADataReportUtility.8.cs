@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         private void Customize_GarIssueToCutterRegister(ref DataSet dsToModify)
         {
@@ -182,7 +182,7 @@ namespace NorlaRex
                 query += " Order By VDate, CombinedVNo, ST.RowVersion ";
             }
 
-            query = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.Q_SP, FCADBQueries.FCAGetQuerySubType.Q_TempQuery, ref tables, query);
+            query = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Q_SP, FCADBQueries.LANRERIAGetQuerySubType.Q_TempQuery, ref tables, query);
 
             DataSet tempStockDataSet = m_iUtilityDataAccess.GetData(query, m_InfoCluster.CompanyInfo.Basic.DBName, paramValuesList.ToArray());
             if (FCAValidateData.IsNotValidDataSet(tempStockDataSet)) return;
@@ -455,7 +455,7 @@ namespace NorlaRex
                         " Where 1=1 " + strCondition +
                     " Order By DebitCredit, VDate ";
 
-            query = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.Q_SP, FCADBQueries.FCAGetQuerySubType.Q_TempQuery, ref tables, query);
+            query = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Q_SP, FCADBQueries.LANRERIAGetQuerySubType.Q_TempQuery, ref tables, query);
 
             DataSet tempDataSet = m_iUtilityDataAccess.GetData(query, m_InfoCluster.CompanyInfo.Basic.DBName, paramValuesList.ToArray());
 
@@ -534,7 +534,7 @@ namespace NorlaRex
                             " From GarMstStyleElementFabricDetail F " +
                             " LEFT OUTER JOIN GarMstStyleElementDetail SD ON SD.ID = F.DetailID " +
                             " Where 1=1 " + styleCondition + ") ";
-            query = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.Q_SP, FCADBQueries.FCAGetQuerySubType.Q_TempQuery, ref tables, query);
+            query = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Q_SP, FCADBQueries.LANRERIAGetQuerySubType.Q_TempQuery, ref tables, query);
 
             DataSet tempDataSet = m_iUtilityDataAccess.GetData(query, m_InfoCluster.CompanyInfo.Basic.DBName, paramValuesList.ToArray());
 

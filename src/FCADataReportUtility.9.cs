@@ -8,7 +8,7 @@ using CaltaNiaUtility;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         private void Customize_BillCollectionSummary_Ageing(ref DataSet dsToModify, FCADataReportParameters ReportParameters)
         {
@@ -252,7 +252,7 @@ namespace NorlaRex
                             " Group BY   MstBranch.Name, MstBranch.ID) ";
 
 
-                strQuery = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.DataFromTab, FCADBQueries.FCAGetQuerySubType.GetPendingCountForStatistics, ref strParams, new object[] { strQuery });
+                strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataFromTab, FCADBQueries.LANRERIAGetQuerySubType.GetPendingCountForStatistics, ref strParams, new object[] { strQuery });
 
                 if (strComboQueries == string.Empty)
                 {
@@ -489,7 +489,7 @@ namespace NorlaRex
             {
                 strQuery += " And PODet.ID = '" + paramPO.Value.Replace("'", "''") + "'";
             }
-            strQuery = FCADBQueries.GetQuery(FCADBQueries.FCAGetQueryType.DataFromTab, FCADBQueries.FCAGetQuerySubType.GetPendingCountForStatistics, ref strParams, new object[] { strQuery });
+            strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataFromTab, FCADBQueries.LANRERIAGetQuerySubType.GetPendingCountForStatistics, ref strParams, new object[] { strQuery });
 
             dsPendingTemp = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, strCriteriaList.ToArray());
 

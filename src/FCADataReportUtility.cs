@@ -13,11 +13,11 @@ using FCAGetQuerySubType = CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType;
 
 namespace NorlaRex
 {
-    public partial class FCADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
         #region Constructors
 
-        public FCADataReportUtility()
+        public LANRERIADataReportUtility()
         {
         }
 

@@ -27,32 +27,32 @@ namespace NorlaRex
         public class DocumentExtin
         {
             public String AgOrderNo = String.Empty;
-            public DateTime AgOrderDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AgOrderDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public String AgBillNo = String.Empty;
-            public DateTime AgBillDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AgBillDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public String AgDeliveryNo = String.Empty;
-            public DateTime AgDeliveryDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AgDeliveryDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public String AgMRINo = String.Empty;
-            public DateTime AgMRIDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AgMRIDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public String AgReqNo = String.Empty;
-            public DateTime AgReqDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AgReqDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public String AgGENo = String.Empty;
-            public DateTime AgGEDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AgGEDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public Guid AgGEID = Guid.Empty;
             public String AgAlertNo = String.Empty;
-            public DateTime AgAlertDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AgAlertDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public Guid AgAlertID = Guid.Empty;
             public Guid AgBillID = Guid.Empty;
             public Guid VoucherID = Guid.Empty;
-            public CaltaNiaUtility.FCAMenuMaster EntryType;
+            public CaltaNiaUtility.LANRERIAMenuMaster EntryType;
             public Guid DocumentGateEntryID = Guid.Empty;
             public object BranchID;
             public object DivisionID;
             public bool VatInclusive;
             public CaltaNiaUtility.FCAPostingOption PostingOption = CaltaNiaUtility.FCAPostingOption.Post;
-            public DateTime AutoExpiredOn = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime AutoExpiredOn = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public Guid ClassificationCodeID = Guid.Empty;
-            public DateTime VoucherDate = CaltaNiaUtility.FCAConvert.DBMinimumDate;
+            public DateTime VoucherDate = CaltaNiaUtility.LANRERIAConvert.DBMinimumDate;
             public Guid RateListID = Guid.Empty;
             public Guid DiscountCategoryID = Guid.Empty;
             public Guid DeliveryStateID = Guid.Empty;
@@ -101,15 +101,15 @@ namespace NorlaRex
         /// <param name="StoreID">Store ID</param>
         /// <param name="BrandID">Brand ID</param>
         /// <returns>DataRow</returns>
-        public DataRow GetGiftVoucher_PPC_Detail(String cardNo, CaltaNiaUtility.FCAMenuMaster entryType, Guid StoreID, Guid BrandID)
+        public DataRow GetGiftVoucher_PPC_Detail(String cardNo, CaltaNiaUtility.LANRERIAMenuMaster entryType, Guid StoreID, Guid BrandID)
         {
             if (String.IsNullOrWhiteSpace(cardNo))
                 return null;
 
             string condition = string.Empty;
 
-            CaltaNiaUtility.FCAMappingType StoreMapping = entryType == CaltaNiaUtility.FCAMenuMaster.GiftVoucherSales ? CaltaNiaUtility.FCAMappingType.GiftVoucherSales_Store : CaltaNiaUtility.FCAMappingType.GiftVoucherConsumption_Store;
-            CaltaNiaUtility.FCAMappingType BrandMapping = entryType == CaltaNiaUtility.FCAMenuMaster.GiftVoucherSales ? CaltaNiaUtility.FCAMappingType.GiftVoucherSales_Brand : CaltaNiaUtility.FCAMappingType.GiftVoucherConsumption_Brand;
+            CaltaNiaUtility.LANRERIAMappingType StoreMapping = entryType == CaltaNiaUtility.LANRERIAMenuMaster.GiftVoucherSales ? CaltaNiaUtility.LANRERIAMappingType.GiftVoucherSales_Store : CaltaNiaUtility.LANRERIAMappingType.GiftVoucherConsumption_Store;
+            CaltaNiaUtility.LANRERIAMappingType BrandMapping = entryType == CaltaNiaUtility.LANRERIAMenuMaster.GiftVoucherSales ? CaltaNiaUtility.LANRERIAMappingType.GiftVoucherSales_Brand : CaltaNiaUtility.LANRERIAMappingType.GiftVoucherConsumption_Brand;
 
 
             if (StoreID != Guid.Empty)
@@ -122,9 +122,9 @@ namespace NorlaRex
                 condition += " And POSEtGVPrepaidCardSNo.VID IN (Select ID1 From MapCommon Where Type = " + BrandMapping.GetHashCode() + " and ID2 = '" + BrandID + "') ";
             }                
 
-            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.CommonQueries,CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.GiftVoucherPPCDetails, InfoCluster.CompanyInfo.Basic.DBName, new Object[] { cardNo,entryType.GetHashCode(),condition });
+            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.CommonQueries,CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.GiftVoucherPPCDetails, InfoCluster.CompanyInfo.Basic.DBName, new Object[] { cardNo,entryType.GetHashCode(),condition });
 
-            if (!CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(ds))
+            if (!CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(ds))
                 return ds.Tables[0].Rows[0];
             return null;
         }
@@ -135,39 +135,39 @@ namespace NorlaRex
         /// <param name="entryType">Entry Type</param>
         /// <param name="ServiceInOutType">Service In-Out-Type</param>
         /// <returns>True or False</returns>
-        public bool IsRawFinishPanelApplicable(CaltaNiaUtility.FCAMenuMaster entryType, CaltaNiaUtility.FCAServiceInOutType ServiceInOutType)
+        public bool IsRawFinishPanelApplicable(CaltaNiaUtility.LANRERIAMenuMaster entryType, CaltaNiaUtility.LANRERIAServiceInOutType ServiceInOutType)
         {
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.ProductionOrder)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.ProductionOrder)
             {
-                if (CaltaNiaUtility.FCAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.ProductionIssueMethod)) == CaltaNiaUtility.FCAProductionIssueMethod.Panel.GetHashCode())
+                if (CaltaNiaUtility.LANRERIAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.ProductionIssueMethod)) == CaltaNiaUtility.FCAProductionIssueMethod.Panel.GetHashCode())
                 {
                     return true;
                 }
                 return false;
             }
 
-            if (ServiceInOutType == CaltaNiaUtility.FCAServiceInOutType.None) return false;
+            if (ServiceInOutType == CaltaNiaUtility.LANRERIAServiceInOutType.None) return false;
 
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.ConsumptionTracking || entryType == CaltaNiaUtility.FCAMenuMaster.RawPanelWeb ||
-                entryType == CaltaNiaUtility.FCAMenuMaster.PanelInward || entryType == CaltaNiaUtility.FCAMenuMaster.PanelStitchingInward||
-                entryType == CaltaNiaUtility.FCAMenuMaster.DeliveryOrder || entryType == CaltaNiaUtility.FCAMenuMaster.GSTProcessOutwardPanel || 
-                entryType == CaltaNiaUtility.FCAMenuMaster.FabricDesignMaster)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.ConsumptionTracking || entryType == CaltaNiaUtility.LANRERIAMenuMaster.RawPanelWeb ||
+                entryType == CaltaNiaUtility.LANRERIAMenuMaster.PanelInward || entryType == CaltaNiaUtility.LANRERIAMenuMaster.PanelStitchingInward||
+                entryType == CaltaNiaUtility.LANRERIAMenuMaster.DeliveryOrder || entryType == CaltaNiaUtility.LANRERIAMenuMaster.GSTProcessOutwardPanel || 
+                entryType == CaltaNiaUtility.LANRERIAMenuMaster.FabricDesignMaster)
             {
                 return true;
             }
 
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.ProducationSlip || entryType == CaltaNiaUtility.FCAMenuMaster.CuttingOrder || entryType == CaltaNiaUtility.FCAMenuMaster.ProductionInvoice)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.ProducationSlip || entryType == CaltaNiaUtility.LANRERIAMenuMaster.CuttingOrder || entryType == CaltaNiaUtility.LANRERIAMenuMaster.ProductionInvoice)
             {
-                if (CaltaNiaUtility.FCAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.ProductionIssueMethod)) != CaltaNiaUtility.FCAProductionIssueMethod.None.GetHashCode() && CaltaNiaUtility.FCAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.OtherMenu)) == 0)
+                if (CaltaNiaUtility.LANRERIAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.ProductionIssueMethod)) != CaltaNiaUtility.FCAProductionIssueMethod.None.GetHashCode() && CaltaNiaUtility.LANRERIAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.OtherMenu)) == 0)
                 {
                     return true;
                 }
                 return false;
             }
 
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.SpinningPackingList)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList)
             {
-                if (CaltaNiaUtility.FCAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.OtherMenu)) == CaltaNiaUtility.FCAMenuMaster.PanelInward.GetHashCode() && CaltaNiaUtility.FCAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.RawPanelMainRawQty)) == 1)
+                if (CaltaNiaUtility.LANRERIAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.OtherMenu)) == CaltaNiaUtility.LANRERIAMenuMaster.PanelInward.GetHashCode() && CaltaNiaUtility.LANRERIAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.RawPanelMainRawQty)) == 1)
                 {
                     return true;
                 }
@@ -180,26 +180,26 @@ namespace NorlaRex
         /// </summary>
         /// <param name="entryType">Entry Type</param>
         /// <returns>True or False</returns>
-        public bool IsIntegratedWithFinance(CaltaNiaUtility.FCAMenuMaster entryType)
+        public bool IsIntegratedWithFinance(CaltaNiaUtility.LANRERIAMenuMaster entryType)
         {
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.ServiceDispatchNote || entryType == CaltaNiaUtility.FCAMenuMaster.ServiceDispatchNoteDept ||
-                entryType == CaltaNiaUtility.FCAMenuMaster.ServiceDispatchNoteSupply || entryType == CaltaNiaUtility.FCAMenuMaster.ServiceDispatchNoteWork ||
-                entryType == CaltaNiaUtility.FCAMenuMaster.SpinningPackingList)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.ServiceDispatchNote || entryType == CaltaNiaUtility.LANRERIAMenuMaster.ServiceDispatchNoteDept ||
+                entryType == CaltaNiaUtility.LANRERIAMenuMaster.ServiceDispatchNoteSupply || entryType == CaltaNiaUtility.LANRERIAMenuMaster.ServiceDispatchNoteWork ||
+                entryType == CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList)
             {
-                if (CaltaNiaUtility.FCAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.IntegratedWithFinance)) == 0)
+                if (CaltaNiaUtility.LANRERIAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.IntegratedWithFinance)) == 0)
                     return false;
             }
 
-            if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.FCAYesNo.Yes)
+            if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.LANRERIAYesNo.Yes)
                 return true;
 
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.ReceiptCreditNote || entryType == CaltaNiaUtility.FCAMenuMaster.PaymentDebitNote ||
-                entryType == CaltaNiaUtility.FCAMenuMaster.JournalEntry || entryType == CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance ||
-                entryType == CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance_USN || entryType == CaltaNiaUtility.FCAMenuMaster.ContraEntry)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.ReceiptCreditNote || entryType == CaltaNiaUtility.LANRERIAMenuMaster.PaymentDebitNote ||
+                entryType == CaltaNiaUtility.LANRERIAMenuMaster.JournalEntry || entryType == CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance ||
+                entryType == CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance_USN || entryType == CaltaNiaUtility.LANRERIAMenuMaster.ContraEntry)
                 return false;
              
-            if (InfoCluster.DocumentSetup.IsApplicable(entryType, CaltaNiaUtility.FCADocumentSetupType.IntegratedWithFinance)
-                    && InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.IntegratedWithFinance) == "1")
+            if (InfoCluster.DocumentSetup.IsApplicable(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.IntegratedWithFinance)
+                    && InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.IntegratedWithFinance) == "1")
                 return true;
 
             return false;
@@ -211,50 +211,50 @@ namespace NorlaRex
         /// <param name="entryType">Entry Type</param>
         /// <param name="serviceInOutType">Service In-Out-Type</param>
         /// <returns>True or False</returns>
-        public bool IsFinancialInDelivery(CaltaNiaUtility.FCAMenuMaster entryType, CaltaNiaUtility.FCAServiceInOutType serviceInOutType)
+        public bool IsFinancialInDelivery(CaltaNiaUtility.LANRERIAMenuMaster entryType, CaltaNiaUtility.LANRERIAServiceInOutType serviceInOutType)
         {
             if (!IsIntegratedWithFinance(entryType)) return false;
 
-            CaltaNiaUtility.FCAMenuMaster SelectedothMenu = CaltaNiaUtility.FCAConvert.IntToMenuMaster(CaltaNiaUtility.FCAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.OtherMenu)));
-            bool postInDelivery = InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.PostingInDelivery) == "1";
+            CaltaNiaUtility.LANRERIAMenuMaster SelectedothMenu = CaltaNiaUtility.LANRERIAConvert.IntToMenuMaster(CaltaNiaUtility.LANRERIAConvert.ToInt32(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.OtherMenu)));
+            bool postInDelivery = InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.PostingInDelivery) == "1";
 
             switch (entryType)
             {
-                case CaltaNiaUtility.FCAMenuMaster.DeliveryChallan:
-                case CaltaNiaUtility.FCAMenuMaster.PackingSlip:
-                    if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.FCAYesNo.Yes && postInDelivery ||
-                    InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.IntegratedWithFinance) == "1")
+                case CaltaNiaUtility.LANRERIAMenuMaster.DeliveryChallan:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PackingSlip:
+                    if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.LANRERIAYesNo.Yes && postInDelivery ||
+                    InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.IntegratedWithFinance) == "1")
                         return true;
                     break;
-                case CaltaNiaUtility.FCAMenuMaster.JobworkInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.MaterialIssue:
-                case CaltaNiaUtility.FCAMenuMaster.ConsumptionSlip:
-                case CaltaNiaUtility.FCAMenuMaster.Production:
-                case CaltaNiaUtility.FCAMenuMaster.StockReconciliation:
-                case CaltaNiaUtility.FCAMenuMaster.SizeSortOrder:
-                case CaltaNiaUtility.FCAMenuMaster.ItemCompositionJW:
+                case CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.MaterialIssue:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ConsumptionSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Production:
+                case CaltaNiaUtility.LANRERIAMenuMaster.StockReconciliation:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SizeSortOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemCompositionJW:
                     if (postInDelivery)
                         return true;
                     break;
-                case CaltaNiaUtility.FCAMenuMaster.SpinningPackingList:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWorkWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWorkWeb:
                     return true;
-                case CaltaNiaUtility.FCAMenuMaster.JobworkChallan:
-                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.FCAMenuMaster.JobworkInvoice, CaltaNiaUtility.FCADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.FCAMenuMaster.JobworkInvoice)
+                case CaltaNiaUtility.LANRERIAMenuMaster.JobworkChallan:
+                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice, CaltaNiaUtility.LANRERIADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice)
                         return true;
                     break;
-                case CaltaNiaUtility.FCAMenuMaster.ExportInvoice:
-                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.FCAMenuMaster.JobworkInvoice, CaltaNiaUtility.FCADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.FCAMenuMaster.JobworkChallan)
+                case CaltaNiaUtility.LANRERIAMenuMaster.ExportInvoice:
+                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice, CaltaNiaUtility.LANRERIADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.LANRERIAMenuMaster.JobworkChallan)
                         return true;
                     break;
-                case CaltaNiaUtility.FCAMenuMaster.Service_InWeb:
-                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.FCAMenuMaster.SpinningPackingList, CaltaNiaUtility.FCADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.FCAMenuMaster.SpinningPackingList)
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_InWeb:
+                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList, CaltaNiaUtility.LANRERIADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList)
                         return true;
                     break;
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWeb:
-                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.FCAMenuMaster.SpinningPackingList, CaltaNiaUtility.FCADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.FCAMenuMaster.Service_InWeb)
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWeb:
+                    if (InfoCluster.DocumentSetup.GetValue(CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList, CaltaNiaUtility.LANRERIADocumentSetupType.PostingInDelivery) == "1" && SelectedothMenu == CaltaNiaUtility.LANRERIAMenuMaster.Service_InWeb)
                         return true;
-                    if (serviceInOutType == CaltaNiaUtility.FCAServiceInOutType.None)
+                    if (serviceInOutType == CaltaNiaUtility.LANRERIAServiceInOutType.None)
                         return true;
                     break;
             }
@@ -277,9 +277,9 @@ namespace NorlaRex
             DataRow dr = null;
             if (!dicGetAddition_Surcharge_TaxRate.ContainsKey(key))
             {
-                DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.GetAddition_Surcharge_TaxRate, InfoCluster.CompanyInfo.Basic.DBName, new Object[] { taxCodeID, branchID });
+                DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.GetAddition_Surcharge_TaxRate, InfoCluster.CompanyInfo.Basic.DBName, new Object[] { taxCodeID, branchID });
 
-                if (CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(ds))
+                if (CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(ds))
                 {
                     dicGetAddition_Surcharge_TaxRate.Add(key, null);
                     return;
@@ -295,8 +295,8 @@ namespace NorlaRex
 
             if (dr == null) return;
 
-            SurchargeRate = CaltaNiaUtility.FCAConvert.ToDouble(dr["SurchargeRate"]);
-            BranchAddtionalTaxRate = CaltaNiaUtility.FCAConvert.ToDouble(dr["AdditionalTaxRate"]);
+            SurchargeRate = CaltaNiaUtility.LANRERIAConvert.ToDouble(dr["SurchargeRate"]);
+            BranchAddtionalTaxRate = CaltaNiaUtility.LANRERIAConvert.ToDouble(dr["AdditionalTaxRate"]);
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace NorlaRex
         /// <returns>True or False</returns>
         public bool IsGSTCase(DateTime vdate)
         {
-            if (InfoCluster.CompanyDivisionSetup.General.GSTEffectiveFrom == CaltaNiaUtility.FCAConvert.DBMinimumDate || vdate < InfoCluster.CompanyDivisionSetup.General.GSTEffectiveFrom)
+            if (InfoCluster.CompanyDivisionSetup.General.GSTEffectiveFrom == CaltaNiaUtility.LANRERIAConvert.DBMinimumDate || vdate < InfoCluster.CompanyDivisionSetup.General.GSTEffectiveFrom)
             {
                 return false;
             }
@@ -319,25 +319,25 @@ namespace NorlaRex
         /// <param name="ItemID">Item ID</param>
         /// <param name="VDate">VDate</param>
         /// <returns>FCALedger</returns>
-        public CaltaNiaUtility.FCALedger GetTaxCode(Guid ItemID, DateTime VDate)
+        public CaltaNiaUtility.LANRERIALedger GetTaxCode(Guid ItemID, DateTime VDate)
         {
             if (ItemID == Guid.Empty)
                 return null;
 
-            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.GetGSTTaxCode, InfoCluster.CompanyInfo.Basic.DBName, new Object[] { ItemID, VDate, Guid.Empty });
+            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.GetGSTTaxCode, InfoCluster.CompanyInfo.Basic.DBName, new Object[] { ItemID, VDate, Guid.Empty });
 
-            if (CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(ds))
+            if (CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(ds))
             {
                 return null;
             }
 
 
-            CaltaNiaUtility.FCALedger tax = new CaltaNiaUtility.FCALedger();
+            CaltaNiaUtility.LANRERIALedger tax = new CaltaNiaUtility.LANRERIALedger();
 
             DataRow dr = ds.Tables[0].Rows[0];
 
-            tax.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["ID"]), CaltaNiaUtility.FCAConvert.ToString(dr["Name"]));
-            tax.SubParty.name = CaltaNiaUtility.FCAConvert.ToString(dr["CessRate"]);
+            tax.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["ID"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["Name"]));
+            tax.SubParty.name = CaltaNiaUtility.LANRERIAConvert.ToString(dr["CessRate"]);
 
             return tax;
         }
@@ -356,28 +356,28 @@ namespace NorlaRex
         /// <param name="VDate">VDate</param>
         /// <param name="ExciseType">ExciseType</param>
         /// <returns>FCALedger</returns>
-        public CaltaNiaUtility.FCALedger GetTaxCode(CaltaNiaUtility.FCAMenuMaster entryType, Guid DivisionID, Guid BranchID, Guid GodownID, Guid PartyID, Guid SubPartyID, Guid OnlineStateID, Guid ItemID, DateTime VDate, int ExciseType, bool VATFormRequired = false)
+        public CaltaNiaUtility.LANRERIALedger GetTaxCode(CaltaNiaUtility.LANRERIAMenuMaster entryType, Guid DivisionID, Guid BranchID, Guid GodownID, Guid PartyID, Guid SubPartyID, Guid OnlineStateID, Guid ItemID, DateTime VDate, int ExciseType, bool VATFormRequired = false)
         {
             if (IsGSTCase(InfoCluster.CompanyDivisionSetup.General.ServerCurrentDate))
             {
                 return GetTaxCode(ItemID, VDate);
             }
 
-            CaltaNiaUtility.FCATaxMappingBasedOn TaxCodeMapping = GetTaxCodeMapping(entryType);
+            CaltaNiaUtility.LANRERIATaxMappingBasedOn TaxCodeMapping = GetTaxCodeMapping(entryType);
 
-            if (TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.None)
+            if (TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.None)
             {
                 return null;
             }
 
-            CaltaNiaUtility.FCALedger taxCode = null;
+            CaltaNiaUtility.LANRERIALedger taxCode = null;
 
-            if (((entryType == CaltaNiaUtility.FCAMenuMaster.SalesInvoiceWholesale) && (ExciseType == CaltaNiaUtility.SalesExciseType.NoTaxCode.GetHashCode())) ||
-                ((entryType == CaltaNiaUtility.FCAMenuMaster.PurchaseBill) && (ExciseType == CaltaNiaUtility.PurchaseExciseType.NoTaxCode.GetHashCode())))
+            if (((entryType == CaltaNiaUtility.LANRERIAMenuMaster.SalesInvoiceWholesale) && (ExciseType == CaltaNiaUtility.SalesExciseType.NoTaxCode.GetHashCode())) ||
+                ((entryType == CaltaNiaUtility.LANRERIAMenuMaster.PurchaseBill) && (ExciseType == CaltaNiaUtility.PurchaseExciseType.NoTaxCode.GetHashCode())))
             {
-                taxCode = new CaltaNiaUtility.FCALedger();
-                taxCode.Ledger.id = CaltaNiaUtility.FCAConvert.ToString(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.FCADocumentSetupType.TaxCodeIDIfExciseType0));
-                taxCode.Ledger.name = CaltaNiaUtility.FCAApplicationMethod.GetColumnValue(InfoCluster.TaxCode, "ID", taxCode.Ledger.id, "Name", "");
+                taxCode = new CaltaNiaUtility.LANRERIALedger();
+                taxCode.Ledger.id = CaltaNiaUtility.LANRERIAConvert.ToString(InfoCluster.DocumentSetup.GetValue(entryType, CaltaNiaUtility.LANRERIADocumentSetupType.TaxCodeIDIfExciseType0));
+                taxCode.Ledger.name = CaltaNiaUtility.LANRERIAApplicationMethod.GetColumnValue(InfoCluster.TaxCode, "ID", taxCode.Ledger.id, "Name", "");
 
                 return taxCode;
             }
@@ -388,65 +388,65 @@ namespace NorlaRex
 
             switch (entryType)
             {
-                case CaltaNiaUtility.FCAMenuMaster.SalesOrder:
-                case CaltaNiaUtility.FCAMenuMaster.DeliveryChallan:
-                case CaltaNiaUtility.FCAMenuMaster.SalesInvoiceWholesale:
-                case CaltaNiaUtility.FCAMenuMaster.SalesInvoiceRetail:
-                case CaltaNiaUtility.FCAMenuMaster.SalesOrderEntry:
-                case CaltaNiaUtility.FCAMenuMaster.SalesReturnCreditNote:
-                case CaltaNiaUtility.FCAMenuMaster.SalesBoundary:
-                case CaltaNiaUtility.FCAMenuMaster.ServiceInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.SalesProforma:
-                case CaltaNiaUtility.FCAMenuMaster.DispatchTracker:
-                case CaltaNiaUtility.FCAMenuMaster.Time_IQ_Attendance:
-                case CaltaNiaUtility.FCAMenuMaster.PackingSlip:
-                case CaltaNiaUtility.FCAMenuMaster.Commission:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DeliveryChallan:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesInvoiceWholesale:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesInvoiceRetail:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesOrderEntry:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesReturnCreditNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesBoundary:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ServiceInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesProforma:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DispatchTracker:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Time_IQ_Attendance:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PackingSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Commission:
                     TaxCaseID = CaltaNiaUtility.FCATaxCase.SalesCase.GetHashCode();
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.PurchaseOrder:
-                case CaltaNiaUtility.FCAMenuMaster.ImportInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.JobworkInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.PurchaseBill:
-                case CaltaNiaUtility.FCAMenuMaster.TransferIn:
-                case CaltaNiaUtility.FCAMenuMaster.TransferOut:
-                case CaltaNiaUtility.FCAMenuMaster.PurchaseReturn:
-                case CaltaNiaUtility.FCAMenuMaster.ServiceReturnInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.ItemCompositionJW:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningMachineStatus:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PurchaseOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ImportInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PurchaseBill:
+                case CaltaNiaUtility.LANRERIAMenuMaster.TransferIn:
+                case CaltaNiaUtility.LANRERIAMenuMaster.TransferOut:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PurchaseReturn:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ServiceReturnInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemCompositionJW:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningMachineStatus:
                     TaxCaseID = CaltaNiaUtility.FCATaxCase.PurchaseCase.GetHashCode();
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.PanelInward:
-                case CaltaNiaUtility.FCAMenuMaster.DeliveryOrder:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningPackingList:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWeb:
-                case CaltaNiaUtility.FCAMenuMaster.ProducationSlip:
-                case CaltaNiaUtility.FCAMenuMaster.ProductionOrder:
-                case CaltaNiaUtility.FCAMenuMaster.PanelStitchingInward:
-                case CaltaNiaUtility.FCAMenuMaster.CuttingOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PanelInward:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DeliveryOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProducationSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PanelStitchingInward:
+                case CaltaNiaUtility.LANRERIAMenuMaster.CuttingOrder:
                     TaxCaseID = CaltaNiaUtility.FCATaxCase.ServiceInCase.GetHashCode();
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.ConsumptionTracking:
-                case CaltaNiaUtility.FCAMenuMaster.RawPanelWeb:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWorkWeb:
-                case CaltaNiaUtility.FCAMenuMaster.ProductionInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.KanInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ConsumptionTracking:
+                case CaltaNiaUtility.LANRERIAMenuMaster.RawPanelWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWorkWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.KanInvoice:
                     TaxCaseID = CaltaNiaUtility.FCATaxCase.ServiceOutCase.GetHashCode();
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.MemoSales:
-                case CaltaNiaUtility.FCAMenuMaster.POSSalesWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.MemoSales:
+                case CaltaNiaUtility.LANRERIAMenuMaster.POSSalesWeb:
                     TaxCaseID = CaltaNiaUtility.FCATaxCase.POSSalesCase.GetHashCode();
                     break;
             }
 
-            if ((TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.ItemWise) ||
-                (TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.CityWiseState) ||
-                (TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.Branch) ||
-                (TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.Division) ||
-                (TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.Godown))
+            if ((TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.ItemWise) ||
+                (TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.CityWiseState) ||
+                (TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.Branch) ||
+                (TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.Division) ||
+                (TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.Godown))
             {
                 if (ItemID == Guid.Empty)
                     return null;
@@ -454,20 +454,20 @@ namespace NorlaRex
 
             switch (TaxCodeMapping)
             {
-                case CaltaNiaUtility.FCATaxMappingBasedOn.Branch:
-                case CaltaNiaUtility.FCATaxMappingBasedOn.CityWiseBranch:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.Branch:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.CityWiseBranch:
                     if (BranchID == Guid.Empty)
                         return null;
                     MappedWithID = BranchID;
                     break;
 
-                case CaltaNiaUtility.FCATaxMappingBasedOn.Party:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.Party:
                     if (PartyID == Guid.Empty)
                         return null;
                     MappedWithID = PartyID;
                     break;
 
-                case CaltaNiaUtility.FCATaxMappingBasedOn.SubParty:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.SubParty:
                     if (PartyID == Guid.Empty)
                         return null;
 
@@ -477,28 +477,28 @@ namespace NorlaRex
                         MappedWithID = PartyID;
                     break;
 
-                case CaltaNiaUtility.FCATaxMappingBasedOn.CityWiseState:
-                case CaltaNiaUtility.FCATaxMappingBasedOn.CityWiseCountryState:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.CityWiseState:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.CityWiseCountryState:
                     if (BranchID == Guid.Empty)
                         return null;
-                    MappedWithID = CaltaNiaUtility.FCAConvert.ToGuid(CaltaNiaUtility.FCAApplicationMethod.GetColumnValue(InfoCluster.BranchGodownProperty, "ID", BranchID.ToString(), "StateID", ""));
+                    MappedWithID = CaltaNiaUtility.LANRERIAConvert.ToGuid(CaltaNiaUtility.LANRERIAApplicationMethod.GetColumnValue(InfoCluster.BranchGodownProperty, "ID", BranchID.ToString(), "StateID", ""));
                     break;
 
-                case CaltaNiaUtility.FCATaxMappingBasedOn.Division:
-                case CaltaNiaUtility.FCATaxMappingBasedOn.CityWiseDivision:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.Division:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.CityWiseDivision:
                     if (DivisionID == Guid.Empty)
                         return null;
                     MappedWithID = DivisionID;
                     break;
 
-                case CaltaNiaUtility.FCATaxMappingBasedOn.Godown:
-                case CaltaNiaUtility.FCATaxMappingBasedOn.CityWiseGodown:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.Godown:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.CityWiseGodown:
                     if (GodownID == Guid.Empty)
                         return null;
                     MappedWithID = GodownID;
                     break;
 
-                case CaltaNiaUtility.FCATaxMappingBasedOn.ItemWise:
+                case CaltaNiaUtility.LANRERIATaxMappingBasedOn.ItemWise:
                     MappedWithID = Guid.Empty;
                     break;
 
@@ -513,17 +513,17 @@ namespace NorlaRex
             DataRow dr = null;
             if (!dicGetTaxCode.ContainsKey(key))
             {
-                DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.GetTaxCodeNew, InfoCluster.CompanyInfo.Basic.DBName, value);
+                DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.GetTaxCodeNew, InfoCluster.CompanyInfo.Basic.DBName, value);
 
-                if (CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(ds))
+                if (CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(ds))
                 {
-                    if (TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.SubParty && SubPartyID != Guid.Empty)
+                    if (TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.SubParty && SubPartyID != Guid.Empty)
                     {
                         value[1] = PartyID;
                         key = ItemID + "|" + MappedWithID + "|" + TaxCaseID + "|" + BranchID + "|" + PartyID + "|" + SubPartyID + "|" + OnlineStateID;
-                        ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.GetTaxCodeNew, InfoCluster.CompanyInfo.Basic.DBName, value);
+                        ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.GetTaxCodeNew, InfoCluster.CompanyInfo.Basic.DBName, value);
 
-                        if (CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(ds))
+                        if (CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(ds))
                         {
                             dicGetTaxCode.Add(key, null);
                             return null;
@@ -546,61 +546,61 @@ namespace NorlaRex
             if (dr == null)
                 return null;
 
-            taxCode = new CaltaNiaUtility.FCALedger();
+            taxCode = new CaltaNiaUtility.LANRERIALedger();
 
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.MemoSales || entryType == CaltaNiaUtility.FCAMenuMaster.POSSalesWeb)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.MemoSales || entryType == CaltaNiaUtility.LANRERIAMenuMaster.POSSalesWeb)
             {
-                if (CaltaNiaUtility.FCAConvert.ToInt32(dr["RebatForm"]) == 0)
-                    taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIDVat"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeNameVat"]));
+                if (CaltaNiaUtility.LANRERIAConvert.ToInt32(dr["RebatForm"]) == 0)
+                    taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIDVat"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeNameVat"]));
                 else
-                    taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIDVatWithForm"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeNameVatWithForm"]));
+                    taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIDVatWithForm"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeNameVatWithForm"]));
             }
             else
             {
 
-                Guid PartyCountry = CaltaNiaUtility.FCAConvert.ToGuid(dr["PartyCountry"]);
-                Guid PartyState = CaltaNiaUtility.FCAConvert.ToGuid(dr["PartyState"]);
-                if (CaltaNiaUtility.FCAConvert.ToInt32(FCADataSetUtility.GetColumnValueParty(PartyID, "SubParty", InfoCluster, m_iUtilityDataAccess)) == 1)
+                Guid PartyCountry = CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["PartyCountry"]);
+                Guid PartyState = CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["PartyState"]);
+                if (CaltaNiaUtility.LANRERIAConvert.ToInt32(FCADataSetUtility.GetColumnValueParty(PartyID, "SubParty", InfoCluster, m_iUtilityDataAccess)) == 1)
                 {
-                    PartyCountry = CaltaNiaUtility.FCAConvert.ToGuid(dr["SubPartyCountry"]);
-                    PartyState = CaltaNiaUtility.FCAConvert.ToGuid(dr["SubPartyState"]);
+                    PartyCountry = CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["SubPartyCountry"]);
+                    PartyState = CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["SubPartyState"]);
                 }
 
                 if (OnlineStateID != Guid.Empty)
                     PartyState = OnlineStateID;
 
-                if (TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.Party || TaxCodeMapping == CaltaNiaUtility.FCATaxMappingBasedOn.SubParty)
+                if (TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.Party || TaxCodeMapping == CaltaNiaUtility.LANRERIATaxMappingBasedOn.SubParty)
                 {
-                    taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIDVat"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeNameVat"]));
+                    taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIDVat"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeNameVat"]));
                 }
-                else if (CaltaNiaUtility.FCAConvert.ToInt32(dr["FirmType"]) == CaltaNiaUtility.FCAFirmType.RAJ.GetHashCode())
+                else if (CaltaNiaUtility.LANRERIAConvert.ToInt32(dr["FirmType"]) == CaltaNiaUtility.FCAFirmType.RAJ.GetHashCode())
                 {
-                    if (CaltaNiaUtility.FCAConvert.ToGuid(dr["BranchState"]) == PartyState)
+                    if (CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["BranchState"]) == PartyState)
                     {
-                        taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIBTLocalID"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIBTLocalName"]));
+                        taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIBTLocalID"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIBTLocalName"]));
                     }
                     else
                     {
-                        taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIBTCentralID"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIBTCentralName"]));
+                        taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIBTCentralID"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIBTCentralName"]));
                     }
                 }
-                else if (PartyCountry != Guid.Empty && CaltaNiaUtility.FCAConvert.ToGuid(dr["BranchCountry"]) != Guid.Empty && CaltaNiaUtility.FCAConvert.ToGuid(dr["BranchCountry"]) != PartyCountry)
+                else if (PartyCountry != Guid.Empty && CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["BranchCountry"]) != Guid.Empty && CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["BranchCountry"]) != PartyCountry)
                 {
-                    taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeImportExportID"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeImportExportName"]));
+                    taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeImportExportID"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeImportExportName"]));
                 }
-                else if (CaltaNiaUtility.FCAConvert.ToGuid(dr["BranchState"]) == PartyState || VATFormRequired)
+                else if (CaltaNiaUtility.LANRERIAConvert.ToGuid(dr["BranchState"]) == PartyState || VATFormRequired)
                 {
-                    if (CaltaNiaUtility.FCAConvert.ToInt32(dr["RebatForm"]) == 0)
-                        taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIDVat"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeNameVat"]));
+                    if (CaltaNiaUtility.LANRERIAConvert.ToInt32(dr["RebatForm"]) == 0)
+                        taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIDVat"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeNameVat"]));
                     else
-                        taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIDVatWithForm"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeNameVatWithForm"]));
+                        taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIDVatWithForm"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeNameVatWithForm"]));
                 }
                 else
                 {
-                    if (CaltaNiaUtility.FCAConvert.ToInt32(dr["RebatForm"]) == 0)
-                        taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIDCST"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeNameCST"]));
+                    if (CaltaNiaUtility.LANRERIAConvert.ToInt32(dr["RebatForm"]) == 0)
+                        taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIDCST"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeNameCST"]));
                     else
-                        taxCode.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeIDCSTWithForm"]), CaltaNiaUtility.FCAConvert.ToString(dr["TaxCodeNameCSTWithForm"]));
+                        taxCode.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeIDCSTWithForm"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["TaxCodeNameCSTWithForm"]));
                 }
 
             }
@@ -654,7 +654,7 @@ namespace NorlaRex
         {
             if (DisplayMode == CaltaNiaUtility.BalanceDisplayMode.Header)
             {
-                m_iUtilityDataAccess.StatusBarMessage(CaltaNiaUtility.FCAStatusBarElement.User1, "");
+                m_iUtilityDataAccess.StatusBarMessage(CaltaNiaUtility.LANRERIAStatusBarElement.User1, "");
             }
 
             if (IDList == null || IDList.Count <= 0)
@@ -727,11 +727,11 @@ namespace NorlaRex
                         {
                             criteria1 += " And GLID IN (Select GLID From MstBusinessPartner Where ID = EtTransactionMaster.PartyID ";
 
-                            if (CaltaNiaUtility.FCAValidateData.IsValidGUID(InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.FCADefaultLedger.TransporterFreight].Ledger.id))
-                                criteria1 += " UNION ALL Select '" + InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.FCADefaultLedger.TransporterFreight].Ledger.id + "' ";
+                            if (CaltaNiaUtility.LANRERIAValidateData.IsValidGUID(InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.LANRERIADefaultLedger.TransporterFreight].Ledger.id))
+                                criteria1 += " UNION ALL Select '" + InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.LANRERIADefaultLedger.TransporterFreight].Ledger.id + "' ";
 
-                            if (CaltaNiaUtility.FCAValidateData.IsValidGUID(InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.FCADefaultLedger.TransporterCheck].Ledger.id))
-                                criteria1 += " UNION ALL Select '" + InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.FCADefaultLedger.TransporterCheck].Ledger.id + "'";
+                            if (CaltaNiaUtility.LANRERIAValidateData.IsValidGUID(InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.LANRERIADefaultLedger.TransporterCheck].Ledger.id))
+                                criteria1 += " UNION ALL Select '" + InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.LANRERIADefaultLedger.TransporterCheck].Ledger.id + "'";
 
                             criteria1 += ") ";
                         }
@@ -744,11 +744,11 @@ namespace NorlaRex
                     break;
             }
 
-            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.GetBalanceDetails, InfoCluster.CompanyInfo.Basic.DBName, new object[] { criteria1, queryFilter });
+            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.GetBalanceDetails, InfoCluster.CompanyInfo.Basic.DBName, new object[] { criteria1, queryFilter });
 
             Dictionary<Guid, double> balanceArray = new Dictionary<Guid, double>();
 
-            if (CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(ds))
+            if (CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(ds))
             {
                 balanceArray.Add(IDList[0], 0);
             }
@@ -756,13 +756,13 @@ namespace NorlaRex
             {
                 if (BalanceType == CaltaNiaUtility.GetBalanceType.Group)
                 {
-                    balanceArray.Add(IDList[0], CaltaNiaUtility.FCAConvert.ToDouble(ds.Tables[0].Rows[0]["Amount"]));
+                    balanceArray.Add(IDList[0], CaltaNiaUtility.LANRERIAConvert.ToDouble(ds.Tables[0].Rows[0]["Amount"]));
                 }
                 else
                 {
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
-                        balanceArray.Add(CaltaNiaUtility.FCAConvert.ToGuid(row[queryFilter]), CaltaNiaUtility.FCAConvert.ToDouble(row["Amount"]));
+                        balanceArray.Add(CaltaNiaUtility.LANRERIAConvert.ToGuid(row[queryFilter]), CaltaNiaUtility.LANRERIAConvert.ToDouble(row["Amount"]));
                     }
                 }
             }
@@ -773,22 +773,22 @@ namespace NorlaRex
 
                 switch (InfoCluster.CompanyDivisionSetup.General.BalanceDisplayType)
                 {
-                    case CaltaNiaUtility.FCABalanceFigure.Minus_Debit_Credit:
+                    case CaltaNiaUtility.LANRERIABalanceFigure.Minus_Debit_Credit:
                         if (balanceArray[IDList[0]] < 0)
-                            msg += "(" + CaltaNiaUtility.FCAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID) + ")";
+                            msg += "(" + CaltaNiaUtility.LANRERIAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID) + ")";
                         else
-                            msg += CaltaNiaUtility.FCAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID);
+                            msg += CaltaNiaUtility.LANRERIAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID);
                         break;
 
-                    case CaltaNiaUtility.FCABalanceFigure.Minus:
-                        msg += CaltaNiaUtility.FCAConvert.ToCurrencyFormat(CaltaNiaUtility.FCAConvert.ToString(balanceArray[IDList[0]]), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID);
+                    case CaltaNiaUtility.LANRERIABalanceFigure.Minus:
+                        msg += CaltaNiaUtility.LANRERIAConvert.ToCurrencyFormat(CaltaNiaUtility.LANRERIAConvert.ToString(balanceArray[IDList[0]]), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID);
                         break;
 
-                    case CaltaNiaUtility.FCABalanceFigure.Dr_Cr:
+                    case CaltaNiaUtility.LANRERIABalanceFigure.Dr_Cr:
                         if (balanceArray[IDList[0]] < 0)
-                            msg += CaltaNiaUtility.FCAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID) + " Cr.";
+                            msg += CaltaNiaUtility.LANRERIAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID) + " Cr.";
                         else
-                            msg += CaltaNiaUtility.FCAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID) + " Dr.";
+                            msg += CaltaNiaUtility.LANRERIAConvert.ToCurrencyFormat(Math.Abs(balanceArray[IDList[0]]).ToString(), InfoCluster.CurrencyNumberInfo, InfoCluster.CompanyDivisionSetup.Basic.BaseCurrencyID) + " Dr.";
                         break;
 
                     default: break;
@@ -796,7 +796,7 @@ namespace NorlaRex
 
                 if (DisplayMode == CaltaNiaUtility.BalanceDisplayMode.Header)
                 {
-                    m_iUtilityDataAccess.StatusBarMessage(CaltaNiaUtility.FCAStatusBarElement.User1, msg);
+                    m_iUtilityDataAccess.StatusBarMessage(CaltaNiaUtility.LANRERIAStatusBarElement.User1, msg);
                 }
                 else if (DisplayMode == CaltaNiaUtility.BalanceDisplayMode.MessageBox)
                 {
@@ -824,7 +824,7 @@ namespace NorlaRex
         /// <returns>FCAItemBalanceQuantityType</returns>
         public FCAItemBalanceQuantityType GetItemBalance(Guid ItemID, DateTime AsOnDate, Guid VoucherID, String BranchIDs = "", String DivisionIDs = "", String GodownIDs = "", String PartyIDs = "", String SubItemIDs = "", String UPCIDs = "", Guid[] arrSubDetailAttributeIDs = null)
         {
-            if (!CaltaNiaUtility.FCAValidateData.IsValidGUID(ItemID) || AsOnDate == CaltaNiaUtility.FCAConvert.DBMinimumDate)
+            if (!CaltaNiaUtility.LANRERIAValidateData.IsValidGUID(ItemID) || AsOnDate == CaltaNiaUtility.LANRERIAConvert.DBMinimumDate)
                 return null;
 
             String OnlyFinancial = String.Empty;
@@ -858,21 +858,21 @@ namespace NorlaRex
                 foreach (Guid c in arrSubDetailAttributeIDs)
                 {
                     Object x = c;
-                    if (CaltaNiaUtility.FCAValidateData.IsValidGUID(x))
-                        sb.Append(" And ST.SubDetAttribID" + CaltaNiaUtility.FCAConvert.ToString(i) + " IN ('" + x + "')");
+                    if (CaltaNiaUtility.LANRERIAValidateData.IsValidGUID(x))
+                        sb.Append(" And ST.SubDetAttribID" + CaltaNiaUtility.LANRERIAConvert.ToString(i) + " IN ('" + x + "')");
                     i++;
                 }
             }
 
             OnlyFinancial = sb.ToString();
 
-            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.FCAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.FCAGetQuerySubType.GetStockBalance, InfoCluster.CompanyInfo.Basic.DBName, new object[] { ItemID, VoucherID, AsOnDate, OnlyFinancial });
+            DataSet ds = m_iUtilityDataAccess.GetData(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.CommonQueries, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.GetStockBalance, InfoCluster.CompanyInfo.Basic.DBName, new object[] { ItemID, VoucherID, AsOnDate, OnlyFinancial });
 
-            if (!CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(ds))
+            if (!CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(ds))
             {
-                StockBalance.ItemGrandPackQty = CaltaNiaUtility.FCAConvert.ToDouble(ds.Tables[0].Rows[0]["GPQty"]);
-                StockBalance.ItemPackQty = CaltaNiaUtility.FCAConvert.ToDouble(ds.Tables[0].Rows[0]["PackQty"]);
-                StockBalance.ItemStockQty = CaltaNiaUtility.FCAConvert.ToDouble(ds.Tables[0].Rows[0]["StockQty"]);
+                StockBalance.ItemGrandPackQty = CaltaNiaUtility.LANRERIAConvert.ToDouble(ds.Tables[0].Rows[0]["GPQty"]);
+                StockBalance.ItemPackQty = CaltaNiaUtility.LANRERIAConvert.ToDouble(ds.Tables[0].Rows[0]["PackQty"]);
+                StockBalance.ItemStockQty = CaltaNiaUtility.LANRERIAConvert.ToDouble(ds.Tables[0].Rows[0]["StockQty"]);
             }
             return StockBalance;
         }
@@ -882,14 +882,14 @@ namespace NorlaRex
         /// </summary>
         /// <param name="EntryMode">Entry Mode</param>
         /// <returns>True or False</returns>
-        public bool IsTaxInclusive(CaltaNiaUtility.FCAMenuMaster EntryMode)
+        public bool IsTaxInclusive(CaltaNiaUtility.LANRERIAMenuMaster EntryMode)
         {
-            Dictionary<CaltaNiaUtility.FCAMiscCharges, FCABillingSetupRow> BillingSetup = SetApplicableBillingSetupAsperMode(EntryMode);
+            Dictionary<CaltaNiaUtility.LANRERIAMiscCharges, FCABillingSetupRow> BillingSetup = SetApplicableBillingSetupAsperMode(EntryMode);
 
-            if (BillingSetup == null || BillingSetup.Count <= 0 || !BillingSetup.ContainsKey(CaltaNiaUtility.FCAMiscCharges.Tax))
+            if (BillingSetup == null || BillingSetup.Count <= 0 || !BillingSetup.ContainsKey(CaltaNiaUtility.LANRERIAMiscCharges.Tax))
                 return false;
 
-            return BillingSetup[CaltaNiaUtility.FCAMiscCharges.Tax].InclusiveInRate;
+            return BillingSetup[CaltaNiaUtility.LANRERIAMiscCharges.Tax].InclusiveInRate;
         }
 
         /// <summary>
@@ -897,21 +897,21 @@ namespace NorlaRex
         /// </summary>
         /// <param name="EntryMode">Entry Mode</param>
         /// <returns>Returns Dictionary<FCAMiscCharges, FCABillingSetupRow></returns>
-        public Dictionary<CaltaNiaUtility.FCAMiscCharges, FCABillingSetupRow> SetApplicableBillingSetupAsperMode(CaltaNiaUtility.FCAMenuMaster EntryMode)
+        public Dictionary<CaltaNiaUtility.LANRERIAMiscCharges, FCABillingSetupRow> SetApplicableBillingSetupAsperMode(CaltaNiaUtility.LANRERIAMenuMaster EntryMode)
         {
-            switch (CaltaNiaUtility.FCAConvert.GetBillingSetupDocumentType(EntryMode))
+            switch (CaltaNiaUtility.LANRERIAConvert.GetBillingSetupDocumentType(EntryMode))
             {
-                case CaltaNiaUtility.FCABillSetupDocumentType.Sales:
+                case CaltaNiaUtility.LANRERIABillSetupDocumentType.Sales:
                     return InfoCluster.CompanyBillingSetup.Sales;
-                case CaltaNiaUtility.FCABillSetupDocumentType.Purchase:
+                case CaltaNiaUtility.LANRERIABillSetupDocumentType.Purchase:
                     return InfoCluster.CompanyBillingSetup.Purchase;
-                case CaltaNiaUtility.FCABillSetupDocumentType.ServiceIn:
+                case CaltaNiaUtility.LANRERIABillSetupDocumentType.ServiceIn:
                     return InfoCluster.CompanyBillingSetup.ServiceIn;
-                case CaltaNiaUtility.FCABillSetupDocumentType.ServiceOut:
+                case CaltaNiaUtility.LANRERIABillSetupDocumentType.ServiceOut:
                     return InfoCluster.CompanyBillingSetup.ServiceOut;
-                case CaltaNiaUtility.FCABillSetupDocumentType.POSSales:
+                case CaltaNiaUtility.LANRERIABillSetupDocumentType.POSSales:
                     return InfoCluster.CompanyBillingSetup.POSSales;
-                case CaltaNiaUtility.FCABillSetupDocumentType.Transporter:
+                case CaltaNiaUtility.LANRERIABillSetupDocumentType.Transporter:
                     return InfoCluster.CompanyBillingSetup.Transporter;
             }
             return InfoCluster.CompanyBillingSetup.Sales;
@@ -930,17 +930,17 @@ namespace NorlaRex
         /// <param name="defaultLedger">Default Ledger</param>
         /// <param name="IsReturnCase">IsReturnCase</param>
         /// <returns>FCALedger</returns>
-        public CaltaNiaUtility.FCALedger GetDefaultLedger(CaltaNiaUtility.FCALedgerMappingBasedOn postingBasedOn, Guid DivisionID, Guid BranchID, Guid WarehouseID, Guid TaxCodeID, Guid ItemID, int GSTType, CaltaNiaUtility.FCADefaultLedger defaultLedger, bool IsReturnCase)
+        public CaltaNiaUtility.LANRERIALedger GetDefaultLedger(CaltaNiaUtility.LANRERIALedgerMappingBasedOn postingBasedOn, Guid DivisionID, Guid BranchID, Guid WarehouseID, Guid TaxCodeID, Guid ItemID, int GSTType, CaltaNiaUtility.LANRERIADefaultLedger defaultLedger, bool IsReturnCase)
         {
             if (IsGSTCase(InfoCluster.CompanyDivisionSetup.General.ServerCurrentDate))
             {
-                if ((defaultLedger == CaltaNiaUtility.FCADefaultLedger.Sales && GSTType == CaltaNiaUtility.SalesGSTType.Export.GetHashCode()) ||
-                    (defaultLedger == CaltaNiaUtility.FCADefaultLedger.Purchase && GSTType == CaltaNiaUtility.PurchaseGSTType.Import.GetHashCode()))
+                if ((defaultLedger == CaltaNiaUtility.LANRERIADefaultLedger.Sales && GSTType == CaltaNiaUtility.SalesGSTType.Export.GetHashCode()) ||
+                    (defaultLedger == CaltaNiaUtility.LANRERIADefaultLedger.Purchase && GSTType == CaltaNiaUtility.PurchaseGSTType.Import.GetHashCode()))
                 {
-                    if (defaultLedger == CaltaNiaUtility.FCADefaultLedger.Sales)
-                        return InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.FCADefaultLedger.ExportLedgerForGST];
+                    if (defaultLedger == CaltaNiaUtility.LANRERIADefaultLedger.Sales)
+                        return InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.LANRERIADefaultLedger.ExportLedgerForGST];
                     else
-                        return InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.FCADefaultLedger.ImportLedgerForGST];
+                        return InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[CaltaNiaUtility.LANRERIADefaultLedger.ImportLedgerForGST];
 
                 }
             }
@@ -949,104 +949,104 @@ namespace NorlaRex
 
             switch (postingBasedOn)
             {
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.CompanyWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.CompanyWise:
                     return InfoCluster.CompanyDivisionSetup.General.DefaultAccounts[defaultLedger];
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.BranchWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.BranchWise:
                     if (BranchID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(Guid.Empty, BranchID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.DivisionWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.DivisionWise:
                     if (DivisionID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(Guid.Empty, DivisionID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.TaxCode:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.TaxCode:
                     if (TaxCodeID == Guid.Empty)
                         return null;
 
                     return GetPostingLedger(Guid.Empty, TaxCodeID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.WarehouseWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.WarehouseWise:
                     if (WarehouseID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(Guid.Empty, WarehouseID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.CityWise:
-                    Guid StateID = CaltaNiaUtility.FCAConvert.ToGuid(CaltaNiaUtility.FCAApplicationMethod.GetColumnValue(InfoCluster.BranchGodownProperty, "ID", BranchID.ToString(), "StateID", ""));
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.CityWise:
+                    Guid StateID = CaltaNiaUtility.LANRERIAConvert.ToGuid(CaltaNiaUtility.LANRERIAApplicationMethod.GetColumnValue(InfoCluster.BranchGodownProperty, "ID", BranchID.ToString(), "StateID", ""));
                     if (StateID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(Guid.Empty, StateID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.BranchItemWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.BranchItemWise:
                     if (BranchID == Guid.Empty || ItemID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(ItemID, BranchID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.DivisionItemWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.DivisionItemWise:
                     if (DivisionID == Guid.Empty || ItemID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(ItemID, DivisionID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.WarehouseItemWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.WarehouseItemWise:
                     if (WarehouseID == Guid.Empty || ItemID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(ItemID, WarehouseID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.ItemWise:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.ItemWise:
                     if (ItemID == Guid.Empty)
                         return null;
                     else
                         return GetPostingLedger(ItemID, (Guid.Empty), defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.ItemSalesMaster:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.ItemSalesMaster:
                     if (ItemID == Guid.Empty || itemdr == null)
                         return null;
 
-                    CaltaNiaUtility.FCALedger salesledger = new CaltaNiaUtility.FCALedger();
+                    CaltaNiaUtility.LANRERIALedger salesledger = new CaltaNiaUtility.LANRERIALedger();
 
-                    salesledger.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(itemdr["SalesGLID"]),
-                        CaltaNiaUtility.FCAConvert.ToString(itemdr["SalesGLName"]));
+                    salesledger.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(itemdr["SalesGLID"]),
+                        CaltaNiaUtility.LANRERIAConvert.ToString(itemdr["SalesGLName"]));
 
                     salesledger.Party_SubLedger.SetValue(
-                        CaltaNiaUtility.FCAConvert.ToString(itemdr["SalesSLID"]),
-                        CaltaNiaUtility.FCAConvert.ToString(itemdr["SalesSLName"]));
+                        CaltaNiaUtility.LANRERIAConvert.ToString(itemdr["SalesSLID"]),
+                        CaltaNiaUtility.LANRERIAConvert.ToString(itemdr["SalesSLName"]));
 
                     return salesledger;
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.ItemGroup:
-                    if (ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.ItemGroup:
+                    if (ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
                         return null;
                     else
-                        return GetPostingLedger(CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]), (Guid.Empty), defaultLedger, IsReturnCase);
+                        return GetPostingLedger(CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]), (Guid.Empty), defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.ItemGroupWarehouseWise:
-                    if (WarehouseID == Guid.Empty || ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.ItemGroupWarehouseWise:
+                    if (WarehouseID == Guid.Empty || ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
                         return null;
                     else
-                        return GetPostingLedger(CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]), WarehouseID, defaultLedger, IsReturnCase);
+                        return GetPostingLedger(CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]), WarehouseID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.ItemGroupBranchWise:
-                    if (BranchID == Guid.Empty || ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.ItemGroupBranchWise:
+                    if (BranchID == Guid.Empty || ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
                         return null;
                     else
-                        return GetPostingLedger(CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]), BranchID, defaultLedger, IsReturnCase);
+                        return GetPostingLedger(CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]), BranchID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.ItemGroupDivisionWise:
-                    if (DivisionID == Guid.Empty || ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.ItemGroupDivisionWise:
+                    if (DivisionID == Guid.Empty || ItemID == Guid.Empty || itemdr == null || CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]) == Guid.Empty)
                         return null;
                     else
-                        return GetPostingLedger(CaltaNiaUtility.FCAConvert.ToGuid(itemdr["GroupID"]), DivisionID, defaultLedger, IsReturnCase);
+                        return GetPostingLedger(CaltaNiaUtility.LANRERIAConvert.ToGuid(itemdr["GroupID"]), DivisionID, defaultLedger, IsReturnCase);
 
-                case CaltaNiaUtility.FCALedgerMappingBasedOn.None:
+                case CaltaNiaUtility.LANRERIALedgerMappingBasedOn.None:
                     return null;
 
                 default:
@@ -1060,9 +1060,9 @@ namespace NorlaRex
         /// </summary>
         /// <param name="entryType">EntryType</param>
         /// <returns>True or False</returns>
-        public bool IsReturnCase(CaltaNiaUtility.FCAMenuMaster entryType)
+        public bool IsReturnCase(CaltaNiaUtility.LANRERIAMenuMaster entryType)
         {
-            if (entryType == CaltaNiaUtility.FCAMenuMaster.PurchaseReturn || entryType == CaltaNiaUtility.FCAMenuMaster.SalesReturnCreditNote)
+            if (entryType == CaltaNiaUtility.LANRERIAMenuMaster.PurchaseReturn || entryType == CaltaNiaUtility.LANRERIAMenuMaster.SalesReturnCreditNote)
             {
                 return true;
             }
@@ -1081,10 +1081,10 @@ namespace NorlaRex
         /// <param name="GSTType">GST TYpe</param>
         /// <param name="serviceInOutType">ServiceInOutType</param>
         /// <returns>FCALedger</returns>
-        public CaltaNiaUtility.FCALedger GetDefaultLedger(CaltaNiaUtility.FCAItemTag MenuItemTag, Guid DivisionID, Guid BranchID, Guid WarehouseID, Guid TaxCodeID, Guid ItemID, int GSTType, CaltaNiaUtility.FCAServiceInOutType serviceInOutType)
+        public CaltaNiaUtility.LANRERIALedger GetDefaultLedger(CaltaNiaUtility.LANRERIAItemTag MenuItemTag, Guid DivisionID, Guid BranchID, Guid WarehouseID, Guid TaxCodeID, Guid ItemID, int GSTType, CaltaNiaUtility.LANRERIAServiceInOutType serviceInOutType)
         {
-            CaltaNiaUtility.FCADefaultLedger defaultLedger = GetDefaultLedgerMode(MenuItemTag, serviceInOutType);
-            CaltaNiaUtility.FCALedgerMappingBasedOn postingBasedOn = GetPostingBasedOn(MenuItemTag);
+            CaltaNiaUtility.LANRERIADefaultLedger defaultLedger = GetDefaultLedgerMode(MenuItemTag, serviceInOutType);
+            CaltaNiaUtility.LANRERIALedgerMappingBasedOn postingBasedOn = GetPostingBasedOn(MenuItemTag);
 
             return GetDefaultLedger(postingBasedOn, DivisionID, BranchID, WarehouseID, TaxCodeID, ItemID, GSTType, defaultLedger, IsReturnCase(MenuItemTag.MenuButtonType));
         }
@@ -1095,51 +1095,51 @@ namespace NorlaRex
         /// <param name="MenuItemTag">Item Tag</param>
         /// <param name="serviceInOutType">Service In-Out-Type</param>
         /// <returns>FCADefaultLedger</returns>
-        public CaltaNiaUtility.FCADefaultLedger GetDefaultLedgerMode(CaltaNiaUtility.FCAItemTag MenuItemTag, CaltaNiaUtility.FCAServiceInOutType serviceInOutType)
+        public CaltaNiaUtility.LANRERIADefaultLedger GetDefaultLedgerMode(CaltaNiaUtility.LANRERIAItemTag MenuItemTag, CaltaNiaUtility.LANRERIAServiceInOutType serviceInOutType)
         {
             switch (MenuItemTag.MenuButtonType)
             {
-                case CaltaNiaUtility.FCAMenuMaster.MemoSales:
-                    return CaltaNiaUtility.FCADefaultLedger.POSSales;
-                case CaltaNiaUtility.FCAMenuMaster.ExportInvoice:
-                    return CaltaNiaUtility.FCADefaultLedger.ExportSales;
-                case CaltaNiaUtility.FCAMenuMaster.ReceiptCreditNote:
-                    return CaltaNiaUtility.FCADefaultLedger.DevenueReceipt;
-                case CaltaNiaUtility.FCAMenuMaster.PaymentDebitNote:
-                    return CaltaNiaUtility.FCADefaultLedger.ExpensesPayment;
-                case CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance:
-                    return CaltaNiaUtility.FCADefaultLedger.LedgerForOpnStock;
-                case CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance_USN:
-                    return CaltaNiaUtility.FCADefaultLedger.LedgerForOpnStockUSN;
-                case CaltaNiaUtility.FCAMenuMaster.DebitNote:
-                    return CaltaNiaUtility.FCADefaultLedger.LedgerForDrCrNotes;
-                case CaltaNiaUtility.FCAMenuMaster.MaterialReceipt:
-                    return CaltaNiaUtility.FCADefaultLedger.CompanyDefineStock;
-                case CaltaNiaUtility.FCAMenuMaster.Service_InWeb:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWeb:
-                    return CaltaNiaUtility.FCADefaultLedger.ServicePurchase;
-                case CaltaNiaUtility.FCAMenuMaster.SpinningPackingList:
-                    if (serviceInOutType == CaltaNiaUtility.FCAServiceInOutType.Rollover || serviceInOutType == CaltaNiaUtility.FCAServiceInOutType.Rollback)
-                        return CaltaNiaUtility.FCADefaultLedger.CompanyDefineStock;
-                    return CaltaNiaUtility.FCADefaultLedger.ServicePurchase;
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWorkWeb:
-                    if (serviceInOutType == CaltaNiaUtility.FCAServiceInOutType.Rollover || serviceInOutType == CaltaNiaUtility.FCAServiceInOutType.Rollback)
-                        return CaltaNiaUtility.FCADefaultLedger.CompanyDefineStock;
-                    return CaltaNiaUtility.FCADefaultLedger.ServiceSales;
-                case CaltaNiaUtility.FCAMenuMaster.ProducationSlip:
-                case CaltaNiaUtility.FCAMenuMaster.ProductionOrder:
-                case CaltaNiaUtility.FCAMenuMaster.CuttingOrder:
-                    return CaltaNiaUtility.FCADefaultLedger.ServicePurchase;
-                case CaltaNiaUtility.FCAMenuMaster.ProductionInvoice:
-                    return CaltaNiaUtility.FCADefaultLedger.ServiceSales;
-                case CaltaNiaUtility.FCAMenuMaster.PackagingSlip:
-                    return CaltaNiaUtility.FCADefaultLedger.Purchase;
+                case CaltaNiaUtility.LANRERIAMenuMaster.MemoSales:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.POSSales;
+                case CaltaNiaUtility.LANRERIAMenuMaster.ExportInvoice:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.ExportSales;
+                case CaltaNiaUtility.LANRERIAMenuMaster.ReceiptCreditNote:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.DevenueReceipt;
+                case CaltaNiaUtility.LANRERIAMenuMaster.PaymentDebitNote:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.ExpensesPayment;
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.LedgerForOpnStock;
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance_USN:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.LedgerForOpnStockUSN;
+                case CaltaNiaUtility.LANRERIAMenuMaster.DebitNote:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.LedgerForDrCrNotes;
+                case CaltaNiaUtility.LANRERIAMenuMaster.MaterialReceipt:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.CompanyDefineStock;
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_InWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWeb:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.ServicePurchase;
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList:
+                    if (serviceInOutType == CaltaNiaUtility.LANRERIAServiceInOutType.Rollover || serviceInOutType == CaltaNiaUtility.LANRERIAServiceInOutType.Rollback)
+                        return CaltaNiaUtility.LANRERIADefaultLedger.CompanyDefineStock;
+                    return CaltaNiaUtility.LANRERIADefaultLedger.ServicePurchase;
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWorkWeb:
+                    if (serviceInOutType == CaltaNiaUtility.LANRERIAServiceInOutType.Rollover || serviceInOutType == CaltaNiaUtility.LANRERIAServiceInOutType.Rollback)
+                        return CaltaNiaUtility.LANRERIADefaultLedger.CompanyDefineStock;
+                    return CaltaNiaUtility.LANRERIADefaultLedger.ServiceSales;
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProducationSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.CuttingOrder:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.ServicePurchase;
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionInvoice:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.ServiceSales;
+                case CaltaNiaUtility.LANRERIAMenuMaster.PackagingSlip:
+                    return CaltaNiaUtility.LANRERIADefaultLedger.Purchase;
 
                 default:
-                    if (MenuItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Purchase)
-                        return CaltaNiaUtility.FCADefaultLedger.Purchase;
+                    if (MenuItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
+                        return CaltaNiaUtility.LANRERIADefaultLedger.Purchase;
                     else
-                        return CaltaNiaUtility.FCADefaultLedger.Sales;
+                        return CaltaNiaUtility.LANRERIADefaultLedger.Sales;
             }
         }
 
@@ -1148,56 +1148,56 @@ namespace NorlaRex
         /// </summary>
         /// <param name="entryType">EntryType</param>
         /// <returns>TaxCodeMapping</returns>
-        public CaltaNiaUtility.FCATaxMappingBasedOn GetTaxCodeMapping(CaltaNiaUtility.FCAMenuMaster entryType)
+        public CaltaNiaUtility.LANRERIATaxMappingBasedOn GetTaxCodeMapping(CaltaNiaUtility.LANRERIAMenuMaster entryType)
         {
             switch (entryType)
             {
-                case CaltaNiaUtility.FCAMenuMaster.SalesOrder:
-                case CaltaNiaUtility.FCAMenuMaster.DeliveryChallan:
-                case CaltaNiaUtility.FCAMenuMaster.SalesInvoiceWholesale:
-                case CaltaNiaUtility.FCAMenuMaster.SalesInvoiceRetail:
-                case CaltaNiaUtility.FCAMenuMaster.SalesOrderEntry:
-                case CaltaNiaUtility.FCAMenuMaster.SalesReturnCreditNote:
-                case CaltaNiaUtility.FCAMenuMaster.SalesBoundary:
-                case CaltaNiaUtility.FCAMenuMaster.ServiceInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.SalesProforma:
-                case CaltaNiaUtility.FCAMenuMaster.DispatchTracker:
-                case CaltaNiaUtility.FCAMenuMaster.Time_IQ_Attendance:
-                case CaltaNiaUtility.FCAMenuMaster.PackingSlip:
-                case CaltaNiaUtility.FCAMenuMaster.Commission:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DeliveryChallan:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesInvoiceWholesale:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesInvoiceRetail:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesOrderEntry:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesReturnCreditNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesBoundary:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ServiceInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SalesProforma:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DispatchTracker:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Time_IQ_Attendance:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PackingSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Commission:
                     return InfoCluster.CompanyDivisionSetup.Taxation.SalesTaxCodeMappingBasedOn;
 
-                case CaltaNiaUtility.FCAMenuMaster.PurchaseOrder:
-                case CaltaNiaUtility.FCAMenuMaster.ImportInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.JobworkInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.PurchaseBill:
-                case CaltaNiaUtility.FCAMenuMaster.TransferIn:
-                case CaltaNiaUtility.FCAMenuMaster.TransferOut:
-                case CaltaNiaUtility.FCAMenuMaster.PurchaseReturn:
-                case CaltaNiaUtility.FCAMenuMaster.ServiceReturnInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.ItemCompositionJW:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningMachineStatus:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PurchaseOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ImportInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PurchaseBill:
+                case CaltaNiaUtility.LANRERIAMenuMaster.TransferIn:
+                case CaltaNiaUtility.LANRERIAMenuMaster.TransferOut:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PurchaseReturn:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ServiceReturnInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemCompositionJW:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningMachineStatus:
                     return InfoCluster.CompanyDivisionSetup.Taxation.PurchaseTaxCodeMappingBasedOn;
 
-                case CaltaNiaUtility.FCAMenuMaster.PanelInward:
-                case CaltaNiaUtility.FCAMenuMaster.DeliveryOrder:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningPackingList:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWeb:
-                case CaltaNiaUtility.FCAMenuMaster.ProducationSlip:
-                case CaltaNiaUtility.FCAMenuMaster.ProductionOrder:
-                case CaltaNiaUtility.FCAMenuMaster.PanelStitchingInward:
-                case CaltaNiaUtility.FCAMenuMaster.CuttingOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PanelInward:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DeliveryOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProducationSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PanelStitchingInward:
+                case CaltaNiaUtility.LANRERIAMenuMaster.CuttingOrder:
                     return InfoCluster.CompanyDivisionSetup.Taxation.ServiceInTaxCodeMappingBasedOn;
 
-                case CaltaNiaUtility.FCAMenuMaster.ConsumptionTracking:
-                case CaltaNiaUtility.FCAMenuMaster.RawPanelWeb:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWorkWeb:
-                case CaltaNiaUtility.FCAMenuMaster.ProductionInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.KanInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ConsumptionTracking:
+                case CaltaNiaUtility.LANRERIAMenuMaster.RawPanelWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWorkWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.KanInvoice:
                     return InfoCluster.CompanyDivisionSetup.Taxation.ServiceOutTaxCodeMappingBasedOn;
 
-                case CaltaNiaUtility.FCAMenuMaster.MemoSales:
-                case CaltaNiaUtility.FCAMenuMaster.POSSalesWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.MemoSales:
+                case CaltaNiaUtility.LANRERIAMenuMaster.POSSalesWeb:
                     return InfoCluster.CompanyDivisionSetup.Taxation.POSSalesTaxCodeMappingBasedOn;
 
                 default:
@@ -1210,34 +1210,34 @@ namespace NorlaRex
         /// </summary>
         /// <param name="MenuItemTag">Item Tag</param>
         /// <returns>PostingBasedOn</returns>
-        public CaltaNiaUtility.FCALedgerMappingBasedOn GetPostingBasedOn(CaltaNiaUtility.FCAItemTag MenuItemTag)
+        public CaltaNiaUtility.LANRERIALedgerMappingBasedOn GetPostingBasedOn(CaltaNiaUtility.LANRERIAItemTag MenuItemTag)
         {
             switch (MenuItemTag.MenuButtonType)
             {
-                case CaltaNiaUtility.FCAMenuMaster.ReceiptCreditNote:
-                case CaltaNiaUtility.FCAMenuMaster.PaymentDebitNote:
-                case CaltaNiaUtility.FCAMenuMaster.DebitNote:
-                case CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance:
-                case CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance_USN:
-                    return CaltaNiaUtility.FCALedgerMappingBasedOn.CompanyWise;
-                case CaltaNiaUtility.FCAMenuMaster.JobworkInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningPackingList:
-                case CaltaNiaUtility.FCAMenuMaster.MaterialIssue:
-                case CaltaNiaUtility.FCAMenuMaster.ConsumptionSlip:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWorkWeb:
-                case CaltaNiaUtility.FCAMenuMaster.ItemCompositionJW:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningMachineStatus:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ReceiptCreditNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PaymentDebitNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DebitNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance_USN:
+                    return CaltaNiaUtility.LANRERIALedgerMappingBasedOn.CompanyWise;
+                case CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList:
+                case CaltaNiaUtility.LANRERIAMenuMaster.MaterialIssue:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ConsumptionSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWorkWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemCompositionJW:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningMachineStatus:
                     return InfoCluster.CompanyDivisionSetup.Inventory.InventoryGLSetting;
-                case CaltaNiaUtility.FCAMenuMaster.ProducationSlip:
-                case CaltaNiaUtility.FCAMenuMaster.ProductionOrder:
-                case CaltaNiaUtility.FCAMenuMaster.CuttingOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProducationSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.CuttingOrder:
                     return InfoCluster.CompanyDivisionSetup.Inventory.ServiceInwardGLSetting;
-                case CaltaNiaUtility.FCAMenuMaster.ProductionInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionInvoice:
                     return InfoCluster.CompanyDivisionSetup.Inventory.ServiceOutwardGLSetting;
-                case CaltaNiaUtility.FCAMenuMaster.PackagingSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PackagingSlip:
                     return InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;
                 default:
-                    if (MenuItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Purchase)
+                    if (MenuItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
                         return InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;
                     else
                         return InfoCluster.CompanyDivisionSetup.Inventory.SalesGLSetting;
@@ -1252,36 +1252,36 @@ namespace NorlaRex
         /// <param name="type">Default Ledger Type</param>
         /// <param name="IsReturnCase">IsReturnCase</param>
         /// <returns>FCALedger</returns>
-        private CaltaNiaUtility.FCALedger GetPostingLedger(Guid itemID, Guid mapMasterID, CaltaNiaUtility.FCADefaultLedger type, bool IsReturnCase)
+        private CaltaNiaUtility.LANRERIALedger GetPostingLedger(Guid itemID, Guid mapMasterID, CaltaNiaUtility.LANRERIADefaultLedger type, bool IsReturnCase)
         {
-            CaltaNiaUtility.FCALedger ledgers = null;
+            CaltaNiaUtility.LANRERIALedger ledgers = null;
 
             DataSet mappingds = null;
 
             switch (type)
             {
-                case CaltaNiaUtility.FCADefaultLedger.Sales:
-                case CaltaNiaUtility.FCADefaultLedger.POSSales:
+                case CaltaNiaUtility.LANRERIADefaultLedger.Sales:
+                case CaltaNiaUtility.LANRERIADefaultLedger.POSSales:
                     mappingds = InfoCluster.SalesGLMapping;
                     break;
-                case CaltaNiaUtility.FCADefaultLedger.Purchase:
+                case CaltaNiaUtility.LANRERIADefaultLedger.Purchase:
                     mappingds = InfoCluster.PurchaseGLMapping;
                     break;
-                case CaltaNiaUtility.FCADefaultLedger.ServicePurchase:
+                case CaltaNiaUtility.LANRERIADefaultLedger.ServicePurchase:
                     mappingds = InfoCluster.ServiceInGLMapping;
                     break;
-                case CaltaNiaUtility.FCADefaultLedger.ServiceSales:
+                case CaltaNiaUtility.LANRERIADefaultLedger.ServiceSales:
                     mappingds = InfoCluster.ServiceOutGLMapping;
                     break;
-                case CaltaNiaUtility.FCADefaultLedger.CompanyDefineStock:
+                case CaltaNiaUtility.LANRERIADefaultLedger.CompanyDefineStock:
                     mappingds = InfoCluster.InventoryGLMapping;
                     break;
-                case CaltaNiaUtility.FCADefaultLedger.COGS:
+                case CaltaNiaUtility.LANRERIADefaultLedger.COGS:
                     mappingds = InfoCluster.COGsGLMapping;
                     break;
             }
 
-            if (CaltaNiaUtility.FCAValidateData.IsNotValidDataSet(mappingds))
+            if (CaltaNiaUtility.LANRERIAValidateData.IsNotValidDataSet(mappingds))
                 return null;
 
             string condition = " ISNULL(MapMasterID,'" + Guid.Empty + "') = '" + mapMasterID + "'";
@@ -1295,17 +1295,17 @@ namespace NorlaRex
 
             DataRow dr = drseatch[0];
 
-            ledgers = new CaltaNiaUtility.FCALedger();
+            ledgers = new CaltaNiaUtility.LANRERIALedger();
 
             if (!IsReturnCase)
             {
-                ledgers.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["GLID"]), CaltaNiaUtility.FCAConvert.ToString(dr["GLName"]));
-                ledgers.Party_SubLedger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["SLID"]), CaltaNiaUtility.FCAConvert.ToString(dr["SLName"]));
+                ledgers.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["GLID"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["GLName"]));
+                ledgers.Party_SubLedger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["SLID"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["SLName"]));
             }
             else
             {
-                ledgers.Ledger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["GLIDRet"]), CaltaNiaUtility.FCAConvert.ToString(dr["GLNameRet"]));
-                ledgers.Party_SubLedger.SetValue(CaltaNiaUtility.FCAConvert.ToString(dr["SLIDRet"]), CaltaNiaUtility.FCAConvert.ToString(dr["SLNameRet"]));
+                ledgers.Ledger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["GLIDRet"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["GLNameRet"]));
+                ledgers.Party_SubLedger.SetValue(CaltaNiaUtility.LANRERIAConvert.ToString(dr["SLIDRet"]), CaltaNiaUtility.LANRERIAConvert.ToString(dr["SLNameRet"]));
             }
 
             return ledgers;
@@ -1316,15 +1316,15 @@ namespace NorlaRex
         /// </summary>
         /// <param name="VType">Voucher Type</param>
         /// <returns>True or False</returns>
-        public bool IsItemwiseTax(CaltaNiaUtility.FCAMenuMaster VType)
+        public bool IsItemwiseTax(CaltaNiaUtility.LANRERIAMenuMaster VType)
         {
-            if (VType == CaltaNiaUtility.FCAMenuMaster.ReceiptCreditNote || VType == CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance ||
-                VType == CaltaNiaUtility.FCAMenuMaster.ContraEntry || VType == CaltaNiaUtility.FCAMenuMaster.PaymentDebitNote ||
-                VType == CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance_USN || VType == CaltaNiaUtility.FCAMenuMaster.JournalEntry)
+            if (VType == CaltaNiaUtility.LANRERIAMenuMaster.ReceiptCreditNote || VType == CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance ||
+                VType == CaltaNiaUtility.LANRERIAMenuMaster.ContraEntry || VType == CaltaNiaUtility.LANRERIAMenuMaster.PaymentDebitNote ||
+                VType == CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance_USN || VType == CaltaNiaUtility.LANRERIAMenuMaster.JournalEntry)
             {
                 return false;
             }
-            return CaltaNiaUtility.FCAConvert.IsTaxcodeItemWise(GetTaxCodeMapping(VType));
+            return CaltaNiaUtility.LANRERIAConvert.IsTaxcodeItemWise(GetTaxCodeMapping(VType));
         }
 
         /// <summary>
@@ -1332,42 +1332,42 @@ namespace NorlaRex
         /// </summary>
         /// <param name="ItemTag">Item Tag</param>
         /// <returns>FCALedgerMappingBasedOn</returns>
-        public CaltaNiaUtility.FCALedgerMappingBasedOn GetPostingGLMapping(CaltaNiaUtility.FCAItemTag ItemTag)
+        public CaltaNiaUtility.LANRERIALedgerMappingBasedOn GetPostingGLMapping(CaltaNiaUtility.LANRERIAItemTag ItemTag)
         {
             switch (ItemTag.MenuButtonType)
             {
-                case CaltaNiaUtility.FCAMenuMaster.DeliveryChallan:
-                case CaltaNiaUtility.FCAMenuMaster.JobworkInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningPackingList:
-                case CaltaNiaUtility.FCAMenuMaster.MaterialIssue:
-                case CaltaNiaUtility.FCAMenuMaster.ConsumptionSlip:
-                case CaltaNiaUtility.FCAMenuMaster.Production:
-                case CaltaNiaUtility.FCAMenuMaster.StockReconciliation:
-                case CaltaNiaUtility.FCAMenuMaster.ConsumptionTrackingWeb:
-                case CaltaNiaUtility.FCAMenuMaster.CompositionItemCreation:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWorkWeb:
-                case CaltaNiaUtility.FCAMenuMaster.BinTransfer:
-                case CaltaNiaUtility.FCAMenuMaster.ItemCompositionJW:
-                case CaltaNiaUtility.FCAMenuMaster.PackingSlip:
-                case CaltaNiaUtility.FCAMenuMaster.Commission:
-                case CaltaNiaUtility.FCAMenuMaster.SpinningMachineStatus:
-                case CaltaNiaUtility.FCAMenuMaster.DirectEntry:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DeliveryChallan:
+                case CaltaNiaUtility.LANRERIAMenuMaster.JobworkInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList:
+                case CaltaNiaUtility.LANRERIAMenuMaster.MaterialIssue:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ConsumptionSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Production:
+                case CaltaNiaUtility.LANRERIAMenuMaster.StockReconciliation:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ConsumptionTrackingWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.CompositionItemCreation:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWorkWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.BinTransfer:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemCompositionJW:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PackingSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Commission:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningMachineStatus:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DirectEntry:
                     return InfoCluster.CompanyDivisionSetup.Inventory.InventoryGLSetting;
 
-                case CaltaNiaUtility.FCAMenuMaster.ProducationSlip:
-                case CaltaNiaUtility.FCAMenuMaster.CuttingOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProducationSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.CuttingOrder:
                     return InfoCluster.CompanyDivisionSetup.Inventory.ServiceInwardGLSetting;
 
-                case CaltaNiaUtility.FCAMenuMaster.ProductionInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionInvoice:
                     return InfoCluster.CompanyDivisionSetup.Inventory.ServiceOutwardGLSetting;
 
                 default:
-                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Sale)
+                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sale)
                         return InfoCluster.CompanyDivisionSetup.Inventory.SalesGLSetting;
-                    else if (ItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Purchase)
+                    else if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
                         return InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;
                     else
-                        return CaltaNiaUtility.FCALedgerMappingBasedOn.CompanyWise;
+                        return CaltaNiaUtility.LANRERIALedgerMappingBasedOn.CompanyWise;
             }
         }
 
@@ -1377,7 +1377,7 @@ namespace NorlaRex
         /// <returns>True or False</returns>
         public bool IsItemWiseInventoryGL()
         {
-            return CaltaNiaUtility.FCAConvert.IsItemWiseGLMapping(InfoCluster.CompanyDivisionSetup.Inventory.InventoryGLSetting);
+            return CaltaNiaUtility.LANRERIAConvert.IsItemWiseGLMapping(InfoCluster.CompanyDivisionSetup.Inventory.InventoryGLSetting);
         }
 
         /// <summary>
@@ -1386,7 +1386,7 @@ namespace NorlaRex
         /// <returns>True or False</returns>
         public bool IsItemWiseCOGsGL()
         {
-            return CaltaNiaUtility.FCAConvert.IsItemWiseGLMapping(InfoCluster.CompanyDivisionSetup.Inventory.COGsGLSetting);
+            return CaltaNiaUtility.LANRERIAConvert.IsItemWiseGLMapping(InfoCluster.CompanyDivisionSetup.Inventory.COGsGLSetting);
         }
         
         /// <summary>
@@ -1394,69 +1394,69 @@ namespace NorlaRex
         /// </summary>
         /// <param name="ItemTag">Item Tag</param>
         /// <returns>True or False</returns>
-        public bool IsItemWisePostingGL(CaltaNiaUtility.FCAItemTag ItemTag)
+        public bool IsItemWisePostingGL(CaltaNiaUtility.LANRERIAItemTag ItemTag)
         {
-            CaltaNiaUtility.FCALedgerMappingBasedOn PostingGLMapping = CaltaNiaUtility.FCALedgerMappingBasedOn.CompanyWise;
+            CaltaNiaUtility.LANRERIALedgerMappingBasedOn PostingGLMapping = CaltaNiaUtility.LANRERIALedgerMappingBasedOn.CompanyWise;
 
             switch (ItemTag.MenuButtonType)
             {
-                case CaltaNiaUtility.FCAMenuMaster.ContraEntry:
-                case CaltaNiaUtility.FCAMenuMaster.ExportInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.ReceiptCreditNote:
-                case CaltaNiaUtility.FCAMenuMaster.PaymentDebitNote:
-                case CaltaNiaUtility.FCAMenuMaster.JournalEntry:
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWeb:
-                case CaltaNiaUtility.FCAMenuMaster.DebitNote:
-                case CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance:
-                case CaltaNiaUtility.FCAMenuMaster.ItemOpeningBalance_USN:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ContraEntry:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ExportInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ReceiptCreditNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PaymentDebitNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.JournalEntry:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.DebitNote:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ItemOpeningBalance_USN:
                     return false;
 
-                case CaltaNiaUtility.FCAMenuMaster.JobworkChallan:
-                    if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.FCAYesNo.Yes)
+                case CaltaNiaUtility.LANRERIAMenuMaster.JobworkChallan:
+                    if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.LANRERIAYesNo.Yes)
                         return false;
                     PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;
                     break;
-                case CaltaNiaUtility.FCAMenuMaster.Service_InWeb:
-                    if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.FCAYesNo.Yes)
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_InWeb:
+                    if (InfoCluster.CompanyDivisionSetup.Inventory.IntegrateInventoryWithFinance == CaltaNiaUtility.LANRERIAYesNo.Yes)
                         return false;
                     PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.ServiceInwardGLSetting;
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.SpinningPackingList:
+                case CaltaNiaUtility.LANRERIAMenuMaster.SpinningPackingList:
                     PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.ServiceInwardGLSetting;
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.ProducationSlip:
-                case CaltaNiaUtility.FCAMenuMaster.ProductionOrder:
-                case CaltaNiaUtility.FCAMenuMaster.CuttingOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProducationSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionOrder:
+                case CaltaNiaUtility.LANRERIAMenuMaster.CuttingOrder:
                     PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.ServiceInwardGLSetting;
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.Service_OutWorkWeb:
+                case CaltaNiaUtility.LANRERIAMenuMaster.Service_OutWorkWeb:
                     PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.ServiceOutwardGLSetting;
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.ProductionInvoice:
-                case CaltaNiaUtility.FCAMenuMaster.KanInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.ProductionInvoice:
+                case CaltaNiaUtility.LANRERIAMenuMaster.KanInvoice:
                     PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.ServiceOutwardGLSetting;
                     break;
 
-                case CaltaNiaUtility.FCAMenuMaster.PackagingSlip:
+                case CaltaNiaUtility.LANRERIAMenuMaster.PackagingSlip:
                     PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;
                     break;
 
                 default:
-                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Sale || ItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Purchase)
+                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sale || ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
                     {
-                        if (ItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Sale)
+                        if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sale)
                             PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.SalesGLSetting;
-                        else if (ItemTag.SaleOrPurchase == CaltaNiaUtility.FCASalePurchaseType.Purchase)
+                        else if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
                             PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;
                     }
                     break;
             }
 
-            return CaltaNiaUtility.FCAConvert.IsItemWiseGLMapping(PostingGLMapping);
+            return CaltaNiaUtility.LANRERIAConvert.IsItemWiseGLMapping(PostingGLMapping);
         }
 
     }

@@ -873,6 +873,21 @@ namespace NorlaRex
         public LANRERIACompanyDivisionSetup.InventoryInfo Inventory = new LANRERIACompanyDivisionSetup.InventoryInfo();
         public LANRERIACompanyDivisionSetup.RealEstateInfo RealEstate = new LANRERIACompanyDivisionSetup.RealEstateInfo();
         public LANRERIACompanyDivisionSetup.GarmentInfo Garment = new LANRERIACompanyDivisionSetup.GarmentInfo();
+        /// <summary>
+        /// The connection settings of the AlignBooks integration of the division.
+        /// </summary>
+        public class LANRERIAAlignBooksIntegration
+        {
+            public string BaseURL;
+            public string APIKey;
+            public string UserName;
+            public string Password;
+            public string EnterpriseID;
+            public string CompanyID;
+            public string UserID;
+            public string CutOffDate;
+            public LANRERIAAlignBookItemLevel ItemLevel;
+        }
         public FCANCompanyDivisionSetup.LANRERIAAlignBooksIntegration AlignBooksIntegration = new FCANCompanyDivisionSetup.LANRERIAAlignBooksIntegration();
         public LANRERIACompanyDivisionSetup.GeneralInfo General = new LANRERIACompanyDivisionSetup.GeneralInfo();
 

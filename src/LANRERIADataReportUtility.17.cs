@@ -80,7 +80,7 @@ namespace NorlaRex
                 string[] paramArray = null;
                 // Returns and voucher types excluded for valuation are dropped, as are godowns
                 // flagged SkipForValuation; a null SkipForValuation counts as not skipped.
-                string strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Report, FCADBQueries.LANRERIAGetQuerySubType.ItemPurchasePOSComboRates, ref paramArray, strCriteria1 + " And RITag =0 And Vtype not in ("+LANRERIAStaticDataAccessFunctions.GetExcludeVTypeForValuation(m_InfoCluster)+")  And ISNULL(MstGodown.SkipForValuation,0) = 0 ", LANRERIAStaticDataAccessFunctions.GetExtraCostCrit(m_InfoCluster));
+                string strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Report, FCADBQueries.LANRERIAGetQuerySubType.ItemPurchasePOSComboRates, ref paramArray, strCriteria1 + " And RITag =0 And Vtype not in ("+GetExcludeVTypeForValuation(m_InfoCluster)+")  And ISNULL(MstGodown.SkipForValuation,0) = 0 ", LANRERIAStaticDataAccessFunctions.GetExtraCostCrit(m_InfoCluster));
                 dsItemRatesFromStock = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, strInSearchValues1.ToArray());
                 // This branch sits inside a block that already rejects
                 // MovingInwardOutwardWeightedAverage, so the purchase-bill-only query below never

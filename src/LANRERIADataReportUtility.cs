@@ -3,10 +3,8 @@ using System.Data;
 using System.Linq;
 namespace NorlaRex
 {
-    public class LANRERIADataReportUtility
+    public partial class LANRERIADataReportUtility
     {
-        static IFCAUtilityDataAccess m_iUtilityDataAccess;
-        static LANRERIAInfoCluster m_InfoCluster;
         /// <summary>
         /// Picks the two lookup sources for a mapping register. Each source is a parenthesised
         /// "Select ID, Name" subquery, so callers can use it directly as a derived table and join

@@ -101,6 +101,8 @@ namespace CaltaNiaUtility
             Others = 83,
             DataBaseExists = 84,
             PermittedCompany = 85,
+            CurrencyConversionRate = 86,
+            CurrencyID = 87,
         }
 
         public enum LANRERIAGetQueryType

@@ -42,7 +42,7 @@ namespace CaltaNiaUtility
             return (int)Math.Truncate(ToDouble(value));
         }
 
-        public static double ToDouble(object value)
+        public static double ToDouble(this object value)
         {
             if (IsEmpty(value))
                 return 0;
@@ -73,7 +73,7 @@ namespace CaltaNiaUtility
             return text.Equals("yes", StringComparison.OrdinalIgnoreCase) || ToDouble(text) != 0;
         }
 
-        public static Guid ToGuid(object value)
+        public static Guid ToGuid(this object value)
         {
             if (IsEmpty(value))
                 return Guid.Empty;
@@ -142,6 +142,69 @@ namespace CaltaNiaUtility
                 default:
                     return menuMaster;
             }
+        }
+
+        /// <summary>Rounds half away from zero, as amounts are rounded on documents.</summary>
+        public static double ToLANRERIARound(this double value, int digits = 2)
+        {
+            return Math.Round(value, digits, MidpointRounding.AwayFromZero);
+        }
+
+        public static double ToFCARound(double value, int digits)
+        {
+            return ToLANRERIARound(value, digits);
+        }
+
+        /// <summary>An amount written with the currency's decimals and symbol.</summary>
+        public static string ToCurrencyFormat(string amount, LANRERIACurrencyNumberInfo currencyNumberInfo, Guid currencyID)
+        {
+            return currencyNumberInfo.GetFormatedCurrency(ToDouble(amount), currencyID, true, false, false, true);
+        }
+
+        /// <summary>Drops the report tokens that no filter replaced and names the company database.</summary>
+        public static string RemoveFCAParams(string query, string companyDBName)
+        {
+            query = System.Text.RegularExpressions.Regex.Replace(query, @"\b(FCA|LANRERIA)_REPORT_PARAM\d*\b", string.Empty);
+            return query.Replace("LANRERIA_REPORT_COMPANYNAME", companyDBName).Replace("FCA_REPORT_COMPANYNAME", companyDBName);
+        }
+
+        public static string ByteArrayToString(byte[] bytes)
+        {
+            return bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(bytes);
+        }
+
+        /// <summary>Item-wise mappings read the ledger from the item (or its group) master.</summary>
+        public static bool IsItemWiseGLMapping(LANRERIALedgerMappingBasedOn mappingBasedOn)
+        {
+            return mappingBasedOn.ToString().Contains("Item");
+        }
+
+        public static bool IsTaxcodeItemWise(LANRERIATaxMappingBasedOn mappingBasedOn)
+        {
+            return mappingBasedOn.ToString().Contains("Item");
+        }
+
+        /// <summary>The document whose rates a document takes; a document takes its own by default.</summary>
+        public static LANRERIAMenuMaster GetRateType(LANRERIAMenuMaster menuMaster)
+        {
+            return GetParentDocumentOfAmendmendMode(menuMaster);
+        }
+
+        /// <summary>Which billing setup (charges) a document uses.</summary>
+        public static LANRERIABillSetupDocumentType GetBillingSetupDocumentType(LANRERIAMenuMaster menuMaster)
+        {
+            string name = GetParentDocumentOfAmendmendMode(menuMaster).ToString().ToUpperInvariant();
+            if (name.StartsWith("POS"))
+                return LANRERIABillSetupDocumentType.POSSales;
+            if (name.Contains("SERVICE_IN") || name.Contains("SERVICEIN"))
+                return LANRERIABillSetupDocumentType.ServiceIn;
+            if (name.Contains("SERVICE_OUT") || name.Contains("SERVICEOUT") || name.Contains("SERVICEDISPATCH"))
+                return LANRERIABillSetupDocumentType.ServiceOut;
+            if (name.Contains("PURCHASE") || name.Contains("RECEIPTCHALLAN") || name.Contains("RECEIPTINVOICE") || name.Contains("IMPORT"))
+                return LANRERIABillSetupDocumentType.Purchase;
+            if (name.Contains("SALE") || name.Contains("INVOICE") || name.Contains("DELIVERY") || name.Contains("CHALLAN"))
+                return LANRERIABillSetupDocumentType.Sales;
+            return LANRERIABillSetupDocumentType.Normal;
         }
 
         public static string DataTableToJSon(DataTable dataTable)

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+namespace CaltaNiaUtility
+{
+    /// <summary>
+    /// Query texts of the library's own queries, by query type and subtype. Values travel as
+    /// parameters: an IN list is a numbered placeholder whose value is passed separately.
+    /// </summary>
+    public static partial class FCADBQueries
+    {
+        /// <summary>
+        /// The IN-list text for the comma-separated values of placeholder index: the values
+        /// themselves go to the data access as search parameter index.
+        /// </summary>
+        public static string CommaSeperatedIDs(string values, int index)
+        {
+            return "Select Value From STRING_SPLIT(@InSearchParam" + index + ", ',')";
+        }
+
+        static readonly Dictionary<LANRERIAGetQuerySubType, string> Queries = new Dictionary<LANRERIAGetQuerySubType, string>();
+
+        /// <summary>
+        /// The query of a subtype with its parts (criteria and clauses the caller built) put in
+        /// place; a subtype without a text of its own runs the text it is handed.
+        /// </summary>
+        public static string GetQuery(LANRERIAGetQueryType queryType, LANRERIAGetQuerySubType querySubType, ref string[] searchParameters, params object[] parts)
+        {
+            string query;
+            if (!Queries.TryGetValue(querySubType, out query))
+                return parts != null && parts.Length > 0 ? LANRERIAConvert.ToString(parts[0]) : string.Empty;
+            return string.Format(query, parts ?? new object[0]);
+        }
+    }
+}
