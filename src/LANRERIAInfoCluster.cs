@@ -59,6 +59,7 @@ namespace NorlaRex
             // The company database name is overwritten on every call, even when the cluster is
             // reused, and StringConversion reads it.
             partiallyFilledInfoCluster.CompanyDBName = strCompanyDBName;
+            partiallyFilledInfoCluster.DivisionInfo.LoginDivisionID = divisionID;
 
             // Company info has to load first. The lazy CurrencyInfo and ItemUnitInfo getters used
             // further down build their queries from CompanyInfo.Basic.DBName.

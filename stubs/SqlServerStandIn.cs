@@ -2,6 +2,16 @@
 // not SQL Server and runs no SQL: it answers from the tables it is loaded with (a DataSet XML
 // file or tables added in code), keeps what it is given and records every call, so that the
 // library's jobs can run where no SQL Server is.
+//
+// - A query type answers with copies of the table named after its subtype (then _1, _2 …), or
+//   of the table that the optional StandInRoute table (Subtype, Table) names for it.
+// - A criterion handed in as text ("And …" or "Where …") narrows the rows when it reads as a
+//   DataTable filter; one that does not (Exists, sub-queries) leaves them all.
+// - A statement handed in as text, or passed as SQL, answers with the table after its first
+//   top-level FROM, narrowed by its top-level WHERE in the same way (an empty table when it
+//   holds no such table, as a query that finds nothing answers).
+// - SetData keeps its values as a row of the subtype's (or routed) table; a statement handed to
+//   it is recorded only.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,7 +33,7 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
         return standIn;
     }
 
-    /// <summary>Adds a table with the given columns and rows, and returns it.</summary>
+    /// <summary>Adds a table with the given columns and rows (or rows to it), and returns it.</summary>
     public DataTable AddTable(string name, string[] columns, params object[][] rows)
     {
         DataTable table = Tables.Tables.Contains(name) ? Tables.Tables[name] : Tables.Tables.Add(name);
@@ -34,31 +44,98 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
         return table;
     }
 
+    string TableOf(string subType)
+    {
+        if (Tables.Tables.Contains("StandInRoute"))
+            foreach (DataRow route in Tables.Tables["StandInRoute"].Rows)
+                if (route["Subtype"].ToString() == subType)
+                    return route["Table"].ToString();
+        return subType;
+    }
+
     public DataSet GetData(FCADBQueries.LANRERIAGetQueryType queryType, FCADBQueries.LANRERIAGetQuerySubType querySubType, string strDBName, params object[] objParameters)
     {
         Calls.Add(string.Format("GetData {0}/{1} on {2} ({3})", queryType, querySubType, strDBName, Show(objParameters)));
+        string statement = objParameters != null && objParameters.Length > 0 ? objParameters[0] as string : null;
+        if (statement != null && Regex.IsMatch(statement, @"^\s*(Select|With)\b", RegexOptions.IgnoreCase))
+            return Answer(statement);
         DataSet result = new DataSet();
-        string name = querySubType.ToString();
+        string name = TableOf(querySubType.ToString());
         for (int i = 0; Tables.Tables.Contains(i == 0 ? name : name + "_" + i); i++)
-            result.Tables.Add(Tables.Tables[i == 0 ? name : name + "_" + i].Copy());
+        {
+            DataTable table = Tables.Tables[i == 0 ? name : name + "_" + i];
+            foreach (string criterion in (objParameters ?? new object[0]).OfType<string>().Where(p => Regex.IsMatch(p, @"^\s*(And|Where)\s", RegexOptions.IgnoreCase)))
+                table = Narrow(table, Regex.Replace(criterion, @"^\s*(And|Where)\s", "", RegexOptions.IgnoreCase));
+            result.Tables.Add(table.Copy());
+        }
         return result;
     }
 
     public DataSet GetData(string strQuery, string strDBName, string[] inSearchParams)
     {
         Calls.Add(string.Format("GetData SQL on {0}: {1} ({2})", strDBName, strQuery, Show(inSearchParams)));
+        return Answer(strQuery ?? string.Empty);
+    }
+
+    /// <summary>The table after the statement's first top-level FROM, narrowed by its top-level WHERE.</summary>
+    DataSet Answer(string statement)
+    {
         DataSet result = new DataSet();
-        Match match = Regex.Match(strQuery ?? string.Empty, @"\bFROM\s+(?:\[?\w+\]?\.\.?)*\[?(\w+)\]?", RegexOptions.IgnoreCase);
-        if (match.Success && Tables.Tables.Contains(match.Groups[1].Value))
-            result.Tables.Add(Tables.Tables[match.Groups[1].Value].Copy());
+        string topLevel = TopLevel(statement);
+        Match from = Regex.Match(topLevel, @"\bFROM\s+(?:\[?\w+\]?\.\.?)*\[?(\w+)\]?", RegexOptions.IgnoreCase);
+        if (!from.Success || !Tables.Tables.Contains(from.Groups[1].Value))
+        {
+            result.Tables.Add(from.Success ? from.Groups[1].Value : "Table");
+            return result;
+        }
+        DataTable table = Tables.Tables[from.Groups[1].Value];
+        Match where = Regex.Match(topLevel, @"\bWHERE\b", RegexOptions.IgnoreCase);
+        if (where.Success)
+        {
+            string criterion = statement.Substring(where.Index + 5);
+            Match end = Regex.Match(TopLevel(criterion), @"\b(GROUP|ORDER)\s+BY\b", RegexOptions.IgnoreCase);
+            table = Narrow(table, end.Success ? criterion.Substring(0, end.Index) : criterion);
+        }
+        result.Tables.Add(table.Copy());
         return result;
+    }
+
+    /// <summary>The statement with what stands inside brackets blanked out, so positions stay.</summary>
+    static string TopLevel(string statement)
+    {
+        char[] text = statement.ToCharArray();
+        int depth = 0;
+        for (int i = 0; i < text.Length; i++)
+        {
+            if (text[i] == '(') depth++;
+            else if (text[i] == ')') depth--;
+            else if (depth > 0) text[i] = ' ';
+        }
+        return new string(text);
+    }
+
+    DataTable Narrow(DataTable table, string criterion)
+    {
+        try
+        {
+            DataTable narrowed = table.Clone();
+            foreach (DataRow row in table.Select(criterion))
+                narrowed.ImportRow(row);
+            return narrowed;
+        }
+        catch (Exception exception) when (exception is EvaluateException || exception is SyntaxErrorException || exception is ArgumentException || exception is FormatException)
+        {
+            return table;
+        }
     }
 
     public int SetData(FCADBQueries.LANRERIASetQueryType QueryType, FCADBQueries.LANRERIASetQuerySubType setQuerySubType, string strDBName, object[] objParameters, byte[][] arrBinaryData = null)
     {
         Calls.Add(string.Format("SetData {0}/{1} on {2} ({3})", QueryType, setQuerySubType, strDBName, Show(objParameters)));
         objParameters = objParameters ?? new object[0];
-        DataTable table = AddTable(setQuerySubType.ToString(), new string[0]);
+        if (objParameters.Length == 1 && objParameters[0] is string && Regex.IsMatch((string)objParameters[0], @"^\s*(Delete|Update|Insert)\b", RegexOptions.IgnoreCase))
+            return 1;
+        DataTable table = AddTable(TableOf(setQuerySubType.ToString()), new string[0]);
         for (int i = table.Columns.Count; i < objParameters.Length; i++)
             table.Columns.Add("Column" + (i + 1), typeof(object));
         table.Rows.Add(objParameters);
