@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Linq;
 using CaltaNiaUtility;
 using NorlaRex;
 
@@ -23,13 +24,13 @@ static partial class Jobs
     /// company, the division setup and the number formats; the application itself fills the
     /// user, the billing setup, the document options and the menu tags.
     /// </summary>
-    public static LANRERIAInfoCluster Cluster(SqlServerStandIn data)
+    public static LANRERIAInfoCluster SessionContext(SqlServerStandIn data, Guid divisionID)
     {
-        LANRERIAInfoCluster cluster = LANRERIAInfoCluster.CreateOrFillInfoCluster(null, CompanyDB, DataDB, CompanyID, DivisionID, UserID, LANRERIAServiceUserType.None, data);
+        LANRERIAInfoCluster cluster = LANRERIAInfoCluster.CreateOrFillInfoCluster(null, CompanyDB, DataDB, CompanyID, divisionID, UserID, LANRERIAServiceUserType.None, data);
         LANRERIAUserInfo user;
         if (LANRERIAUserInfo.CheckUserValidity(CompanyDB, "admin", DateTime.Today, data, out user) == LANRERIAUserLoginErrorType.None)
             cluster.UserInfo = user;
-        cluster.CompanyBillingSetup = FCACompanyBillingSetup.LoadCompanyBillingSetup(DataDB, DivisionID, data) ?? cluster.CompanyBillingSetup;
+        cluster.CompanyBillingSetup = FCACompanyBillingSetup.LoadCompanyBillingSetup(DataDB, divisionID, data) ?? cluster.CompanyBillingSetup;
         FillDocumentOptions(cluster.DocumentSetup, data);
         if (data.Tables.Tables.Contains("MenuTag"))
             foreach (DataRow row in data.Tables.Tables["MenuTag"].Rows)
@@ -58,6 +59,68 @@ static partial class Jobs
             setup.dicDocumentSetupApplicable[document][(LANRERIADocumentSetupType)Enum.Parse(typeof(LANRERIADocumentSetupType), row["Option"].ToString())]
                 = new LANRERIADocumentSetup.DocumentSetupTypeProperty(true, true, row["Default"].ToString()) { Value = row["Value"].ToString() };
         }
+    }
+
+    public static void Division(SqlServerStandIn data, string[] args)
+    {
+        LANRERIAInfoCluster cluster = SessionContext(data, DivisionID);
+        for (int load = 1; load <= 2; load++)
+        {
+            LANRERIACompanyDivisionSetup setup = load == 1 ? cluster.CompanyDivisionSetup
+                : LANRERIACompanyDivisionSetup.GetCompanyDivisionSetup(DataDB, DivisionID, Guid.Empty, data, cluster);
+            Console.WriteLine("load {0}: initialised {1}, branches {2}, base currency {3}, inventory GL {4}, sales GL {5}, purchase GL {6}, lookup {7}",
+                load, setup.Initialized, setup.Basic.BranchCount, setup.Basic.BaseCurrencyID, setup.Inventory.InventoryGLSetting, setup.Inventory.SalesGLSetting,
+                setup.Inventory.PurchaseGLSetting, string.Join(",", setup.Inventory.LookupPriority));
+        }
+        Console.WriteLine("{0} settings written", data.Calls.FindAll(call => call.StartsWith("SetData CommonData/LANRERIA_114")).Count);
+    }
+
+    public static void Cluster(SqlServerStandIn data, string[] args)
+    {
+        LANRERIAInfoCluster cluster = SessionContext(data, DivisionID);
+        int queried = data.Calls.Count;
+        LANRERIAInfoCluster again = LANRERIAInfoCluster.CreateOrFillInfoCluster(cluster, CompanyDB, DataDB, CompanyID, DivisionID, UserID, LANRERIAServiceUserType.None, data);
+        Console.WriteLine("company {0}, division {1}, user {2}; a second fill kept the cluster: {3}, queried again: {4}",
+            again.CompanyInfo.Basic.Name, again.DivisionInfo.LoginDivisionID, again.UserInfo.Basic.Name, ReferenceEquals(again, cluster), data.Calls.Count - queried);
+        foreach (var list in new[] { ("sales GL mappings", cluster.SalesGLMapping), ("purchase GL mappings", cluster.PurchaseGLMapping), ("items", cluster.ItemProperty),
+            ("tax codes", cluster.TaxCode), ("branches and godowns", cluster.BranchGodownProperty), ("sub-parties", cluster.BusinessPartnersSub) })
+            Console.WriteLine("{0}: {1}", list.Item1, list.Item2.Tables.Count == 0 ? 0 : list.Item2.Tables[0].Rows.Count);
+        queried = data.Calls.Count;
+        int items = cluster.ItemProperty.Tables[0].Rows.Count;
+        cluster.ItemPropertyRemoveRow("77777777-7777-7777-7777-777777777772");
+        Console.WriteLine("items cached again without a query: {0}; after removing one: {1}; added back: {2}",
+            data.Calls.Count == queried, cluster.ItemProperty.Tables[0].Rows.Count, cluster.ItemPropertyAddRow("77777777-7777-7777-7777-777777777772")?["Name"]);
+        Console.WriteLine("tag of SalesInvoiceRetail: {0}", cluster.GetTagForObject(LANRERIAMenuMaster.SalesInvoiceRetail)?.SaleOrPurchase.ToString() ?? "none registered");
+    }
+
+    public static void Items(SqlServerStandIn data, string[] args)
+    {
+        LANRERIAInfoCluster cluster = SessionContext(data, DivisionID);
+        Guid shirt = new Guid("77777777-7777-7777-7777-777777777771"), party = new Guid("aaaaaaaa-0000-0000-0000-000000000001");
+        Console.WriteLine("item {0}: {1}, unit {2}, unknown column '{3}', empty ID row {4}", shirt, LANRERIADataSetUtility.GetItemInfo(shirt, "Name", cluster),
+            LANRERIADataSetUtility.GetItemInfo(shirt, cluster)["SalesUnitName"], LANRERIADataSetUtility.GetItemInfo(shirt, "NoSuchColumn", cluster), LANRERIADataSetUtility.GetItemInfo("", cluster) == null ? "null" : "found");
+        DataSet bom = LANRERIADataSetUtility.GetCompositeChildItems(shirt, cluster, data);
+        Console.WriteLine("bill of materials of the shirt: {0} line(s), first {1} x {2}; of the fabric (not composite): {3}", bom.Tables[0].Rows.Count, bom.Tables[0].Rows[0]["ItemID"], bom.Tables[0].Rows[0]["Quantity"],
+            LANRERIADataSetUtility.GetCompositeChildItems(new Guid("77777777-7777-7777-7777-777777777772"), cluster, data) == null ? "null" : "rows");
+        Console.WriteLine("party {0}: credit days {1}, GSTIN {2}, unknown column {3}", LANRERIADataSetUtility.GetPartyInfo(party, cluster, data)["Name"],
+            LANRERIADataSetUtility.GetColumnValueParty(party, "CreditDays", cluster, data), LANRERIADataSetUtility.GetColumnValueParty(party, "GSTIN", cluster, data), LANRERIADataSetUtility.GetColumnValueParty(party, "NoSuchColumn", cluster, data) ?? "null");
+        LANRERIADataSetUtility.UpdateStaticDataRow(party, cluster, data);
+        Console.WriteLine("price category (party based) {0}, discount category (sub-party based) {1}", LANRERIADataSetUtility.GetPriceDiscountCategoryID(party, Guid.Empty, true, cluster, data),
+            LANRERIADataSetUtility.GetPriceDiscountCategoryID(party, new Guid("aaaaaaaa-0000-0000-0000-000000000011"), false, cluster, data));
+        Console.WriteLine("ledger attribute index {0}", LANRERIADataSetUtility.GetLedgerAttributeIndex((LANRERIADocumentBased)0, cluster, data));
+    }
+
+    public static void ItemCache(SqlServerStandIn data, string[] args)
+    {
+        Guid garments = new Guid("33333333-3333-3333-3333-333333333334");
+        LANRERIAInfoCluster first = SessionContext(data, garments);
+        Console.WriteLine("customisation {0}: {1} item(s) from the database", first.CompanyDivisionSetup.Basic.CustomizationFor, first.ItemProperty.Tables[0].Rows.Count);
+        int queried = data.Calls.Count;
+        LANRERIAInfoCluster next = SessionContext(data, garments);
+        int items = next.ItemProperty.Tables[0].Rows.Count;
+        Console.WriteLine("next session: {0} item(s), item query run again: {1}", items, data.Calls.Skip(queried).Any(call => call.Contains("ItemPropertyBrowse")));
+        foreach (string file in System.IO.Directory.GetFiles(LANRERIAResourceUtility.GetPath(LANRERIAPath.StaticFolder), "IP_" + garments + "_*"))
+            Console.WriteLine("cache file " + System.IO.Path.GetFileName(file));
     }
 
     public static void Company(SqlServerStandIn data, string[] args)

@@ -3,10 +3,11 @@
 // file or tables added in code), keeps what it is given and records every call, so that the
 // library's jobs can run where no SQL Server is.
 //
+// - Columns of the XML file whose values are all whole numbers read as numbers, the rest as text.
 // - A query type answers with copies of the table named after its subtype (then _1, _2 …), or
 //   of the table that the optional StandInRoute table (Subtype, Table) names for it.
-// - A criterion handed in as text ("And …" or "Where …") narrows the rows when it reads as a
-//   DataTable filter; one that does not (Exists, sub-queries) leaves them all.
+// - A criterion handed in as text ("And …" or "Where …") narrows the rows by each of its "And"
+//   parts that reads as a DataTable filter; parts that do not (Exists, sub-queries) are passed over.
 // - A statement handed in as text, or passed as SQL, answers with the table after its first
 //   top-level FROM, narrowed by its top-level WHERE in the same way (an empty table when it
 //   holds no such table, as a query that finds nothing answers).
@@ -29,7 +30,21 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
     public static SqlServerStandIn Load(string dataSetXmlFile)
     {
         SqlServerStandIn standIn = new SqlServerStandIn();
-        standIn.Tables.ReadXml(dataSetXmlFile);
+        DataSet text = new DataSet();
+        text.ReadXml(dataSetXmlFile);
+        foreach (DataTable table in text.Tables)
+        {
+            DataTable typed = standIn.Tables.Tables.Add(table.TableName);
+            foreach (DataColumn column in table.Columns)
+            {
+                long number;
+                string[] values = table.Rows.Cast<DataRow>().Select(row => row[column].ToString()).Where(value => value != "").ToArray();
+                bool whole = values.Length > 0 && values.All(value => long.TryParse(value, out number));
+                typed.Columns.Add(column.ColumnName, whole ? typeof(long) : typeof(string));
+            }
+            foreach (DataRow row in table.Rows)
+                typed.Rows.Add(row.ItemArray.Select(value => value is string && (string)value == "" ? DBNull.Value : value).ToArray());
+        }
         return standIn;
     }
 
@@ -114,19 +129,36 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
         return new string(text);
     }
 
+    /// <summary>
+    /// Keeps the rows that meet each top-level "And" part of the criterion that reads as a
+    /// DataTable filter (table qualifiers dropped); parts that do not read so are passed over.
+    /// </summary>
     DataTable Narrow(DataTable table, string criterion)
     {
-        try
+        string topLevel = TopLevel(criterion);
+        List<string> parts = new List<string>();
+        int start = 0;
+        if (!Regex.IsMatch(topLevel, @"\bOr\b", RegexOptions.IgnoreCase))
+            foreach (Match and in Regex.Matches(topLevel, @"\bAnd\b", RegexOptions.IgnoreCase))
+            {
+                parts.Add(criterion.Substring(start, and.Index - start));
+                start = and.Index + and.Length;
+            }
+        parts.Add(criterion.Substring(start));
+        foreach (string part in parts.Where(p => p.Trim().Length > 0))
         {
-            DataTable narrowed = table.Clone();
-            foreach (DataRow row in table.Select(criterion))
-                narrowed.ImportRow(row);
-            return narrowed;
+            try
+            {
+                DataTable narrowed = table.Clone();
+                foreach (DataRow row in table.Select(Regex.Replace(part, @"\b[A-Za-z_]\w*\.(?=[A-Za-z_])", "")))
+                    narrowed.ImportRow(row);
+                table = narrowed;
+            }
+            catch (Exception exception) when (exception is EvaluateException || exception is SyntaxErrorException || exception is ArgumentException || exception is FormatException || exception is InvalidCastException)
+            {
+            }
         }
-        catch (Exception exception) when (exception is EvaluateException || exception is SyntaxErrorException || exception is ArgumentException || exception is FormatException)
-        {
-            return table;
-        }
+        return table;
     }
 
     public int SetData(FCADBQueries.LANRERIASetQueryType QueryType, FCADBQueries.LANRERIASetQuerySubType setQuerySubType, string strDBName, object[] objParameters, byte[][] arrBinaryData = null)

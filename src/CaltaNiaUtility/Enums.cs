@@ -506,9 +506,9 @@ namespace CaltaNiaUtility
 
     public enum LANRERIACustomizationFor
     {
-        RETAILSHOE = 0,
-        RALLETRO = 1,
-        General = 2,
+        RETAILSHOE = 1,
+        RALLETRO = 2,
+        General = 0,
     }
 
     public enum LANRERIADataReportColumnDataType
