@@ -7,25 +7,12 @@ using Xunit;
 
 public class SettingsJobTests
 {
-    static readonly Guid Company = Guid.NewGuid(), User = Guid.NewGuid(), Division = Guid.NewGuid();
-
-    static SqlServerStandIn CompanyData(string dbName = "Data2026", bool exists = true, bool permitted = true)
-    {
-        SqlServerStandIn data = new SqlServerStandIn();
-        data.AddTable("COMPANY_DETAILS_OWN", new[] { "DBName", "CompanyName", "DivisionApplicable", "AccountingPeriodFrom" }, new object[] { dbName, "Norla", "1", "2026-04-01" });
-        foreach (string column in "PrnHeader Alias Address1 Address2 Address3 LCountry CityName CountryName StateName CountryID StateID PIN PhoneNo HomePage Email FaxNo BookPerFrom BookPerTo AccountingPeriodTo PermissionPerFrom PermissionPerTo ReportFrom ReportTo BusiNature CST EcoActCode PANAssessOfficer PANCircle PAN PANWard SerNature SerTaxNo TAN TDSPerson TIN VAT CustomGreenCard CustomLicNo CustomSecBondNo CustomWHLicNo ECC CEComm CEDivision Jurisdiction MftCode CERange CERegNo ESINo EstCode PFNo".Split(' '))
-            data.Tables.Tables["COMPANY_DETAILS_OWN"].Columns.Add(column);
-        if (exists)
-            data.AddTable("DataBaseExists", new[] { "Name" }, new object[] { dbName });
-        if (permitted)
-            data.AddTable("PermittedCompany", new[] { "UserID" }, new object[] { User });
-        return data;
-    }
+    static readonly Guid Company = TestData.Company, User = TestData.User, Division = Guid.NewGuid();
 
     [Fact]
     public void CompanyJobReturnsTheFilledRecord()
     {
-        LANRERIACompanyInfo company = LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, CompanyData());
+        LANRERIACompanyInfo company = LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, TestData.CompanyData());
         Assert.True(company.Initialized);
         Assert.Equal("Data2026", company.Basic.DBName);
         Assert.Equal(LANRERIAYesNo.Yes, company.Basic.DivisionApplicable);
@@ -35,11 +22,11 @@ public class SettingsJobTests
     [Fact]
     public void CompanyChecksGiveNull()
     {
-        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Guid.Empty, User, CompanyData()));
+        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Guid.Empty, User, TestData.CompanyData()));
         Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, new SqlServerStandIn()));
-        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, CompanyData(dbName: " ")));
-        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, CompanyData(exists: false)));
-        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, CompanyData(permitted: false)));
+        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, TestData.CompanyData(dbName: " ")));
+        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, TestData.CompanyData(exists: false)));
+        Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, TestData.CompanyData(permitted: false)));
     }
 
     static SqlServerStandIn UserData(string groupStatus = "1", string status = "1", string weekDays = "1111111", string toTime = "1900-01-01T23:59:59", string validUpto = "2099-12-31")
