@@ -35,7 +35,7 @@ namespace NorlaRex
                 // Select builds a filter on the Type column from the enum's GetHashCode, which for
                 // an enum is its underlying integer, so the stored Type values must match those
                 // enum numbers. The same pattern repeats for each document type below.
-                foreach (DataRow dataRow in objDataSet.Tables[0].Select("Type = " + FCABillSetupDocumentType.SalesDocument.GetHashCode()))
+                foreach (DataRow dataRow in objDataSet.Tables[0].Select("Type = " + FCABillSetupDocumentType.Sales.GetHashCode()))
                 {
                     // CompIndex is cast straight to FCAMiscCharges and used as the key, so two
                     // rows of one document type with the same CompIndex make Dictionary.Add throw.
@@ -43,7 +43,7 @@ namespace NorlaRex
                     objCompBillSetup.Sales.Add((FCAMiscCharges)FCAConvert.ToInt32(dataRow["CompIndex"]), GetBillingSetupRow(dataRow));
                 }
 
-                foreach (DataRow dataRow in objDataSet.Tables[0].Select("Type = " + FCABillSetupDocumentType.PurchaseDocument.GetHashCode()))
+                foreach (DataRow dataRow in objDataSet.Tables[0].Select("Type = " + FCABillSetupDocumentType.Purchase.GetHashCode()))
                 {
                     objCompBillSetup.Purchase.Add((FCAMiscCharges)FCAConvert.ToInt32(dataRow["CompIndex"]), GetBillingSetupRow(dataRow));
                 }
@@ -58,7 +58,7 @@ namespace NorlaRex
                     objCompBillSetup.ServiceOut.Add((FCAMiscCharges)FCAConvert.ToInt32(dataRow["CompIndex"]), GetBillingSetupRow(dataRow));
                 }
 
-                foreach (DataRow dataRow in objDataSet.Tables[0].Select("Type = " + FCABillSetupDocumentType.PosSales.GetHashCode()))
+                foreach (DataRow dataRow in objDataSet.Tables[0].Select("Type = " + FCABillSetupDocumentType.POSSales.GetHashCode()))
                 {
                     objCompBillSetup.POSSales.Add((FCAMiscCharges)FCAConvert.ToInt32(dataRow["CompIndex"]), GetBillingSetupRow(dataRow));
                 }

@@ -712,6 +712,7 @@ namespace NorlaRex
                     break;
 
                 case CaltaNiaUtility.GetBalanceType.Party:
+                case CaltaNiaUtility.GetBalanceType.PartyOS:
                     criteria1 += " And PartyID IN (" + idStr + ")";
                     queryFilter = "PartyID";
 
@@ -739,6 +740,7 @@ namespace NorlaRex
                     break;
 
                 case CaltaNiaUtility.GetBalanceType.SubParty:
+                case CaltaNiaUtility.GetBalanceType.SubPartyOS:
                     criteria1 += " And SubPartyID IN (" + idStr + ")";
                     queryFilter = "SubPartyID";
                     break;
@@ -1273,6 +1275,7 @@ namespace NorlaRex
                 case CaltaNiaUtility.LANRERIADefaultLedger.ServiceSales:
                     mappingds = InfoCluster.ServiceOutGLMapping;
                     break;
+                case CaltaNiaUtility.LANRERIADefaultLedger.Inventory:
                 case CaltaNiaUtility.LANRERIADefaultLedger.CompanyDefineStock:
                     mappingds = InfoCluster.InventoryGLMapping;
                     break;
@@ -1362,7 +1365,7 @@ namespace NorlaRex
                     return InfoCluster.CompanyDivisionSetup.Inventory.ServiceOutwardGLSetting;
 
                 default:
-                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sale)
+                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sales)
                         return InfoCluster.CompanyDivisionSetup.Inventory.SalesGLSetting;
                     else if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
                         return InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;
@@ -1446,9 +1449,9 @@ namespace NorlaRex
                     break;
 
                 default:
-                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sale || ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
+                    if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sales || ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
                     {
-                        if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sale)
+                        if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Sales)
                             PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.SalesGLSetting;
                         else if (ItemTag.SaleOrPurchase == CaltaNiaUtility.LANRERIASalePurchaseType.Purchase)
                             PostingGLMapping = InfoCluster.CompanyDivisionSetup.Inventory.PurchaseGLSetting;

@@ -2576,6 +2576,30 @@ namespace NorlaRex
                 }
             }
 
+            // The default ledgers, of the division when they are kept division-wise, else of the
+            // company: every LANRERIADefaultLedger has an entry, empty when none is stored.
+            foreach (LANRERIADefaultLedger defaultLedger in Enum.GetValues(typeof(LANRERIADefaultLedger)))
+            {
+                companyDivisionSetup.General.DefaultAccounts[defaultLedger] = new LANRERIALedger();
+            }
+            DataSet dsDefaultAccounts = LANRERIAStaticDataAccessFunctions.GetDataSet(objUtilityDataAccess, FCADBQueries.LANRERIAGetQueryType.CommonData, FCADBQueries.LANRERIAGetQuerySubType.DefaultAccounts,
+                                                                    strDataDBName, new object[] { companyDivisionSetup.General.DefaultGLDivisionWise == LANRERIAYesNo.Yes ? selectedDivisionID : Guid.Empty }, false);
+            if (LANRERIAValidateData.IsNotValidDataSet(dsDefaultAccounts) == false)
+            {
+                foreach (DataRow drow in dsDefaultAccounts.Tables[0].Rows)
+                {
+                    LANRERIALedger ledger = new LANRERIALedger();
+                    ledger.Ledger.SetValue(LANRERIAConvert.ToString(drow["GLID"]), LANRERIAConvert.ToString(drow["GLName"]));
+                    ledger.Party_SubLedger.SetValue(LANRERIAConvert.ToString(drow["SLID"]), LANRERIAConvert.ToString(drow["SLName"]));
+                    companyDivisionSetup.General.DefaultAccounts[(LANRERIADefaultLedger)LANRERIAConvert.ToInt32(drow["Type"])] = ledger;
+                }
+            }
+
+            // The server's date decides, among others, whether GST applies.
+            DataSet dsServerDate = LANRERIAStaticDataAccessFunctions.GetDataSet(objUtilityDataAccess, FCADBQueries.LANRERIAGetQueryType.CommonQueries, FCADBQueries.LANRERIAGetQuerySubType.ServerCurrentDate,
+                                                                    strDataDBName, new object[0], true);
+            companyDivisionSetup.General.ServerCurrentDate = dsServerDate == null ? DateTime.Today : LANRERIAConvert.ToDateTime(dsServerDate.Tables[0].Rows[0]["ServerDate"]);
+
             // CustomizationFor is read from the company database's order configuration and
             // overrides the earlier value. Only the first row is used.
             object[] parameters = new object[1] { " And configType = " + LANRERIACompanyConfigType.Order.GetHashCode() + " And DivisionID = '" + selectedDivisionID + "'  And CompanyID = '" + infoCluster.CompanyInfo.Basic.ID + "'" };

@@ -105,13 +105,13 @@ public class SettingsJobTests
         SqlServerStandIn data = new SqlServerStandIn();
         string[] columns = "Type CompIndex Description Component CompAlias ItemWise RoundOff RateDecimal DefRate LeveidOnPer Calculation AddDeduct QtyAmt InclusiveInRate SepLedger UserWiseChange GLID Ledger SLID SubLedger CapitalGoodsGLID CapitalGoodsGLName CapitalGoodsSLID CapitalGoodsSLName".Split(' ');
         DataRowMaker row = (type, index, rate) => new object[] { type, index, "Freight", "", "", 0, 0, 2, rate, 100, "", 0, 1, 1, 1, 0, Guid.Empty, "Freight", "", "", "", "", "", "" };
-        data.AddTable("LoadAllBillingSetup", columns, row((int)LANRERIABillSetupDocumentType.SalesDocument, 1, 2.5), row((int)LANRERIABillSetupDocumentType.PurchaseDocument, 1, 3));
+        data.AddTable("LoadAllBillingSetup", columns, row((int)LANRERIABillSetupDocumentType.Sales, 1, 2.5), row((int)LANRERIABillSetupDocumentType.Purchase, 1, 3));
         FCACompanyBillingSetup billing = FCACompanyBillingSetup.LoadCompanyBillingSetup("DataDB", Division, data);
         Assert.Equal(2.5, billing.Sales[(LANRERIAMiscCharges)1].DefaultRate);
         Assert.True(billing.Sales[(LANRERIAMiscCharges)1].InclusiveInRate);
         Assert.Equal(3, billing.Purchase[(LANRERIAMiscCharges)1].DefaultRate);
 
-        data.AddTable("LoadAllBillingSetup", columns, row((int)LANRERIABillSetupDocumentType.SalesDocument, 1, 4));
+        data.AddTable("LoadAllBillingSetup", columns, row((int)LANRERIABillSetupDocumentType.Sales, 1, 4));
         Assert.Null(FCACompanyBillingSetup.LoadCompanyBillingSetup("DataDB", Division, data));
     }
 

@@ -103,6 +103,8 @@ namespace CaltaNiaUtility
             PermittedCompany = 85,
             CurrencyConversionRate = 86,
             CurrencyID = 87,
+            DefaultAccounts = 88,
+            ServerCurrentDate = 89,
         }
 
         public enum LANRERIAGetQueryType

@@ -194,7 +194,7 @@ namespace CaltaNiaUtility
         public static LANRERIABillSetupDocumentType GetBillingSetupDocumentType(LANRERIAMenuMaster menuMaster)
         {
             string name = GetParentDocumentOfAmendmendMode(menuMaster).ToString().ToUpperInvariant();
-            if (name.StartsWith("POS"))
+            if (name.StartsWith("POS") || name == "MEMOSALES")
                 return LANRERIABillSetupDocumentType.POSSales;
             if (name.Contains("SERVICE_IN") || name.Contains("SERVICEIN"))
                 return LANRERIABillSetupDocumentType.ServiceIn;
