@@ -18,7 +18,7 @@ namespace NorlaRex
             if (reportParameters == null || lstPrintControlProperty == null ||
                 String.IsNullOrWhiteSpace(strDataDBName) || iLANRERIAUtilityDataAccess == null)
                 return null;
-            var objPrintControlProperty = reportParameters.GetParamInfo(LANRERIADataReportParameterNameEnum.txtAssociatePartnerCode);
+            var objPrintControlProperty = reportParameters.GetParamInfo(LANRERIADataReportParameterNameEnum.UserType);
             if (objPrintControlProperty == null)
                 return null;
             LANRERIAServiceUserType userType = (LANRERIAServiceUserType)LANRERIAConvert.ToInt32(objPrintControlProperty.Value);
@@ -143,7 +143,7 @@ namespace NorlaRex
                                     }
 
                                 }
-                                if (!String.IsNullOrWhiteSpace(strWhereClause))
+                                if (queryParameters.Count > querParamCount)
                                     querParamCount++;
                             }
                         }

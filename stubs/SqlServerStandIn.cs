@@ -10,7 +10,10 @@
 //   parts that reads as a DataTable filter; parts that do not (Exists, sub-queries) are passed over.
 // - A statement handed in as text, or passed as SQL, answers with the table after its first
 //   top-level FROM, narrowed by its top-level WHERE in the same way (an empty table when it
-//   holds no such table, as a query that finds nothing answers).
+//   holds no such table, as a query that finds nothing answers). Its IN lists of search
+//   parameters (STRING_SPLIT(@InSearchParamN, ',')) read as the lists passed with it.
+// - LANRERIA_QUERY_FORMATDATE(x) in a criterion reads as the date x written yyyy-MM-dd (as the
+//   sample data writes dates), LANRERIA_QUERY_FORMATUNIQUEID(x) as the text 'x'.
 // - SetData keeps its values as a row of the subtype's (or routed) table; a statement handed to
 //   it is recorded only.
 using System;
@@ -89,7 +92,9 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
     public DataSet GetData(string strQuery, string strDBName, string[] inSearchParams)
     {
         Calls.Add(string.Format("GetData SQL on {0}: {1} ({2})", strDBName, strQuery, Show(inSearchParams)));
-        return Answer(strQuery ?? string.Empty);
+        string statement = Regex.Replace(strQuery ?? string.Empty, @"Select Value From STRING_SPLIT\(@InSearchParam(\d+), ','\)", list =>
+            "'" + string.Join("','", inSearchParams[int.Parse(list.Groups[1].Value)].Split(',').Select(id => id.Trim(' ', '\'').Replace("'", "''"))) + "'");
+        return Answer(statement);
     }
 
     /// <summary>The table after the statement's first top-level FROM, narrowed by its top-level WHERE.</summary>
@@ -147,10 +152,12 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
         parts.Add(criterion.Substring(start));
         foreach (string part in parts.Where(p => p.Trim().Length > 0))
         {
+            string filter = Regex.Replace(part, @"LANRERIA_QUERY_FORMATDATE\(\s*([^)]*?)\s*\)", date => "'" + LANRERIAConvert.ToDateTimeFromString(date.Groups[1].Value).ToString("yyyy-MM-dd") + "'");
+            filter = Regex.Replace(filter, @"LANRERIA_QUERY_FORMATUNIQUEID\(\s*([^)]*?)\s*\)", id => "'" + id.Groups[1].Value.Trim('\'') + "'");
             try
             {
                 DataTable narrowed = table.Clone();
-                foreach (DataRow row in table.Select(Regex.Replace(part, @"\b[A-Za-z_]\w*\.(?=[A-Za-z_])", "")))
+                foreach (DataRow row in table.Select(Regex.Replace(filter, @"\b[A-Za-z_]\w*\.(?=[A-Za-z_])", "")))
                     narrowed.ImportRow(row);
                 table = narrowed;
             }
