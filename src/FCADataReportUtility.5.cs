@@ -231,7 +231,7 @@ namespace NorlaRex
                 index++;
             }
 
-            where += " And VDate <= FCA_QUERY_FORMATDATE(" + asOnDate + ") ";
+            where += " And VDate <= LANRERIA_QUERY_FORMATDATE(" + asOnDate + ") ";
 
             selectQuery = " Select PartyID,TM.Amount as DebitAmount,TM.VDate " +
                            " From EtTransactionMaster TM " +

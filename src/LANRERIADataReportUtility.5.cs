@@ -17,7 +17,7 @@ namespace NorlaRex
         /// </summary>
         private void ModifyDataSet(ref DataSet dsToModify, LANRERIAMenuMaster menuMaster, Guid ReportID, LANRERIADataReportParameters ReportParameters, Dictionary<string, LANRERIAReportColumnConfiguration> dicColumnConfiguration, DataSet dsDataReportObjectWiseReportName, ref int ledgerIndex)
         {
-            Guid guid = LANRERIAConvert.ToGuid(ReportParameters.GetParamValue(LANRERIADataReportParameterNameEnum.ParamReportID));
+            Guid guid = LANRERIAConvert.ToGuid(ReportParameters.GetParamValue(LANRERIADataReportParameterNameEnum.ReportID));
             CustomizeForConsolidatedDivision(ref dsToModify, dicColumnConfiguration, ReportParameters);
             // Looks up the report's row by ID in the report-name table. If no row matches, the
             // pivot step is skipped and the switch still runs.
