@@ -92,8 +92,8 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
     public DataSet GetData(string strQuery, string strDBName, string[] inSearchParams)
     {
         Calls.Add(string.Format("GetData SQL on {0}: {1} ({2})", strDBName, strQuery, Show(inSearchParams)));
-        string statement = Regex.Replace(strQuery ?? string.Empty, @"Select Value From STRING_SPLIT\(@InSearchParam(\d+), ','\)", list =>
-            "'" + string.Join("','", inSearchParams[int.Parse(list.Groups[1].Value)].Split(',').Select(id => id.Trim(' ', '\'').Replace("'", "''"))) + "'");
+        string statement = Regex.Replace(strQuery ?? string.Empty, @"Select Value From STRING_SPLIT\(@InSearchParam(\d+), ','\)", list => inSearchParams == null || int.Parse(list.Groups[1].Value) >= inSearchParams.Length ? list.Value
+            : "'" + string.Join("','", inSearchParams[int.Parse(list.Groups[1].Value)].Split(',').Select(id => id.Trim(' ', '\'').Replace("'", "''"))) + "'");
         return Answer(statement);
     }
 
