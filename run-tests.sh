@@ -11,6 +11,10 @@ mono "$runner" tests/bin/Release/net48/NorlaRex.Tests.dll | tee /tmp/norlarex-te
 status=${PIPESTATUS[0]}
 set -e
 summary=$(grep -E 'Total: [0-9]+' /tmp/norlarex-tests.log | tail -1)
+if [ -z "$summary" ]; then
+    echo "the test runner printed no summary (exit $status)"
+    exit 1
+fi
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
 failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
 errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
