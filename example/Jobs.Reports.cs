@@ -11,9 +11,12 @@ using NorlaRex;
 
 static partial class Jobs
 {
-    static string ReportParameterXml(SqlServerStandIn data)
+    /// <summary>The parameters the screen sends: the row for the menu where the table has a Menu column.</summary>
+    static string ReportParameterXml(SqlServerStandIn data, LANRERIAMenuMaster menu)
     {
-        return data.Tables.Tables["ReportParameterXml"].Rows[0]["Xml"].ToString();
+        DataTable parameters = data.Tables.Tables["ReportParameterXml"];
+        DataRow row = parameters.Columns.Contains("Menu") ? parameters.Select("Menu = '" + menu + "'").First() : parameters.Rows[0];
+        return row["Xml"].ToString();
     }
 
     static LANRERIAMenuMaster Menu(string[] args)
@@ -21,13 +24,16 @@ static partial class Jobs
         return (LANRERIAMenuMaster)Enum.Parse(typeof(LANRERIAMenuMaster), Arg(args, 0, "StockDetail"));
     }
 
+    /// <summary>Runs a report: MENU [REPORT-DATA.xml], the report's own rows added to the data file's.</summary>
     public static void Report(SqlServerStandIn data, string[] args)
     {
+        if (args.Length > 1)
+            data.ReadXml(args[1]);
         LANRERIAInfoCluster cluster = SessionContext(data, DivisionID);
         Trace.Listeners.Add(new ConsoleTraceListener());
         LANRERIADataReportUtility report = new LANRERIADataReportUtility();
         int ledgerIndex = 0;
-        DataSet result = report.GenerateDataSetForDataReport(Menu(args), cluster, ReportParameterXml(data), CompanyDB, DataDB, data, ref ledgerIndex);
+        DataSet result = report.GenerateDataSetForDataReport(Menu(args), cluster, ReportParameterXml(data, Menu(args)), CompanyDB, DataDB, data, ref ledgerIndex);
         Console.WriteLine("heading: {0}\nfilters: {1}\nprint info: {2}", report.GetReportHeading(), report.GetReportDetailString(), report.GetReportPrintExtraInfoString());
         if (result == null)
         {
@@ -44,8 +50,10 @@ static partial class Jobs
     public static void ReportHelpers(SqlServerStandIn data, string[] args)
     {
         LANRERIAMenuMaster menu = Menu(args);
+        if (args.Length > 1)
+            data.ReadXml(args[1]);
         LANRERIAInfoCluster cluster = SessionContext(data, DivisionID);
-        LANRERIADataReportParameters parameters = (LANRERIADataReportParameters)FCAXMLUtility.ReadObjectFromString(typeof(LANRERIADataReportParameters), ReportParameterXml(data));
+        LANRERIADataReportParameters parameters = (LANRERIADataReportParameters)FCAXMLUtility.ReadObjectFromString(typeof(LANRERIADataReportParameters), ReportParameterXml(data, menu));
         Guid reportID = LANRERIAConvert.ToGuid(parameters.GetParamValue(LANRERIADataReportParameterNameEnum.ReportID));
         string query = LANRERIADataReportUtility.CustomizeDataQuery(menu, reportID, data.Tables.Tables["ReportDetail"].Rows[0]["DataQuery"].ToString(), parameters, cluster);
         Console.WriteLine("customised query: " + query);

@@ -33,12 +33,19 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
     public static SqlServerStandIn Load(string dataSetXmlFile)
     {
         SqlServerStandIn standIn = new SqlServerStandIn();
+        standIn.ReadXml(dataSetXmlFile);
+        return standIn;
+    }
+
+    /// <summary>Adds the tables (or the rows, to tables it holds) of a DataSet XML file.</summary>
+    public void ReadXml(string dataSetXmlFile)
+    {
         DataSet text = new DataSet();
         text.ReadXml(dataSetXmlFile);
         foreach (DataTable table in text.Tables)
         {
-            DataTable typed = standIn.Tables.Tables.Add(table.TableName);
-            foreach (DataColumn column in table.Columns)
+            DataTable typed = Tables.Tables.Contains(table.TableName) ? Tables.Tables[table.TableName] : Tables.Tables.Add(table.TableName);
+            foreach (DataColumn column in table.Columns.Cast<DataColumn>().Where(c => !typed.Columns.Contains(c.ColumnName)))
             {
                 long number;
                 string[] values = table.Rows.Cast<DataRow>().Select(row => row[column].ToString()).Where(value => value != "").ToArray();
@@ -46,9 +53,14 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
                 typed.Columns.Add(column.ColumnName, whole ? typeof(long) : typeof(string));
             }
             foreach (DataRow row in table.Rows)
-                typed.Rows.Add(row.ItemArray.Select(value => value is string && (string)value == "" ? DBNull.Value : value).ToArray());
+            {
+                DataRow added = typed.NewRow();
+                foreach (DataColumn column in table.Columns)
+                    if (!(row[column] is string && (string)row[column] == ""))
+                        added[column.ColumnName] = row[column];
+                typed.Rows.Add(added);
+            }
         }
-        return standIn;
     }
 
     /// <summary>Adds a table with the given columns and rows (or rows to it), and returns it.</summary>
