@@ -738,7 +738,7 @@ namespace NorlaRex
                     if (LANRERIAConvert.ToInt32(dr["SubParty"]) == 0)
                     {
                         taxLedger = m_LANRERIADataRetrivals.GetTaxCode(objectType.MenuButtonType,
-                                                CurrentInput.DivisionID, CurrentInput.BranchID, CurrentInput.GodownID, CurrentInput.PartyID, CurrentInput.OnlineStateID, Guid.Empty, Guid.Empty,
+                                                CurrentInput.DivisionID, CurrentInput.BranchID, CurrentInput.GodownID, CurrentInput.PartyID, Guid.Empty, CurrentInput.OnlineStateID, Guid.Empty,
                                                 CurrentInput.VoucherDate, CurrentInput.ExciseType, false);
                         if (taxLedger != null)
                         {

@@ -470,25 +470,21 @@ namespace NorlaRex
                     DataRow[] drMinReOrderLevel = null;
                     if (!LANRERIAValidateData.IsNotValidDataSet(destDataSet))
                     {
-                        // The company-wise level is stored against an empty MapMasterID. The
-                        // branch, division and warehouse modes also need that location to have
-                        // changed. Otherwise no row is selected and the previous levels stay.
+                        // The company-wise level is stored against an empty MapMasterID, the
+                        // others against the line's branch, division or warehouse.
                         if (InfoCluster.CompanyDivisionSetup.Inventory.MinimunReorderLevel == LANRERIAMinimumReOrderLevel.CompanyWise)
                         {
                             drMinReOrderLevel = destDataSet.Tables[0].Select("MapMasterID = '" + Guid.Empty + "'");
                         }
-                        else if (InfoCluster.CompanyDivisionSetup.Inventory.MinimunReorderLevel == LANRERIAMinimumReOrderLevel.BranchWise &&
-                                    PreviousInput.BranchID != CurrentInput.BranchID)
+                        else if (InfoCluster.CompanyDivisionSetup.Inventory.MinimunReorderLevel == LANRERIAMinimumReOrderLevel.BranchWise)
                         {
                             drMinReOrderLevel = destDataSet.Tables[0].Select("MapMasterID = '" + CurrentInput.BranchID + "'");
                         }
-                        else if (InfoCluster.CompanyDivisionSetup.Inventory.MinimunReorderLevel == LANRERIAMinimumReOrderLevel.DivisionWise &&
-                                    PreviousInput.DivisionID != CurrentInput.DivisionID)
+                        else if (InfoCluster.CompanyDivisionSetup.Inventory.MinimunReorderLevel == LANRERIAMinimumReOrderLevel.DivisionWise)
                         {
                             drMinReOrderLevel = destDataSet.Tables[0].Select("MapMasterID = '" + CurrentInput.DivisionID + "'");
                         }
-                        else if (InfoCluster.CompanyDivisionSetup.Inventory.MinimunReorderLevel == LANRERIAMinimumReOrderLevel.WareHouseWise &&
-                                    PreviousInput.WarehouseID != CurrentInput.WarehouseID)
+                        else if (InfoCluster.CompanyDivisionSetup.Inventory.MinimunReorderLevel == LANRERIAMinimumReOrderLevel.WareHouseWise)
                         {
                             drMinReOrderLevel = destDataSet.Tables[0].Select("MapMasterID = '" + CurrentInput.WarehouseID + "'");
                         }
@@ -1356,9 +1352,8 @@ namespace NorlaRex
 
                 if (!LANRERIAValidateData.IsNotValidDataSet(destDataSet))
                 {
-                    // Each row sets Discount1 or Discount2 even when its slab does not match. Only
-                    // the first matching slab stops the loop, so earlier non-matching rows can
-                    // leave their discount in place. Slab bounds are inclusive.
+                    // Only the first slab that the quantity or amount falls in sets Discount1 or
+                    // Discount2. Slab bounds are inclusive.
                     foreach (DataRow drDiscount in destDataSet.Tables[0].Rows)
                     {
                         bool foundData = false;
@@ -1377,7 +1372,8 @@ namespace NorlaRex
                             }
                         }
 
-
+                        if (!foundData)
+                            continue;
                         if (LANRERIAConvert.ToInt32(drDiscount["Component"]) == (int)LANRERIAMiscCharges.Discount1)
                         {
                             ItemDataSet.Discount1 = LANRERIAConvert.ToDouble(drDiscount["Discount"]);

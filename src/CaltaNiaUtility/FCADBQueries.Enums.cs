@@ -105,6 +105,7 @@ namespace CaltaNiaUtility
             CurrencyID = 87,
             DefaultAccounts = 88,
             ServerCurrentDate = 89,
+            ItemValuationRate = 90,
         }
 
         public enum LANRERIAGetQueryType

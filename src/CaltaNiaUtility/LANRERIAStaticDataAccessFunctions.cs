@@ -57,12 +57,16 @@ namespace CaltaNiaUtility
         }
 
         /// <summary>
-        /// The valuation rate of an item: the weighted average of its stock receipts when they are
-        /// handed in, else its rate in the rate master.
+        /// The valuation rate of an item: the weighted average of its stock receipts (handed in, or
+        /// read when nothing is handed in), else its rate in the rate master.
         /// </summary>
         public static double GetItemRateAsPerValuation(NorlaRex.LANRERIAInfoCluster infoCluster, LANRERIAItemRateValuationInput input, IFCAUtilityDataAccess dataAccess)
         {
             string itemFilter = "ItemID = '" + input.ItemID + "'";
+            // A document line hands in no rows: its item's stock receipts are read here.
+            if (input.DsItemRateFromStock == null && input.DsItemRateMasterBased == null)
+                input.DsItemRateFromStock = dataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.Inventory, FCADBQueries.LANRERIAGetQuerySubType.ItemValuationRate, infoCluster.CompanyInfo.Basic.DBName,
+                    input.ItemID, input.SubItemID, input.BranchID, input.EffectiveFrom, input.VoucherID);
             if (!LANRERIAValidateData.IsNotValidDataSet(input.DsItemRateFromStock) && input.DsItemRateFromStock.Tables[0].Columns.Contains("ItemID"))
             {
                 double quantity = 0, amount = 0;
