@@ -1,7 +1,6 @@
 // The document and item processing jobs: a document screen's calls into the processing classes
 // as the user fills a sales invoice header, checks the party and enters item lines.
 using System;
-using System.Linq;
 using CaltaNiaUtility;
 using NorlaRex;
 
@@ -26,7 +25,7 @@ static partial class Jobs
         return document;
     }
 
-    /// <summary>An item line of a sales invoice against an order, for the given item.</summary>
+    /// <summary>An item line of the given document for Mehta Fabrics, with its item entered.</summary>
     static LANRERIAProcessItemData Line(LANRERIAInfoCluster cluster, SqlServerStandIn data, LANRERIAMenuMaster document, Guid item)
     {
         LANRERIAProcessItemData line = new LANRERIAProcessItemData(cluster, data);
@@ -122,7 +121,6 @@ static partial class Jobs
     {
         LANRERIAInfoCluster cluster = SessionContext(data, DivisionID);
         LANRERIAProcessItemData line = Line(cluster, data, LANRERIAMenuMaster.PurchaseOrder, Denim);
-        line.CurrentInput.EffectiveFrom = new DateTime(2016, 6, 15);
         LANRERIAItemData item = line.ItemDataSet;
         Console.WriteLine("purchase order line: changed {0}, unit {1}, stock unit {2}, rate per {3}, tax code {4}, excise BED {5} EDU {6} cess {7} abatement {8} %",
             line.UpdateDataOnItem(), item.DocUnitName, item.InventoryUnitName, item.RatePer, item.TaxCode, item.BED, item.EDU, item.Cess, item.Abatement);
