@@ -520,8 +520,58 @@ namespace NorlaRex
             UpdateDataset(ref dsToModify, dtTemp);
         }
 
+        //Payroll => Loan => Pending Loan Detail
+        /// <summary>
+        /// Puts an opening row in front of the rows of each loan, carrying the loan's OpeningBal
+        /// (the amount still pending when the period starts). Rows must arrive grouped by FLoanID;
+        /// a loan with no pending opening amount gets no row.
+        /// </summary>
         private void InsertOpeningRow_HRPendingLoanDetail(ref DataSet dsToModify)
         {
+            if (FCAValidateData.IsNotValidDataSet(dsToModify))
+                return;
+
+            DataTable dtTemp = dsToModify.Tables[0];
+            Guid loanID = Guid.Empty;
+
+            // After InsertAt(i) the loan's own row moves to i+1 and is visited next; its loan ID is
+            // the current one, so it adds no second opening row.
+            for (int i = 0; i < dtTemp.Rows.Count; i++)
+            {
+                DataRow dr = dtTemp.Rows[i];
+
+                if (FCAConvert.ToGuid(dr["FLoanID"]) == loanID)
+                    continue;
+
+                loanID = FCAConvert.ToGuid(dr["FLoanID"]);
+                double dOPAmount = FCAConvert.ToDouble(dr["OpeningBal"]);
+
+                if (dOPAmount == 0)
+                    continue;
+
+                DataRow drNew = dtTemp.NewRow();
+
+                // The loan's identity is repeated on its opening row.
+                foreach (string column in new string[] { "FEmpID", "EmployeeCodeName", "FLoanID", "LoanNo", "LoanDate" })
+                {
+                    if (dtTemp.Columns.Contains(column))
+                        drNew[column] = dr[column];
+                }
+
+                UpdateColumn(drNew, "VNo", "   Opening");
+                UpdateColumn(drNew, "LANRERIARunningBalance", dOPAmount);
+
+                // A pending amount is a debit on the employee; an amount recovered in excess is a
+                // credit, shown as its absolute value.
+                if (dOPAmount >= 0)
+                    UpdateColumn(drNew, "DebitAmount", dOPAmount);
+                else
+                    UpdateColumn(drNew, "CreditAmount", -dOPAmount);
+
+                dtTemp.Rows.InsertAt(drNew, i);
+            }
+
+            dtTemp.AcceptChanges();
         }
         #endregion
     }

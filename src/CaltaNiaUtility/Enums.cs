@@ -2027,5 +2027,9 @@ namespace CaltaNiaUtility
 
     public enum gcPayProcess
     {
+        DeductionMisc1 = 1, DeductionMisc2, DeductionMisc3, DeductionMisc4, DeductionMisc5, DeductionMisc6, DeductionMisc7, DeductionMisc8, DeductionMisc9, DeductionMisc10,
+        DeductionMisc11, DeductionMisc12, DeductionMisc13, DeductionMisc14, DeductionMisc15, DeductionMisc16, DeductionMisc17, DeductionMisc18, DeductionMisc19, DeductionMisc20,
+        AdditionMisc1 = 101, AdditionMisc2, AdditionMisc3, AdditionMisc4, AdditionMisc5, AdditionMisc6, AdditionMisc7, AdditionMisc8, AdditionMisc9, AdditionMisc10,
+        AdditionMisc11, AdditionMisc12, AdditionMisc13, AdditionMisc14, AdditionMisc15, AdditionMisc16, AdditionMisc17, AdditionMisc18, AdditionMisc19, AdditionMisc20,
     }
 }

@@ -5,7 +5,7 @@ namespace CaltaNiaUtility
         public enum FCADBUtilityQuerySubType
         {
             LEDGER_QUERY = 0,
-            SIZEWISERATE = 1,
+            SIZEWISERATE = (int)LANRERIAGetQuerySubType.SIZEWISERATE,
         }
 
         public enum LANRERIAGetQuerySubType
@@ -105,6 +105,9 @@ namespace CaltaNiaUtility
             CurrencyID = 87,
             DefaultAccounts = 88,
             ServerCurrentDate = 89,
+            // Reached by casting FCADBQueries.commonquery and FCADBUtilityQuerySubType members.
+            Utility_GetEmployeePayroll = 2001,
+            SIZEWISERATE = 2002,
         }
 
         public enum LANRERIAGetQueryType
@@ -163,7 +166,7 @@ namespace CaltaNiaUtility
 
         public enum commonquery
         {
-            Utility_GetEmployeePayroll = 0,
+            Utility_GetEmployeePayroll = (int)LANRERIAGetQuerySubType.Utility_GetEmployeePayroll,
         }
 
         public enum commonquerymntables
