@@ -56,6 +56,9 @@ namespace CaltaNiaUtility
             GetLedgerOfKeyRatioComponent = 40,
             REPORT_GETKEYRATIOCOMPONENTVALUE = 41,
             REBookingTransferLoadData = 42,
+            // Reached by casting FCADBQueries.commonquery and FCADBUtilityQuerySubType members.
+            Utility_GetEmployeePayroll = 2001,
+            SIZEWISERATE = 2002,
             LANRERIA_854_CompanyCurrency = 854,
             LANRERIA_685_CompanyOrderConfig = 685,
             FCARptUtility_OpeningRowInsertion = 43,
@@ -105,9 +108,6 @@ namespace CaltaNiaUtility
             CurrencyID = 87,
             DefaultAccounts = 88,
             ServerCurrentDate = 89,
-            // Reached by casting FCADBQueries.commonquery and FCADBUtilityQuerySubType members.
-            Utility_GetEmployeePayroll = 2001,
-            SIZEWISERATE = 2002,
         }
 
         public enum LANRERIAGetQueryType
