@@ -5,7 +5,7 @@ namespace CaltaNiaUtility
         public enum FCADBUtilityQuerySubType
         {
             LEDGER_QUERY = 0,
-            SIZEWISERATE = 1,
+            SIZEWISERATE = (int)LANRERIAGetQuerySubType.SIZEWISERATE,
         }
 
         public enum LANRERIAGetQuerySubType
@@ -56,6 +56,9 @@ namespace CaltaNiaUtility
             GetLedgerOfKeyRatioComponent = 40,
             REPORT_GETKEYRATIOCOMPONENTVALUE = 41,
             REBookingTransferLoadData = 42,
+            // Reached by casting FCADBQueries.commonquery and FCADBUtilityQuerySubType members.
+            Utility_GetEmployeePayroll = 2001,
+            SIZEWISERATE = 2002,
             LANRERIA_854_CompanyCurrency = 854,
             LANRERIA_685_CompanyOrderConfig = 685,
             FCARptUtility_OpeningRowInsertion = 43,
@@ -164,7 +167,7 @@ namespace CaltaNiaUtility
 
         public enum commonquery
         {
-            Utility_GetEmployeePayroll = 0,
+            Utility_GetEmployeePayroll = (int)LANRERIAGetQuerySubType.Utility_GetEmployeePayroll,
         }
 
         public enum commonquerymntables
