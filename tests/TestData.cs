@@ -1,5 +1,10 @@
 using System;
 using CaltaNiaUtility;
+using Xunit;
+
+// The library keeps a report run and some caches in static fields, as the application does: the
+// tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>The company, user and division rows a session context needs, built in code.</summary>
 static class TestData
