@@ -598,7 +598,7 @@ namespace NorlaRex
             // row.
             bool bIsCustomer = false;
             
-            Guid reportID = LANRERIAConvert.ToGuid(ReportParameters.GetParamValue(LANRERIADataReportParameterNameEnum.ReportId));
+            Guid reportID = LANRERIAConvert.ToGuid(ReportParameters.GetParamValue(LANRERIADataReportParameterNameEnum.ReportID));
             if (reportID.ToString().ToUpper() == LANRERIAGuidConstants.RptDataCustomerAgeingAnalysis_CustomerAgeingFifoBasedDetail.ToString().ToUpper()
                 || reportID.ToString().ToUpper() == LANRERIAGuidConstants.RptDataCustomerAgeingAnalysis_VendorAgeingFifoBasedDetail.ToString().ToUpper())
             {// Customer Detail
@@ -678,7 +678,7 @@ namespace NorlaRex
             
             // Vendor reports match in the opposite debit and credit direction from customer
             // reports.
-            string reportCustomerOrVender = ReportParameters.GetParamValue(LANRERIADataReportParameterNameEnum.ReportId).ToUpper();
+            string reportCustomerOrVender = ReportParameters.GetParamValue(LANRERIADataReportParameterNameEnum.ReportID).ToUpper();
             if (reportCustomerOrVender == LANRERIAGuidConstants.RptDataVendorAgeingFifoBasedDetail.ToString().ToUpper()
                 || reportCustomerOrVender == LANRERIAGuidConstants.RptDataVendorAgeingFifoBasedSummary.ToString().ToUpper())
             {

@@ -16,7 +16,8 @@ namespace CaltaNiaUtility
         public static readonly Guid RptDataBillsDueFromVendorDetail = new Guid("166f6d78-deb7-5d9b-a7af-7d42b0a1d520");
         public static readonly Guid RptDataCustomerAgeingAnalysis_CustomerAgeingFifoBasedDetail = new Guid("373268b0-df91-559e-8183-b330f0edbae1");
         public static readonly Guid RptDataCustomerAgeingAnalysis_VendorAgeingFifoBasedDetail = new Guid("eda70534-52df-552d-b0f2-419f1fc29500");
-        public static readonly Guid RptDataCustomerAgeingFifoBasedDetail = new Guid("805bca3a-457f-517b-9990-ad4898417c10");
+        // The FIFO ageing detail reports go under two names each: the ageing analysis menu's and their own.
+        public static readonly Guid RptDataCustomerAgeingFifoBasedDetail = RptDataCustomerAgeingAnalysis_CustomerAgeingFifoBasedDetail;
         public static readonly Guid RptDataCustomerAgeingFifoBasedSummary = new Guid("64eb8cea-6a2b-502c-9e33-a52178f9bf20");
         public static readonly Guid RptDataCustomerAgeingInvoiceTypeWise = new Guid("e6626c6a-daf8-50b2-a51c-8105fb123d1f");
         public static readonly Guid RptDataCustomerAgeingSummary = new Guid("e7f8d0ee-ac1f-54f7-9944-033b59407003");
@@ -47,7 +48,7 @@ namespace CaltaNiaUtility
         public static readonly Guid RptDataSalesRateDeviation = new Guid("f4ae079a-78e8-5699-8f10-c45342f46028");
         public static readonly Guid RptDataStockAgeingBasedOnSerialNo_Detail = new Guid("a9b335d1-6cf5-5f0d-a048-3972e8c3df51");
         public static readonly Guid RptDataUnbilledReceivableDetail = new Guid("4c2fff70-ad6e-5bd3-9312-21f948ce3b53");
-        public static readonly Guid RptDataVendorAgeingFifoBasedDetail = new Guid("9fab0c74-9dab-5b56-adcc-d4fb3bcc55b6");
+        public static readonly Guid RptDataVendorAgeingFifoBasedDetail = RptDataCustomerAgeingAnalysis_VendorAgeingFifoBasedDetail;
         public static readonly Guid RptDataVendorAgeingFifoBasedSummary = new Guid("9b6ffb7d-6649-5e32-bce9-dab00b22802a");
         public static readonly Guid RptDataVendorAgeingInvoiceTypeWise = new Guid("bc8e6c5b-ea49-5170-8099-c3c7a172c51e");
         public static readonly Guid RptDataVendorAgeingSummary = new Guid("a37f3e1a-2ac0-5183-acec-e4d37a0a0020");
