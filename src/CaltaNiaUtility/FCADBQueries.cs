@@ -23,6 +23,8 @@ namespace CaltaNiaUtility
             { LANRERIAGetQuerySubType.RPT_OutstandingHeaderForAgeingFadDetail, "Select EtTransactionMaster.PartyID, EtTransactionMaster.SubPartyID, EtTransactionMaster.DebitCredit, EtTransactionMaster.Amount, EtTransactionMaster.VDate, EtTransactionMaster.CombinedVNo, VoucherType.Heading As VTypeHeading"
                 + " From EtTransactionMaster Left Outer Join {1}..MstVoucherType VoucherType On VoucherType.VType = EtTransactionMaster.VType"
                 + " Where ISNULL(EtTransactionMaster.Exclude, 0) = 0 And EtTransactionMaster.PartyID Is Not Null {0} Order By EtTransactionMaster.VDate, EtTransactionMaster.CombinedVNo" },
+            // A key ratio component's amount: {0} the ledger group tree, {1} the sum, {2} the criteria.
+            { LANRERIAGetQuerySubType.REPORT_GETKEYRATIOCOMPONENTVALUE, "{0} Select {1} As Amount From EtTransactionMaster TM Where ISNULL(TM.Exclude, 0) = 0 {2}" },
         };
 
         /// <summary>
