@@ -10,6 +10,8 @@ using NorlaRex;
 using Xunit;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
+// The report engine keeps a run's state in static fields, so its tests run one at a time.
+[Collection("Report engine")]
 public class ReportEngineTests
 {
     static readonly Guid Ageing = new Guid("05876f87-7388-4fa0-ab21-2cf5395b1ac8"), Party = Guid.NewGuid(), Shirt = Guid.NewGuid();
