@@ -5,12 +5,13 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build example/NorlaRexExample.csproj -c Release -nologo -v q
 dotnet build tests/NorlaRex.Tests.csproj -c Release -nologo -v q
+log=$(mktemp)
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 set +e
-mono "$runner" tests/bin/Release/net48/NorlaRex.Tests.dll | tee /tmp/norlarex-tests.log
+mono "$runner" tests/bin/Release/net48/NorlaRex.Tests.dll | tee "$log"
 status=${PIPESTATUS[0]}
 set -e
-summary=$(grep -E 'Total: [0-9]+' /tmp/norlarex-tests.log | tail -1)
+summary=$(grep -E 'Total: [0-9]+' "$log" | tail -1)
 if [ -z "$summary" ]; then
     echo "the test runner printed no summary (exit $status)"
     exit 1

@@ -10,6 +10,7 @@ using NorlaRex;
 using Xunit;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
+// The report engine keeps a run's state in static fields, so its tests run one at a time.
 [Collection("Report engine")]
 public class ReportEngineTests
 {

@@ -40,6 +40,12 @@ namespace CaltaNiaUtility
                 " (Select Sum(S.Amount) From REEtBookingInstallment S Where S.BookingID = I.BookingID And S.InstNo = I.InstNo) As InstallmentAmount," +
                 " (Select Sum(ISNULL(S.ReceivedAmount, 0)) From REEtBookingInstallment S Where S.BookingID = I.BookingID And S.InstNo = I.InstNo) As InstallmentReceipt," +
                 " ISNULL(I.LastLetterType, 0) As LastLetterType, ISNULL(I.LastLetterType, 0) As CurLetterType" + OverDueInstallments + " Order By REEtBooking.ID, I.DueOn" },
+            // The party entries the FIFO ageing matches: {0} the caller's criteria, {1} the company database.
+            { LANRERIAGetQuerySubType.RPT_OutstandingHeaderForAgeingFadDetail, "Select EtTransactionMaster.PartyID, EtTransactionMaster.SubPartyID, EtTransactionMaster.DebitCredit, EtTransactionMaster.Amount, EtTransactionMaster.VDate, EtTransactionMaster.CombinedVNo, VoucherType.Heading As VTypeHeading"
+                + " From EtTransactionMaster Left Outer Join {1}..MstVoucherType VoucherType On VoucherType.VType = EtTransactionMaster.VType"
+                + " Where ISNULL(EtTransactionMaster.Exclude, 0) = 0 And EtTransactionMaster.PartyID Is Not Null {0} Order By EtTransactionMaster.VDate, EtTransactionMaster.CombinedVNo" },
+            // A key ratio component's amount: {0} the ledger group tree, {1} the sum, {2} the criteria.
+            { LANRERIAGetQuerySubType.REPORT_GETKEYRATIOCOMPONENTVALUE, "{0} Select {1} As Amount From EtTransactionMaster TM Where ISNULL(TM.Exclude, 0) = 0 {2}" },
         };
 
         /// <summary>
