@@ -79,10 +79,10 @@ namespace NorlaRex
 
                 // For an enum, GetHashCode returns its underlying value, so this stores the
                 // integer for Bold. The renderer can read it back as a FontStyle.
-                drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                 // ToArgb stores the colour as a packed 32-bit integer, so the column holds a plain
                 // number rather than a Color object.
-                drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                 dtReport.Rows.Add(drToAdd);
 
@@ -154,8 +154,8 @@ namespace NorlaRex
                     drToAdd["Col2"] = "Date";
                     drToAdd["Col3"] = "Quantity";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -211,8 +211,8 @@ namespace NorlaRex
                     drToAdd["Col2"] = "Machine";
                     drToAdd["Col3"] = "Plan Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -274,8 +274,8 @@ namespace NorlaRex
                     drToAdd["Col5"] = "Shift";
                     drToAdd["Col6"] = "Allocated Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -342,8 +342,8 @@ namespace NorlaRex
                     drToAdd["Col6"] = "Shift";
                     drToAdd["Col7"] = "Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -410,8 +410,8 @@ namespace NorlaRex
                     drToAdd["Col4"] = "Operation";
                     drToAdd["Col5"] = "Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -494,8 +494,8 @@ namespace NorlaRex
                             drToAdd["Col7"] = "Operator";
                             drToAdd["Col8"] = "Qty.";
 
-                            drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                            drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                            drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                            drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                             dtReport.Rows.Add(drToAdd);
                         }
@@ -568,8 +568,8 @@ namespace NorlaRex
                     drToAdd["Col7"] = "Gross";
                     drToAdd["Col8"] = "Tare";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -639,8 +639,8 @@ namespace NorlaRex
                     drToAdd["Col5"] = "Size";
                     drToAdd["Col6"] = "Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 

@@ -384,8 +384,8 @@ namespace NorlaRex
             int iTotalColumn = iColumnCounter;
 
             drToAdd["Col" + iTotalColumn] = "Total";
-            drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-            drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+            drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+            drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
             dtToModify.Rows.Add(drToAdd);
 
             Dictionary<string, DataRow> dictRowStyle = new Dictionary<string, DataRow>();
@@ -430,7 +430,7 @@ namespace NorlaRex
 
                 drToAdd["Col" + iTotalColumn] = FCAConvert.ToDouble(drToAdd["Col" + iTotalColumn]) + dictSummary[strComboName];
             }
-            drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+            drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
             dtToModify.Rows.Add(drToAdd);
 
 
@@ -509,8 +509,8 @@ namespace NorlaRex
             drToAdd["Col10"] = "Rejection Amount";
             drToAdd["Col11"] = "Net Cost";
             drToAdd["Col12"] = "Short/Excess";
-            drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-            drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+            drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+            drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
             dtToModify.Rows.Add(drToAdd);
 
             if (!FCAValidateData.IsNotValidDataSet(dsPendingTemp))

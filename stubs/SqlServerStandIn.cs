@@ -12,6 +12,10 @@
 //   top-level FROM, narrowed by its top-level WHERE in the same way (an empty table when it
 //   holds no such table, as a query that finds nothing answers). Its IN lists of search
 //   parameters (STRING_SPLIT(@InSearchParamN, ',')) read as the lists passed with it.
+// - A statement that reads from a bracketed sub-query (From (Select …) As A), or that is
+//   bracketed itself (as the parts of a UNION are), answers as its first bracketed statement.
+// - A StandInRoute row with a When text sends a statement on its Subtype table that holds that
+//   text to its Table, so that statements of different shapes on one table read their own rows.
 // - LANRERIA_QUERY_FORMATDATE(x) in a criterion reads as the date x written yyyy-MM-dd (as the
 //   sample data writes dates), LANRERIA_QUERY_FORMATUNIQUEID(x) as the text 'x'.
 // - SetData keeps its values as a row of the subtype's (or routed) table; a statement handed to
@@ -74,12 +78,15 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
         return table;
     }
 
-    string TableOf(string subType)
+    string TableOf(string subType, string statement = null)
     {
         if (Tables.Tables.Contains("StandInRoute"))
             foreach (DataRow route in Tables.Tables["StandInRoute"].Rows)
-                if (route["Subtype"].ToString() == subType)
+            {
+                string when = route.Table.Columns.Contains("When") ? route["When"].ToString() : "";
+                if (route["Subtype"].ToString() == subType && (statement == null ? when == "" : when != "" && statement.Contains(when)))
                     return route["Table"].ToString();
+            }
         return subType;
     }
 
@@ -114,13 +121,22 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
     {
         DataSet result = new DataSet();
         string topLevel = TopLevel(statement);
-        Match from = Regex.Match(topLevel, @"\bFROM\s+(?:\[?\w+\]?\.\.?)*\[?(\w+)\]?", RegexOptions.IgnoreCase);
-        if (!from.Success || !Tables.Tables.Contains(from.Groups[1].Value))
+        Match inner = Regex.Match(topLevel, @"^\s*\(|\bFROM\s*\(|\bFROM\b", RegexOptions.IgnoreCase);
+        if (inner.Success && inner.Value.EndsWith("("))
         {
-            result.Tables.Add(from.Success ? from.Groups[1].Value : "Table");
+            int open = inner.Index + inner.Length - 1, close = open + 1;
+            for (int depth = 1; depth > 0 && close < statement.Length; close++)
+                depth += statement[close] == '(' ? 1 : statement[close] == ')' ? -1 : 0;
+            return Answer(statement.Substring(open + 1, close - open - 2));
+        }
+        Match from = Regex.Match(topLevel, @"\bFROM\s+(?:\[?\w+\]?\.\.?)*\[?(\w+)\]?", RegexOptions.IgnoreCase);
+        string name = from.Success ? TableOf(from.Groups[1].Value, statement) : "Table";
+        if (!Tables.Tables.Contains(name))
+        {
+            result.Tables.Add(name);
             return result;
         }
-        DataTable table = Tables.Tables[from.Groups[1].Value];
+        DataTable table = Tables.Tables[name];
         Match where = Regex.Match(topLevel, @"\bWHERE\b", RegexOptions.IgnoreCase);
         if (where.Success)
         {
