@@ -51,6 +51,7 @@ namespace NorlaRex
                 // The reset happens here rather than at the declaration so that numbering does not
                 // run on from the previous order.
                 k = 1;
+                strOperation = string.Empty;
 
                 #region Order Detail
 
@@ -467,8 +468,8 @@ namespace NorlaRex
                 {
                     foreach (DataRow drDetails in dsDetails.Tables[0].Rows)
                     {
-                        // strOperation is declared outside the order loop, so the comparison is
-                        // made against the value left by the last reel row processed.
+                        // strOperation restarts with each order line, so an order's first reel
+                        // always opens a section of its own.
                         if (FCAConvert.ToString(drDetails["OperationName"]) != strOperation)
                         {
                             // Example: with k = 7 and operation "Annealing", the caption becomes
