@@ -24,7 +24,7 @@ static partial class Jobs
         return (LANRERIAMenuMaster)Enum.Parse(typeof(LANRERIAMenuMaster), Arg(args, 0, "StockDetail").Split(':')[0]);
     }
 
-    /// <summary>Runs a report: MENU [REPORT-DATA.xml], the report's own rows added to the data file's.</summary>
+    /// <summary>Runs a report: MENU[:VARIANT] [REPORT-DATA.xml], the report's own rows added to the data file's.</summary>
     public static void Report(SqlServerStandIn data, string[] args)
     {
         if (args.Length > 1)

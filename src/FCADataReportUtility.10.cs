@@ -51,6 +51,7 @@ namespace NorlaRex
                 // The reset happens here rather than at the declaration so that numbering does not
                 // run on from the previous order.
                 k = 1;
+                strOperation = string.Empty;
 
                 #region Order Detail
 
@@ -79,10 +80,10 @@ namespace NorlaRex
 
                 // For an enum, GetHashCode returns its underlying value, so this stores the
                 // integer for Bold. The renderer can read it back as a FontStyle.
-                drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                 // ToArgb stores the colour as a packed 32-bit integer, so the column holds a plain
                 // number rather than a Color object.
-                drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                 dtReport.Rows.Add(drToAdd);
 
@@ -154,8 +155,8 @@ namespace NorlaRex
                     drToAdd["Col2"] = "Date";
                     drToAdd["Col3"] = "Quantity";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -211,8 +212,8 @@ namespace NorlaRex
                     drToAdd["Col2"] = "Machine";
                     drToAdd["Col3"] = "Plan Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -274,8 +275,8 @@ namespace NorlaRex
                     drToAdd["Col5"] = "Shift";
                     drToAdd["Col6"] = "Allocated Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -342,8 +343,8 @@ namespace NorlaRex
                     drToAdd["Col6"] = "Shift";
                     drToAdd["Col7"] = "Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -410,8 +411,8 @@ namespace NorlaRex
                     drToAdd["Col4"] = "Operation";
                     drToAdd["Col5"] = "Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -467,8 +468,8 @@ namespace NorlaRex
                 {
                     foreach (DataRow drDetails in dsDetails.Tables[0].Rows)
                     {
-                        // strOperation is declared outside the order loop, so the comparison is
-                        // made against the value left by the last reel row processed.
+                        // strOperation restarts with each order line, so an order's first reel
+                        // always opens a section of its own.
                         if (FCAConvert.ToString(drDetails["OperationName"]) != strOperation)
                         {
                             // Example: with k = 7 and operation "Annealing", the caption becomes
@@ -494,8 +495,8 @@ namespace NorlaRex
                             drToAdd["Col7"] = "Operator";
                             drToAdd["Col8"] = "Qty.";
 
-                            drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                            drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                            drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                            drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                             dtReport.Rows.Add(drToAdd);
                         }
@@ -568,8 +569,8 @@ namespace NorlaRex
                     drToAdd["Col7"] = "Gross";
                     drToAdd["Col8"] = "Tare";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
@@ -639,8 +640,8 @@ namespace NorlaRex
                     drToAdd["Col5"] = "Size";
                     drToAdd["Col6"] = "Qty";
 
-                    drToAdd["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drToAdd["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    drToAdd["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drToAdd["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
 
                     dtReport.Rows.Add(drToAdd);
 
