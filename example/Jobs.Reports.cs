@@ -11,8 +11,8 @@ using NorlaRex;
 
 static partial class Jobs
 {
-    /// <summary>The parameters the screen sends: the row for the menu where the table has a Menu column.</summary>
-    static string ReportParameterXml(SqlServerStandIn data, LANRERIAMenuMaster menu)
+    /// <summary>The parameters the screen sends: the row for the menu (MENU or MENU:VARIANT) where the table has a Menu column.</summary>
+    static string ReportParameterXml(SqlServerStandIn data, string menu)
     {
         DataTable parameters = data.Tables.Tables["ReportParameterXml"];
         DataRow row = parameters.Columns.Contains("Menu") ? parameters.Select("Menu = '" + menu + "'").First() : parameters.Rows[0];
@@ -21,7 +21,7 @@ static partial class Jobs
 
     static LANRERIAMenuMaster Menu(string[] args)
     {
-        return (LANRERIAMenuMaster)Enum.Parse(typeof(LANRERIAMenuMaster), Arg(args, 0, "StockDetail"));
+        return (LANRERIAMenuMaster)Enum.Parse(typeof(LANRERIAMenuMaster), Arg(args, 0, "StockDetail").Split(':')[0]);
     }
 
     /// <summary>Runs a report: MENU [REPORT-DATA.xml], the report's own rows added to the data file's.</summary>
@@ -33,7 +33,7 @@ static partial class Jobs
         Trace.Listeners.Add(new ConsoleTraceListener());
         LANRERIADataReportUtility report = new LANRERIADataReportUtility();
         int ledgerIndex = 0;
-        DataSet result = report.GenerateDataSetForDataReport(Menu(args), cluster, ReportParameterXml(data, Menu(args)), CompanyDB, DataDB, data, ref ledgerIndex);
+        DataSet result = report.GenerateDataSetForDataReport(Menu(args), cluster, ReportParameterXml(data, Arg(args, 0, "StockDetail")), CompanyDB, DataDB, data, ref ledgerIndex);
         Console.WriteLine("heading: {0}\nfilters: {1}\nprint info: {2}", report.GetReportHeading(), report.GetReportDetailString(), report.GetReportPrintExtraInfoString());
         if (result == null)
         {
@@ -53,7 +53,7 @@ static partial class Jobs
         if (args.Length > 1)
             data.ReadXml(args[1]);
         LANRERIAInfoCluster cluster = SessionContext(data, DivisionID);
-        LANRERIADataReportParameters parameters = (LANRERIADataReportParameters)FCAXMLUtility.ReadObjectFromString(typeof(LANRERIADataReportParameters), ReportParameterXml(data, menu));
+        LANRERIADataReportParameters parameters = (LANRERIADataReportParameters)FCAXMLUtility.ReadObjectFromString(typeof(LANRERIADataReportParameters), ReportParameterXml(data, Arg(args, 0, "StockDetail")));
         Guid reportID = LANRERIAConvert.ToGuid(parameters.GetParamValue(LANRERIADataReportParameterNameEnum.ReportID));
         string query = LANRERIADataReportUtility.CustomizeDataQuery(menu, reportID, data.Tables.Tables["ReportDetail"].Rows[0]["DataQuery"].ToString(), parameters, cluster);
         Console.WriteLine("customised query: " + query);

@@ -391,8 +391,33 @@ namespace NorlaRex
             }
         }
 
+        /// <summary>
+        /// Values the stock of each day of the summary (VDate) by the valuation method of the
+        /// setup: OpeningValue as on the day before, ClosingValue as on the day itself.
+        /// </summary>
         private void Customize_DayWiseStockValuationSummary(ref DataSet dsToModify)
         {
+            if (LANRERIAValidateData.IsNotValidDataSet(dsToModify))
+            {
+                return;
+            }
+            // Each date is valued once, so a day's closing serves as the next day's opening.
+            Dictionary<DateTime, double> dicStockValue = new Dictionary<DateTime, double>();
+            Dictionary<string, double> dicItemValue = null;
+            foreach (DataRow dr in dsToModify.Tables[0].Rows)
+            {
+                DateTime day = LANRERIAConvert.ToDateTime(dr["VDate"]).Date;
+                foreach (DateTime date in new DateTime[] { day.AddDays(-1), day })
+                {
+                    if (!dicStockValue.ContainsKey(date))
+                    {
+                        dicStockValue.Add(date, LANRERIAStaticDataAccessFunctions.GetTotalStockValuation(LANRERIAMenuMaster.RptDayWiseStockValuationSummary, m_InfoCluster, date,
+                            string.Empty, string.Empty, string.Empty, string.Empty, out dicItemValue, m_iUtilityDataAccess));
+                    }
+                }
+                dr["OpeningValue"] = dicStockValue[day.AddDays(-1)];
+                dr["ClosingValue"] = dicStockValue[day];
+            }
         }
 
         private void Customize_ProjectManagementReport(ref DataSet dsToModify, LANRERIADataReportParameters ReportParameters)

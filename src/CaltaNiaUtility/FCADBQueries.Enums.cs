@@ -106,6 +106,7 @@ namespace CaltaNiaUtility
             DefaultAccounts = 88,
             ServerCurrentDate = 89,
             ItemValuationRate = 90,
+            StockValuationBalance = 811,
         }
 
         public enum LANRERIAGetQueryType
