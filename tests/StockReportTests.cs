@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using CaltaNiaUtility;
+using NorlaRex;
+using Xunit;
+using Method = CaltaNiaUtility.LANRERIAStockValuation;
+using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
+
+[Collection("Report engine")]
+public class StockReportTests
+{
+    static readonly Guid Shirt = Guid.NewGuid(), Main = Guid.NewGuid(), Report = Guid.NewGuid();
+    static readonly string[] StockColumns = { "ItemID", "SubItemID", "VDate", "VType", "RITag", "StockQty", "ItemValue", "ExtraCost", "Exclude" };
+    // The shirt's receipts: an opening balance and two purchases, the first with extra cost.
+    static readonly object[][] Receipts = { new object[] { Shirt, Guid.Empty, "2026-03-31", (int)LANRERIAMenuMaster.OpeningBalance, 0, 30, 2700, 0, 0 },
+        new object[] { Shirt, Guid.Empty, "2026-04-10", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 100, 10000, 500, 0 },
+        new object[] { Shirt, Guid.Empty, "2026-05-10", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 50, 5500, 250, 0 } };
+
+    static LANRERIADataReportParameterInfo P(Name name, string value, LANRERIADataReportListStateEnum state = LANRERIADataReportListStateEnum.Selected, bool visible = true)
+    {
+        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ListState = state, Visible = visible, SelectedItemCount = 1, ListItemCount = 3 };
+    }
+
+    /// <summary>A filled session context with the valuation method, opening balances left out of valuation or not.</summary>
+    static LANRERIAInfoCluster Cluster(SqlServerStandIn data, Method method = Method.ActualFIFO, bool openingLeftOut = true)
+    {
+        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
+        cluster.CompanyInfo.Basic.DBName = "Data2026";
+        cluster.CompanyDivisionSetup.Initialized = true;
+        cluster.CompanyDivisionSetup.Basic.BranchCount = 3;
+        cluster.CompanyDivisionSetup.Inventory.StockValuationMethod = method;
+        cluster.CurrencyNumberInfo.Initialized = true;
+        cluster.DocumentSetup.dicDocumentSetupApplicable[LANRERIAMenuMaster.OpeningBalance] = new Dictionary<LANRERIADocumentSetupType, LANRERIADocumentSetup.DocumentSetupTypeProperty>
+            { { LANRERIADocumentSetupType.LeftOutFromValuation, new LANRERIADocumentSetup.DocumentSetupTypeProperty(true, true, "0") { Value = openingLeftOut ? "1" : "0" } } };
+        return cluster;
+    }
+
+    /// <summary>The shirt's stock lines (its receipts and an issue), its rate and its tax rate.</summary>
+    static SqlServerStandIn StockData()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        data.AddTable("EtStockTransFile", StockColumns, Receipts.Concat(new[] { new object[] { Shirt, Guid.Empty, "2026-06-01", (int)LANRERIAMenuMaster.Challan, 1, 85, 9350, 0, 0 } }).ToArray());
+        data.AddTable("MstItemRate", new[] { "ItemID", "BranchID", "EffectiveFrom", "Rate" }, new object[] { Shirt, null, "2026-01-01", 150 });
+        data.AddTable("MstItemTaxRate", new[] { "ItemID", "EffectiveFrom", "TaxRate" }, new object[] { Shirt, "2026-01-01", 25 });
+        return data;
+    }
+
+    static DataTable Run(SqlServerStandIn data, LANRERIAMenuMaster menu, string view, params LANRERIADataReportParameterInfo[] parameters)
+    {
+        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" }, new object[] { Report.ToString(), "Select *", "From " + view + " Where 1=1 LANRERIA_REPORT_PARAM1", 0, "" });
+        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "CompanyID", "Inactive", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" }, new object[] { Report.ToString(), menu.ToString(), null, 0, 0, 0, 0, 0 });
+        StringWriter xml = new StringWriter();
+        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, new LANRERIADataReportParameters { Parameters = parameters.Concat(new[] { P(Name.UserType, "0"), P(Name.ReportID, Report.ToString()) }).ToList() });
+        int ledgerIndex = 0;
+        return new LANRERIADataReportUtility().GenerateDataSetForDataReport(menu, Cluster(data), xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex).Tables[0];
+    }
+
+    [Fact]
+    public void StockLedgerAddsTheOpeningOfItsBranchAndItemBeforeTheRunningBalanceCopy()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        string[] ledger = { "FItemID", "ItemName", "VDate", "PartyName", "RecdStockQuantity", "RecdRate", "RecdAmount", "LANRERIARunningBalance", "LANRERIARunningBalanceFC" };
+        data.AddTable("VwStockLedger", ledger, new object[] { Shirt, "Shirt", "2026-04-10", "Mehta", 100, 100, 10000, 100, 10000 });
+        data.AddTable("EtStockTransFile", new[] { "BranchID", "ItemID", "ItemCode", "ItemName", "ItemCodeName", "ItemSGName", "StockQty", "ItemValue", "Exclude" }, new object[] { Main, Shirt, "SH", "Shirt", "SH-Shirt", "Shirts", 30, 2700, 0 });
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptStockLedger, "VwStockLedger", P(Name.BranchID, Main.ToString()), P(Name.ItemName, Shirt.ToString()),
+            P(Name.DivisionID, "", visible: false), P(Name.GodownID, "", visible: false), P(Name.PItemGroup, "", visible: false), P(Name.PItemCategory, "", visible: false),
+            P(Name.SubItemName, "", LANRERIADataReportListStateEnum.ExcludeAll), P(Name.ItemLotCode, "", LANRERIADataReportListStateEnum.ExcludeAll), P(Name.PShowReportWith, "1"),
+            P(Name.FilterRecords, "False"), P(Name.FromDate, "01/04/2026"), P(Name.ToDate, "30/06/2026"));
+        DataRow opening = rows.Rows[1];
+        Assert.Equal(new object[] { "   Opening", new DateTime(2026, 4, 1), 30.0, 90.0, 2700.0, 30.0, 2700.0, 30.0 },
+            new[] { "PartyName", "VDate", "RecdStockQuantity", "RecdRate", "RecdAmount", "LANRERIARunningBalance", "LANRERIARunningBalanceFC", "LANRERIARunningBalance_Actual" }.Select(column => opening[column]));
+        Assert.Contains(data.Calls, call => call.Contains("From EtStockTransFile ST") && call.EndsWith("(" + Main + ", " + Shirt + ")"));
+    }
+
+    [Fact]
+    public void StockValuationValuesEachItemsWholeBalanceAtTheNewestReceiptsTheValuationKeeps()
+    {
+        SqlServerStandIn data = StockData();
+        data.AddTable("VwStockValuation", new[] { "ItemID", "SubItemID", "UPCID", "BranchID", "DivisionID", "GodownID", "ClosingStock", "Rate", "Amount" },
+            new object[] { Shirt, null, null, Main, null, Guid.NewGuid(), 60, null, null }, new object[] { Shirt, null, null, Main, null, Guid.NewGuid(), 35, null, null });
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptStockValuationReport, "VwStockValuation", P(Name.ToDate, "30/06/2026"), P(Name.Item, Shirt.ToString()));
+        // 95 in stock: the 50 of May at 115 and 45 of the 100 of April at 105.
+        Assert.All(rows.Rows.Cast<DataRow>(), row => Assert.Equal(new[] { 10475 / 95.0, (int)row["ClosingStock"] * 10475 / 95.0 }, new[] { (double)row["Rate"], (double)row["Amount"] }, new Rounded()));
+    }
+
+    class Rounded : IEqualityComparer<double>
+    {
+        public bool Equals(double x, double y) { return Math.Abs(x - y) < 1e-6; }
+        public int GetHashCode(double value) { return 0; }
+    }
+
+    [Fact]
+    public void TheRateFollowsTheMethodOfTheSetupOrOfTheItem()
+    {
+        SqlServerStandIn data = StockData();
+        DataSet receipts = data.GetData("Select * From EtStockTransFile Where RITag = 0 And VType <> " + (int)LANRERIAMenuMaster.OpeningBalance, "Data2026", null);
+        DataSet master = data.GetData("Select * From MstItemRate", "Data2026", null), taxes = data.GetData("Select * From MstItemTaxRate", "Data2026", null);
+        Func<LANRERIAInfoCluster, double> rate = cluster => LANRERIAStaticDataAccessFunctions.GetItemRateAsPerValuation(cluster, new LANRERIAItemRateValuationInput
+            { ItemID = Shirt, balance = "120", EffectiveFrom = new DateTime(2026, 6, 30), DsItemRateFromStock = receipts, DsItemRateMasterBased = master, DsItemTaxMasterBased = taxes }, data);
+        // 100 at 105 (with extra cost) in April, 50 at 115 in May; the rate master's 150 holds 25 % tax.
+        Dictionary<Method, double> expected = new Dictionary<Method, double>
+        {
+            [Method.ActualFIFO] = (50 * 115 + 70 * 105) / 120.0, [Method.LIFO] = (100 * 105 + 20 * 115) / 120.0, [Method.Moving] = (10500 + 5750) / 150.0,
+            [Method.ByLatestPurchaseRate] = 110, [Method.ByLatestPurchaseRateWithExtraCost] = 115, [Method.BySalesRateBeforeStockDate] = 120, [Method.NAV] = 120,
+        };
+        foreach (KeyValuePair<Method, double> method in expected)
+            Assert.Equal(method.Value, rate(Cluster(data, method.Key)), 9);
+        LANRERIAInfoCluster byItem = Cluster(data, Method.ValuationMethodStockMaster);
+        byItem.m_ItemProperty = new DataSet();
+        byItem.m_ItemProperty.Tables.Add().Columns.AddRange(new[] { new DataColumn("ID"), new DataColumn("ValuationMethod") });
+        byItem.m_ItemProperty.Tables[0].Rows.Add(Shirt.ToString(), (int)Method.ByLatestPurchaseRate);
+        Assert.Equal(110, rate(byItem));
+    }
+
+    [Fact]
+    public void StockIsValuedFromTheReceiptsTheValuationKeepsElseFromTheRateMaster()
+    {
+        SqlServerStandIn data = StockData();
+        Dictionary<string, double> values;
+        DateTime march = new DateTime(2026, 3, 31), june = new DateTime(2026, 6, 30);
+        // Left out of valuation, the opening balance takes the rate master's rate net of its tax.
+        Assert.Equal(30 * 120.0, LANRERIAStaticDataAccessFunctions.GetTotalStockValuation(LANRERIAMenuMaster.Profit_and_Loss, Cluster(data), march, "", "", Shirt.ToString(), "", out values, data));
+        Assert.Equal(30 * 90.0, LANRERIAStaticDataAccessFunctions.GetTotalStockValuation(LANRERIAMenuMaster.Profit_and_Loss, Cluster(data, openingLeftOut: false), march, "", "", "", "", out values, data));
+        Assert.Equal(new[] { Shirt.ToString() }, values.Keys);
+        Assert.Equal(95 * 10475 / 95.0, LANRERIAStaticDataAccessFunctions.GetTotalStockValuation(LANRERIAMenuMaster.Stock_Trial_with_Value, Cluster(data), june, "", "", "", "", out values, data), 6);
+        Assert.Equal(new[] { Shirt + "|" + Guid.Empty }, values.Keys);
+        // A document line hands in no rows: the item's receipts are read, without the ones left out.
+        data.AddTable("ItemValuationRate", StockColumns, Receipts);
+        Assert.Equal((10500 + 5750) / 150.0, LANRERIAStaticDataAccessFunctions.GetItemRateAsPerValuation(Cluster(data), new LANRERIAItemRateValuationInput { ItemID = Shirt }, data), 9);
+    }
+}
