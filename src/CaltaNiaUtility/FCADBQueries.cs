@@ -21,7 +21,7 @@ namespace CaltaNiaUtility
 
         // Stock valuation: the stock lines (receipts and issues) up to {0}, narrowed by {1}.
         const string StockValuationBalanceQuery =
-            " Select EtStockTransFile.ItemID, EtStockTransFile.SubItemID, EtStockTransFile.BranchID, EtStockTransFile.RITag, EtStockTransFile.StockQty From EtStockTransFile " +
+            " Select EtStockTransFile.ItemID, EtStockTransFile.SubItemID, EtStockTransFile.RITag, EtStockTransFile.StockQty From EtStockTransFile " +
             " LEFT OUTER JOIN MstItem ON MstItem.ID = EtStockTransFile.ItemID LEFT OUTER JOIN MstItemSubGroup ON MstItemSubGroup.ID = MstItem.SubGroupID " +
             " Where ISNULL(EtStockTransFile.Exclude, 0) = 0 And EtStockTransFile.VDate <= LANRERIA_QUERY_FORMATDATE({0}) {1} ";
         // The receipts a valuation rate is taken from, with their extra cost: {0} the caller's
