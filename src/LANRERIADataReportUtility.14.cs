@@ -154,7 +154,7 @@ namespace NorlaRex
                 StockBreakWise = "TarrifID";
             else if (ReportID == LANRERIAGuidConstants.RptDataRG23APart1ItemLevel)
                 StockBreakWise = "ItemID";
-            else if (ReportID == LANRERIAGuidConstants.RptDataRG23APart1ItemLevel)
+            else if (ReportID == LANRERIAGuidConstants.RptDataRG23APart1SubItemLevel)
                 StockBreakWise = "SubItemID";
 
             Guid IDTemp = Guid.Empty;
