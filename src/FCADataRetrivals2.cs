@@ -701,6 +701,7 @@ namespace NorlaRex
                     queryFilter = "0";
                     break;
 
+                case CaltaNiaUtility.GetBalanceType.ClosingBalance:
                 case CaltaNiaUtility.GetBalanceType.GL:
                     criteria1 += " And GLID IN (" + idStr + ")";
                     queryFilter = "GLID";

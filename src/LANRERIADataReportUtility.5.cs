@@ -268,7 +268,7 @@ namespace NorlaRex
                 case LANRERIAMenuMaster.RptFormPNBVAT26:
                 case LANRERIAMenuMaster.RptFormPNBVAT30:
                 case LANRERIAMenuMaster.RptFormPNBVAT31:
-                    Customize_FormPNBVat23_24_31(menuMaster, ref dsToModify);
+                    Customize_FormPNBVat23_24_31(menuMaster == LANRERIAMenuMaster.RptFormPNBVAT23 ? LANRERIAMenuMaster.FormPNBVat23 : menuMaster == LANRERIAMenuMaster.RptFormPNBVAT24 ? LANRERIAMenuMaster.FormPNBVat24 : menuMaster == LANRERIAMenuMaster.RptFormPNBVAT31 ? LANRERIAMenuMaster.VATForm31 : menuMaster, ref dsToModify);
                     break;
                 case LANRERIAMenuMaster.RptREBrokerageStatement:
                     Customize_REBrokerageStatement(ref dsToModify);
