@@ -374,7 +374,7 @@ namespace NorlaRex
         private void Customize_SalesOrderVsFinishRecFromProductionVerticle(ref DataSet dsToModify, FCADataReportParameters ReportParameters)
         {
             // The row format columns have to exist before the table is copied, because the rows
-            // built below set FCARowStyle and FCARowBackColor.
+            // built below set LANRERIARowStyle and LANRERIARowBackColor.
             this.AddRowFormatColumn(ref dsToModify);
 
             DataTable dtOrigin = dsToModify.Tables[0].Copy();
@@ -492,8 +492,8 @@ namespace NorlaRex
                     DataRow[] arrSORow = dtOrigin.Select("ID = '" + itemID + "'");
 
                     rowSO = dt.NewRow();
-                    rowSO["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    rowSO["FCARowBackColor"] = Color.LightGray.ToArgb();
+                    rowSO["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    rowSO["LANRERIARowBackColor"] = Color.LightGray.ToArgb();
                     rowSO["ItemName"] = originRow["ItemName"];
                     dt.Rows.Add(rowSO);
 
@@ -526,7 +526,7 @@ namespace NorlaRex
                     rowSum = dt.NewRow();
                     rowSum["Description"] = "Total Received";
                     rowSum["ItemName"] = originRow["ItemName"];
-                    rowSum["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    rowSum["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                     if (FCAValidateData.IsNotValidDataSet(dsDispatch) == false)
                     {
                         arrSORow = dsDispatch.Tables[0].Select("OrderItemID = '" + itemID + "'");
@@ -583,7 +583,7 @@ namespace NorlaRex
                     rowPending = dt.NewRow();
                     rowPending["Description"] = "Pending for Receive";
                     rowPending["ItemName"] = originRow["ItemName"];
-                    rowPending["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    rowPending["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                     // Example of the pending quantity: an order of 120 with 80 received leaves 40
                     // pending. The same subtraction is done for each attribute column.
                     rowPending["SOQty"] = FCAConvert.ToDouble(rowRec["SOQty"]) - FCAConvert.ToDouble(rowSum["SOQty"]);
@@ -597,7 +597,7 @@ namespace NorlaRex
                     rowStock = dt.NewRow();
                     rowStock["Description"] = "Stock";
                     rowStock["ItemName"] = originRow["ItemName"];
-                    rowStock["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    rowStock["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                     dt.Rows.Add(rowStock);
                     if (FCAValidateData.IsNotValidDataSet(dsStock) == false)
                     {
@@ -620,7 +620,7 @@ namespace NorlaRex
                     rowSum = dt.NewRow();
                     rowSum["Description"] = "Balance";
                     rowSum["ItemName"] = originRow["ItemName"];
-                    rowSum["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    rowSum["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                     foreach (string attribName in dicDataColumn[itemID].Keys)
                     {
                         rowSum["Qty" + dicDataColumn[itemID][attribName]] = FCAConvert.ToDouble(rowPending["Qty" + dicDataColumn[itemID][attribName]])

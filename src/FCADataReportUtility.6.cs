@@ -127,8 +127,8 @@ namespace NorlaRex
                     drTrans = dtTrans.NewRow();
                     // This header row shows the attribute names in its Qty columns, and the rows
                     // below show quantities in the same columns.
-                    drTrans["FCARowStyle"] = FontStyle.Bold.GetHashCode();
-                    drTrans["FCARowBackColor"] = System.Drawing.Color.LightGray.ToArgb();
+                    drTrans["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drTrans["LANRERIARowBackColor"] = System.Drawing.Color.LightGray.ToArgb();
                     drTrans["ItemName"] = dr["ItemName"];
                     dtTrans.Rows.Add(drTrans);
 
@@ -165,7 +165,7 @@ namespace NorlaRex
                     drTotal = dtTrans.NewRow();
                     drTotal["Description"] = "Total Dispatch";
                     drTotal["ItemName"] = dr["ItemName"];
-                    drTotal["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drTotal["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
 
                     if (!FCAValidateData.IsNotValidDataSet(dsDispatch))
                     {
@@ -228,7 +228,7 @@ namespace NorlaRex
                     drPending = dtTrans.NewRow();
                     drPending["Description"] = "Pending Dispatch";
                     drPending["ItemName"] = dr["ItemName"];
-                    drPending["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drPending["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                     // Pending equals ordered minus dispatched. For example, an order of 100 with
                     // 60 dispatched gives 40.
                     drPending["SOQty"] = FCAConvert.ToDouble(drDispatch["SOQty"]) - FCAConvert.ToDouble(drTotal["SOQty"]);
@@ -244,7 +244,7 @@ namespace NorlaRex
                     drStock = dtTrans.NewRow();
                     drStock["Description"] = "Stock";
                     drStock["ItemName"] = dr["ItemName"];
-                    drStock["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drStock["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                     // The stock row is added before its values are filled. Since it is the same
                     // DataRow object, the values set later still appear in the table.
                     dtTrans.Rows.Add(drStock);
@@ -271,7 +271,7 @@ namespace NorlaRex
                     drBalance = dtTrans.NewRow();
                     drBalance["Description"] = "Balance";
                     drBalance["ItemName"] = dr["ItemName"];
-                    drBalance["FCARowStyle"] = FontStyle.Bold.GetHashCode();
+                    drBalance["LANRERIARowStyle"] = FontStyle.Bold.GetHashCode();
                     foreach (string AttributeName in GroupResults[OrdItemID].Keys)
                     {
                         // Balance equals pending minus stock. For example, 40 pending with 25 in

@@ -188,7 +188,7 @@ namespace NorlaRex
                                                      "ON (Fin.DetailID = D.ID And Fin.RawFinish = 1) " +
                                                      "Where  H.VType = " + (int)MasterDocType + " " +
                                                      "And    H.BranchID = MstBranch.ID " +
-                                                     "And    H.VDate >= FCA_QUERY_FORMATDATE(" + dtFromDate + ") And H.VDate <= FCA_QUERY_FORMATDATE(" + dtToDate + ") ";
+                                                     "And    H.VDate >= LANRERIA_QUERY_FORMATDATE(" + dtFromDate + ") And H.VDate <= LANRERIA_QUERY_FORMATDATE(" + dtToDate + ") ";
 
                 string strStockQty = string.Empty;
                 string strServiceMaterial = string.Empty;
@@ -248,7 +248,7 @@ namespace NorlaRex
                 strQuery = " (Select'" + (strCBVTypeAndServiceMaterialDescArr[iConditionCounter] + strStockQty).Replace("'", "''") + "' as Linkage, MstBranch.Name, Count(*) as TotalCount, " + strPendingCountQuery + " as PendingCount " +
                                "From   " + strTableName + " AS HeaderTable " +
                             " LEFT OUTER JOIN MstBranchWarehouse MstBranch ON MstBranch.ID = HeaderTable.BranchID " +
-                            " Where  HeaderTable.VType = " + MasterDocType.GetHashCode() + " And HeaderTable.VDate >= FCA_QUERY_FORMATDATE(" + dtFromDate + ") And HeaderTable.VDate <= FCA_QUERY_FORMATDATE(" + dtToDate + ") " + strBranchQuery + strServiceMaterial + " " +
+                            " Where  HeaderTable.VType = " + MasterDocType.GetHashCode() + " And HeaderTable.VDate >= LANRERIA_QUERY_FORMATDATE(" + dtFromDate + ") And HeaderTable.VDate <= LANRERIA_QUERY_FORMATDATE(" + dtToDate + ") " + strBranchQuery + strServiceMaterial + " " +
                             " Group BY   MstBranch.Name, MstBranch.ID) ";
 
 

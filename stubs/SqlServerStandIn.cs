@@ -11,7 +11,9 @@
 // - A statement handed in as text, or passed as SQL, answers with the table after its first
 //   top-level FROM, narrowed by its top-level WHERE in the same way (an empty table when it
 //   holds no such table, as a query that finds nothing answers). Its IN lists of search
-//   parameters (STRING_SPLIT(@InSearchParamN, ',')) read as the lists passed with it.
+//   parameters (STRING_SPLIT(@InSearchParamN, ',')) read as the lists passed with it. Parts
+//   joined by a top-level UNION ALL answer with the rows of each part; a statement in brackets
+//   reads as the one inside them.
 // - LANRERIA_QUERY_FORMATDATE(x) in a criterion reads as the date x written yyyy-MM-dd (as the
 //   sample data writes dates), LANRERIA_QUERY_FORMATUNIQUEID(x) as the text 'x'.
 // - SetData keeps its values as a row of the subtype's (or routed) table; a statement handed to
@@ -114,6 +116,21 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
     {
         DataSet result = new DataSet();
         string topLevel = TopLevel(statement);
+        string trimmed = statement.Trim();
+        int depth = 0, close = -1;
+        for (int i = 0; i < trimmed.Length && close < 0; i++)
+            if (trimmed[i] == '(') depth++;
+            else if (trimmed[i] == ')' && --depth == 0) close = i;
+        if (trimmed.StartsWith("(") && close == trimmed.Length - 1)
+            return Answer(trimmed.Substring(1, close - 1));
+        Match union = Regex.Match(topLevel, @"\bUNION\s+ALL\b", RegexOptions.IgnoreCase);
+        if (union.Success)
+        {
+            result = Answer(statement.Substring(0, union.Index));
+            foreach (DataRow row in Answer(statement.Substring(union.Index + union.Length)).Tables[0].Rows)
+                result.Tables[0].ImportRow(row);
+            return result;
+        }
         Match from = Regex.Match(topLevel, @"\bFROM\s+(?:\[?\w+\]?\.\.?)*\[?(\w+)\]?", RegexOptions.IgnoreCase);
         if (!from.Success || !Tables.Tables.Contains(from.Groups[1].Value))
         {
