@@ -10,6 +10,7 @@ using NorlaRex;
 using Xunit;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
+[Collection("Report engine")]
 public class ReportEngineTests
 {
     static readonly Guid Ageing = new Guid("05876f87-7388-4fa0-ab21-2cf5395b1ac8"), Party = Guid.NewGuid(), Shirt = Guid.NewGuid();
