@@ -11,7 +11,8 @@
 // - A statement handed in as text, or passed as SQL, answers with the table after its first
 //   top-level FROM, narrowed by its top-level WHERE in the same way (an empty table when it
 //   holds no such table, as a query that finds nothing answers). Its IN lists of search
-//   parameters (STRING_SPLIT(@InSearchParamN, ',')) read as the lists passed with it.
+//   parameters (STRING_SPLIT(@InSearchParamN, ',')) read as the lists passed with it. Parts
+//   joined by a top-level UNION ALL answer with the rows of each part.
 // - A statement that reads from a bracketed sub-query (From (Select …) As A), or that is
 //   bracketed itself (as the parts of a UNION are), answers as its first bracketed statement.
 // - A StandInRoute row with a When text sends a statement on its Subtype table that holds that
@@ -121,6 +122,14 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
     {
         DataSet result = new DataSet();
         string topLevel = TopLevel(statement);
+        Match union = Regex.Match(topLevel, @"\bUNION\s+ALL\b", RegexOptions.IgnoreCase);
+        if (union.Success)
+        {
+            result = Answer(statement.Substring(0, union.Index));
+            foreach (DataRow row in Answer(statement.Substring(union.Index + union.Length)).Tables[0].Rows)
+                result.Tables[0].ImportRow(row);
+            return result;
+        }
         Match inner = Regex.Match(topLevel, @"^\s*\(|\bFROM\s*\(|\bFROM\b", RegexOptions.IgnoreCase);
         if (inner.Success && inner.Value.EndsWith("("))
         {
