@@ -307,8 +307,8 @@ namespace NorlaRex
             // example, debits of 500 and a credit of 200 give 300. Rows on or after PeriodFrom add
             // 0, so a group with only in-period postings still comes back with Amount 0.
             sqlQueryToModify = " Select " + attributefieldID + " as ID, " + ((AttribNo == 11) ? "Attribute.Code + '-' + Attribute.Name" : "Attribute.Name") + " as Name, " + strPrimaryKeySelList +
-               " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
-               " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
+               " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
+               " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
                " From EtTransactionMaster " + strJoinPart +
                " LEFT OUTER JOIN MstLedger ON MstLedger.ID = EtTransactionMaster.GLID " +
                " LEFT OUTER JOIN MstSubLedger ON MstSubLedger.ID = EtTransactionMaster.SLID " +
@@ -318,7 +318,7 @@ namespace NorlaRex
 
 
             // The hand-built query goes through GetQuery with the opening-row subtype before it
-            // runs, and only the returned text is executed. The FCA_QUERY_FORMATDATE markers in
+            // runs, and only the returned text is executed. The LANRERIA_QUERY_FORMATDATE markers in
             // the query are part of that text.
             sqlQueryToModify = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataReportUtility, FCADBQueries.LANRERIAGetQuerySubType.FCARptUtility_OpeningRowInsertion, ref strVariableList, sqlQueryToModify);
 
@@ -355,8 +355,8 @@ namespace NorlaRex
 
                 UpdateColumn(drNewRow, "VDate", PeriodFrom); // To Make Sure Opening Comes in Top of Sorted List
                 UpdateColumn(drNewRow, "ContraLedgerName", "   Opening"); // Leading 3 spaces are to allow also first voucher type opening balance
-                UpdateColumn(drNewRow, "FCARunningBalance", dAmount);
-                UpdateColumn(drNewRow, "FCARunningBalanceFC", dAmountFC);
+                UpdateColumn(drNewRow, "LANRERIARunningBalance", dAmount);
+                UpdateColumn(drNewRow, "LANRERIARunningBalanceFC", dAmountFC);
 
                 // A zero or positive net goes on the debit side, and a negative net goes on the
                 // credit side as a positive figure. For example, -150 becomes CreditAmount 150.
@@ -563,8 +563,8 @@ namespace NorlaRex
                 // Ledger with Curr. as Primary Grouping  or Stock Ledger
                 sqlQueryToModify = " Select EtTransactionMaster.GLID, MstLedger.Name as GLName, '" + System.Guid.Empty + "' as SLID, '' as SLName, " +
                     " EtTransactionMaster.CurID, MstCurrency.Name as CurName, " + strCombinedDivSelectionSelectPart +
-                    " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
-                    " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
+                    " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
+                    " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
                     " From EtTransactionMaster " +
                     " LEFT OUTER JOIN MstLedger ON MstLedger.ID = EtTransactionMaster.GLID " +
                     " LEFT OUTER JOIN MstCurrency ON MstCurrency.ID = EtTransactionMaster.CurID " + // Foreign Currency
@@ -577,8 +577,8 @@ namespace NorlaRex
                 // Ledger or Stock Ledger Grouping
                 sqlQueryToModify = " Select EtTransactionMaster.GLID, MstLedger.Name as GLName, '" + System.Guid.Empty + "' as SLID, '' as SLName, " +
                     " '" + System.Guid.Empty + "' as CurID, '' as CurName, " + strCombinedDivSelectionSelectPart +
-                    " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
-                    " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
+                    " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
+                    " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
                     " From EtTransactionMaster " +
                     " LEFT OUTER JOIN MstLedger ON MstLedger.ID = EtTransactionMaster.GLID " +
                     " LEFT OUTER JOIN MstDivision ON MstDivision.ID = EtTransactionMaster.DivisionID " +
@@ -590,8 +590,8 @@ namespace NorlaRex
                 // Sub-Ledger Grouping
                 sqlQueryToModify = " Select EtTransactionMaster.GLID, MstLedger.Name as GLName, EtTransactionMaster.SLID as SLID, MstSubLedger.Name as SLName, " +
                     " '" + System.Guid.Empty + "' as CurID, '' as CurName, " + strCombinedDivSelectionSelectPart +
-                    " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
-                    " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + PeriodFrom + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
+                    " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
+                    " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(PeriodFrom) + ") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " + // Foreign Currency
                     " From EtTransactionMaster " +
                     " LEFT OUTER JOIN MstLedger ON MstLedger.ID = EtTransactionMaster.GLID " +
                     " LEFT OUTER JOIN MstSubLedger ON MstSubLedger.ID = EtTransactionMaster.SLID " +
@@ -644,8 +644,8 @@ namespace NorlaRex
 
                 // The running balance starts from the opening net. Later rows are expected to
                 // build on this value.
-                UpdateColumn(drNewRow, "FCARunningBalance", dAmount);
-                UpdateColumn(drNewRow, "FCARunningBalanceFC", dAmountFC);
+                UpdateColumn(drNewRow, "LANRERIARunningBalance", dAmount);
+                UpdateColumn(drNewRow, "LANRERIARunningBalanceFC", dAmountFC);
 
                 // The same sign rule as the attribute ledger applies. Zero goes to debit, and a
                 // negative net goes to credit as a positive value, with the foreign-currency

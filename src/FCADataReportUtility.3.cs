@@ -84,8 +84,8 @@ namespace NorlaRex
             {
                 sFCGroupByValue = @" 
                     Select TM.SLID, MstSubLedger.Name as SLName, TM.CurID, MstCurrency.Name as CurName, 
-                    Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
-                    Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
+                    Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
+                    Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
                     From EtTransactionMaster TM 
                     LEFT OUTER JOIN MstSubLedger ON MstSubLedger.ID = TM.SLID 
                     LEFT OUTER JOIN MstCurrency ON MstCurrency.ID = TM.CurID 
@@ -95,8 +95,8 @@ namespace NorlaRex
             {
                 sFCGroupByValue = @" 
                     Select TM.SLID, MstSubLedger.Name as SLName, 
-                    Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
-                    Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
+                    Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
+                    Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
                     From EtTransactionMaster TM 
                     LEFT OUTER JOIN MstSubLedger ON MstSubLedger.ID = TM.SLID 
                     Where ISNULL(Exclude,0) = 0 And TM.SLID IS NOT NULL " + sCondition + " Group By TM.SLID, MstSubLedger.Name ";
@@ -146,8 +146,8 @@ namespace NorlaRex
 
                 // The running balance starts from the signed opening amount so that later rows can
                 // continue it.
-                UpdateColumn(drNew, "FCARunningBalance", dOPAmount);
-                UpdateColumn(drNew, "FCARunningBalanceFC", dOPFCAmount);
+                UpdateColumn(drNew, "LANRERIARunningBalance", dOPAmount);
+                UpdateColumn(drNew, "LANRERIARunningBalanceFC", dOPFCAmount);
 
                 // A zero or positive balance goes to the debit side, and a negative one to the
                 // credit side as a positive figure. For example, 500 debited and 800 credited
@@ -252,8 +252,8 @@ namespace NorlaRex
             {
                 sFCGroupByValue = @" 
                 Select  MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstCity.Name as Cityname,TM.PartyID, MstParty.Name as PartyName, TM.SubPartyID as SubPartyID, MstSubParty.Name as SubPartyName, TM.CurID, MstCurrency.Name as CurName,MstSubParty.IdName as SubPartyIDName,
-                Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
-                Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
+                Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
+                Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
                 From EtTransactionMaster TM 
                 LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID 
                 LEFT OUTER JOIN MstBusinessPartnerSub MstSubParty ON MstSubParty.ID = TM.SubPartyID 
@@ -268,8 +268,8 @@ namespace NorlaRex
             {
                 sFCGroupByValue = @" 
                 Select  MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstCity.Name as Cityname,TM.PartyID, MstParty.Name as PartyName, TM.SubPartyID as SubPartyID, MstSubParty.Name as SubPartyName, TM.CurID, MstCurrency.Name as CurName, TM.GLID, MstLedger.Name as GLName,MstSubParty.IdName as SubPartyIDName,
-                Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
-                Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
+                Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
+                Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
                 From EtTransactionMaster TM 
                 LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID 
                 LEFT OUTER JOIN MstBusinessPartnerSub MstSubParty ON MstSubParty.ID = TM.SubPartyID 
@@ -285,8 +285,8 @@ namespace NorlaRex
             {
                 sFCGroupByValue = @" 
                 Select  MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstCity.Name as Cityname,TM.PartyID, MstParty.Name as PartyName, TM.SubPartyID as SubPartyID, MstSubParty.Name as SubPartyName,MstSubParty.IdName as SubPartyIDName, 
-                Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
-                Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + dFromDate.Date + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
+                Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, 
+                Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(dFromDate.Date) + @") then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount 
                 From EtTransactionMaster TM 
                 LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID 
                 LEFT OUTER JOIN MstBusinessPartnerSub MstSubParty ON MstSubParty.ID = TM.SubPartyID 
@@ -381,8 +381,8 @@ namespace NorlaRex
                     UpdateColumn(drNew, "CurrencyName", dr["CurName"]);
                 }
 
-                UpdateColumn(drNew, "FCARunningBalance", dOPAmount);
-                UpdateColumn(drNew, "FCARunningBalanceFC", dOPFCAmount);
+                UpdateColumn(drNew, "LANRERIARunningBalance", dOPAmount);
+                UpdateColumn(drNew, "LANRERIARunningBalanceFC", dOPFCAmount);
 
                 // A zero or positive balance is written as a debit and a negative one as a
                 // positive credit. For example, -120 becomes CreditAmount 120.
@@ -498,8 +498,8 @@ namespace NorlaRex
                 // since no form-specific variant is checked here.
                 UpdateColumn(drNew, "ContraLedgerName", "   Opening");
 
-                UpdateColumn(drNew, "FCARunningBalance", dOPAmount);
-                UpdateColumn(drNew, "FCARunningBalanceFC", dOPFCAmount);
+                UpdateColumn(drNew, "LANRERIARunningBalance", dOPAmount);
+                UpdateColumn(drNew, "LANRERIARunningBalanceFC", dOPFCAmount);
 
                 // The same sign rule applies here: zero or positive goes to debit, and negative
                 // goes to credit as its absolute value.

@@ -140,8 +140,8 @@ namespace NorlaRex
                 l_Query = " Select MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstParty.ID as PartyID, MstParty.Name as PartyName, MstParty.Code as PartyCode, " +
                                 "MstParty.IDName as PartyIDName,  MstCurrency.ID as CurID, MstCurrency.Name as CurName, MstCity.Name as CityName, " +
                                 joinDivision +
-                                " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
-                                "  Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
+                                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
+                                "  Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
                                 " From EtTransactionMaster TM " +
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " LEFT OUTER JOIN MstCurrency ON MstCurrency.ID = TM.CurID " +
@@ -156,8 +156,8 @@ namespace NorlaRex
             {
                 l_Query = " Select MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstParty.ID as PartyID, MstParty.Name as PartyName, MstParty.Code as PartyCode,MstParty.IDName as PartyIDName,  MstCurrency.ID as CurID, MstCurrency.Name as CurName, TM.GLID, MstLedger.Name as GLName, MstCity.Name as CityName, " +
                                 joinDivision +
-                                " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
-                                "  Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
+                                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
+                                "  Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
                                 " From EtTransactionMaster TM " +
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " LEFT OUTER JOIN MstCity ON MstCity.ID = MstParty.CityID " +
@@ -174,8 +174,8 @@ namespace NorlaRex
                 l_Query = " Select MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstParty.ID as PartyID, MstParty.Name as PartyName,MstParty.Code as PartyCode, " +
                                 "MstParty.IDName as PartyIDName, MstCity.Name as CityName, " +
                                 joinDivision +
-                                " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
-                                "  Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
+                                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
+                                "  Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
                                 " From EtTransactionMaster TM " +
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " LEFT OUTER JOIN MstCity ON MstCity.ID = MstParty.CityID " +
@@ -190,8 +190,8 @@ namespace NorlaRex
                 l_Query = " Select MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstParty.ID as PartyID, MstParty.Name as PartyName,MstParty.Code as PartyCode, " +
                                 "MstParty.IDName as PartyIDName, TM.GLID, MstLedger.Name as GLName, MstCity.Name as CityName, " +
                                 joinDivision +
-                                " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
-                                "  Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
+                                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
+                                "  Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
                                 " From EtTransactionMaster TM " +
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " LEFT OUTER JOIN MstCity ON MstCity.ID = MstParty.CityID " +
@@ -207,8 +207,8 @@ namespace NorlaRex
                 l_Query = " Select MstTerritory.Name as AreaName,MstSalesTeam.Name as SalesmanName,MstParty.ID as PartyID, MstParty.Name as PartyName,MstParty.Code as PartyCode, " +
                                 "MstParty.IDName as PartyIDName,  MstSubParty.ID as SubPartyID, MstSubParty.Name as SubPartyName, TM.GLID, MstLedger.Name as GLName, MstCity.Name as CityName, " +
                                 joinDivision +
-                                " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
-                                "  Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
+                                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
+                                "  Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
                                 " From EtTransactionMaster TM " +
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " LEFT OUTER JOIN MstCity ON MstCity.ID = MstParty.CityID " +
@@ -226,8 +226,8 @@ namespace NorlaRex
                                 "MstParty.IDName as PartyIDName,  MstSubParty.ID as SubPartyID, MstSubParty.Name as SubPartyName, MstCurrency.ID as CurID, MstCurrency.Name as CurName, " +
                                 "TM.GLID, MstLedger.Name as GLName, MstCity.Name as CityName, " +
                                 joinDivision +
-                                " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
-                                "  Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
+                                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount, " +
+                                "  Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then CurAmount Else -CurAmount End) Else 0 End) as CurAmount " +
                                 " From EtTransactionMaster TM " +
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " LEFT OUTER JOIN MstBusinessPartnerSub MstSubParty ON MstSubParty.ID = TM.SubPartyID " +
@@ -243,7 +243,7 @@ namespace NorlaRex
             }
 
             // The raw text is wrapped by the shared query builder, which handles the
-            // FCA_QUERY_FORMATDATE markers before execution.
+            // LANRERIA_QUERY_FORMATDATE markers before execution.
             l_Query = CaltaNiaUtility.FCADBQueries.GetQuery(CaltaNiaUtility.FCADBQueries.LANRERIAGetQueryType.FCAGetQueryTypeDataReport, CaltaNiaUtility.FCADBQueries.LANRERIAGetQuerySubType.FCAGetQueryExecuteSqlQuery, ref Replacements, l_Query);
             #endregion
             DataSet dsTran = m_iUtilityDataAccess.GetData(l_Query, m_InfoCluster.CompanyInfo.Basic.DBName, l_ParamValues.ToArray());
@@ -315,8 +315,8 @@ namespace NorlaRex
 
                 // The opening balance seeds the running balance that later rows build on, in base
                 // and foreign currency.
-                UpdateColumn(newOpeningRow, "FCARunningBalance", d_Amount);
-                UpdateColumn(newOpeningRow, "FCARunningBalanceFC", d_CurAmount);
+                UpdateColumn(newOpeningRow, "LANRERIARunningBalance", d_Amount);
+                UpdateColumn(newOpeningRow, "LANRERIARunningBalanceFC", d_CurAmount);
                 // A zero balance goes to the debit side. A negative balance is shown as a positive
                 // credit; for example, -300 becomes a credit of 300.
                 if (d_Amount >= 0)
@@ -393,7 +393,7 @@ namespace NorlaRex
                         // Only the last cheque row gets a running balance, and that balance is the
                         // sum of the cheques alone, not added to the opening balance. For example,
                         // cheques of 100 and 250 leave 350 on the second row.
-                        UpdateColumn(dtReport.Rows[dtReport.Rows.Count - 1], "FCARunningBalance", d);
+                        UpdateColumn(dtReport.Rows[dtReport.Rows.Count - 1], "LANRERIARunningBalance", d);
                     }
                 }
 
@@ -424,7 +424,7 @@ namespace NorlaRex
                             d += FCAConvert.ToDouble(dr1["Amount"]);
                             dtReport.Rows.Add(newOpeningRow);
                         }
-                        UpdateColumn(dtReport.Rows[dtReport.Rows.Count - 1], "FCARunningBalance", d);
+                        UpdateColumn(dtReport.Rows[dtReport.Rows.Count - 1], "LANRERIARunningBalance", d);
                     }
                 }
             }
@@ -486,7 +486,7 @@ namespace NorlaRex
             // Unlike the detailed ledger, a zero balance still produces a row here, with neither
             // amount set.
             l_Query = " Select MstParty.ID as PartyID, MstParty.Name as PartyName, " +
-                                " Sum(Case When VDate < FCA_QUERY_FORMATDATE(" + FromDate.Date + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount " +
+                                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + FCAConvert.ToDateString(FromDate.Date) + ") then (Case DebitCredit When 0 then Amount Else -Amount End) Else 0 End) as Amount " +
                                 "  From EtTransactionMaster TM " +
                                 " LEFT OUTER JOIN MstBusinessPartner MstParty ON MstParty.ID = TM.PartyID " +
                                 " Where ISNULL(TM.Exclude,0) = 0 And TM.PartyID IS NOT NULL " + WhereClause +

@@ -703,11 +703,13 @@ namespace NorlaRex
 
                 case CaltaNiaUtility.GetBalanceType.ClosingBalance:
                 case CaltaNiaUtility.GetBalanceType.GL:
+                case CaltaNiaUtility.GetBalanceType.Ledger:
                     criteria1 += " And GLID IN (" + idStr + ")";
                     queryFilter = "GLID";
                     break;
 
                 case CaltaNiaUtility.GetBalanceType.SL:
+                case CaltaNiaUtility.GetBalanceType.SubLedger:
                     criteria1 += " And SLID IN (" + idStr + ")";
                     queryFilter = "SLID";
                     break;

@@ -84,6 +84,17 @@ namespace CaltaNiaUtility
             { LANRERIAGetQuerySubType.ReportQueryWithCount,
                 " Select ST.ItemID, ST.BranchID, ST.VDate, ST.StockQty, ST.Rate, {3} as ExtraCost From EtStockTransFile ST LEFT OUTER JOIN EtBillFile B ON B.ID = ST.VID " +
                 " Where ISNULL(ST.Exclude, 0) = 0 And ST.RITag = 0 And ST.VType NOT IN {4} And ST.VDate <= LANRERIA_QUERY_FORMATDATE({0}) {2} Order By ST.VDate Desc " },
+            // Cash and bank book openings: {0} the from-date, {1} the caller's conditions (TM,
+            // MstLedger). The net of the postings before the from-date, debits adding.
+            { LANRERIAGetQuerySubType.GetCashBankBookOpeningForSLLedgerWiseReport,
+                " Select TM.GLID, MstLedger.Name as GLName, TM.SLID, MstSubLedger.Name as SLName, " +
+                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE({0}) then (Case When DebitCredit = 0 then Amount else -Amount End) Else 0 End) as Amount, " +
+                " Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE({0}) then (Case When DebitCredit = 0 then CurAmount else -CurAmount End) Else 0 End) as CurAmount " +
+                " From EtTransactionMaster TM " +
+                " LEFT OUTER JOIN MstLedger ON MstLedger.ID = TM.GLID " +
+                " LEFT OUTER JOIN MstSubLedger ON MstSubLedger.ID = TM.SLID " +
+                " Where ISNULL(TM.Exclude, 0) = 0 {1} " +
+                " Group By TM.GLID, MstLedger.Name, TM.SLID, MstSubLedger.Name " },
         };
 
         /// <summary>
