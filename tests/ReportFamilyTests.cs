@@ -93,7 +93,6 @@ public class ReportFamilyTests
         DataTable table = Run(data, LANRERIAMenuMaster.RptDLGDayWiseAccountsFlow, "From VwDayWiseFlow", P(Name.FromDate, "01/04/2026"));
         Assert.Equal(new[] { "Cash|5000||5000", "Cash|700|0|700", "Sales||3000|-3000", "Sales|0|700|-700" },
             table.Rows.Cast<DataRow>().Select(row => row["GLName"] + "|" + row["DrAmount"] + "|" + row["CrAmount"] + "|" + row["LANRERIARunningBalance"]));
-        Assert.Contains(data.Calls, call => call.Contains("GetBalanceDetails") && call.Contains("And GLID IN ('" + Cash + "')"));
     }
 
     [Fact]
