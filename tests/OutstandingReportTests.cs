@@ -1,11 +1,10 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CaltaNiaUtility;
 using NorlaRex;
 using Xunit;
+using static TestData;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
 /// <summary>Outstanding, ageing and financial-statement reports, run as the report screen runs them.</summary>
@@ -27,24 +26,17 @@ public class OutstandingReportTests
             table.Rows.Add(row.Take(table.Columns.Count).Select(value => value == "" ? (object)DBNull.Value : value).ToArray());
     }
 
+    /// <summary>The shared parameter with as many items selected as its value lists.</summary>
     static LANRERIADataReportParameterInfo P(Name name, string value, LANRERIADataReportListStateEnum state = LANRERIADataReportListStateEnum.Selected)
     {
-        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ListState = state, SelectedItemCount = value == "" ? 0 : value.Split(',').Length, ListItemCount = 3 };
+        return TestData.P(name, value, state, value == "" ? 0 : value.Split(',').Length);
     }
 
     /// <summary>Runs the report of the menu on its view through the entry point, with a session context the caller has filled.</summary>
     static DataTable Run(SqlServerStandIn data, LANRERIAMenuMaster menu, Guid reportID, string view, params LANRERIADataReportParameterInfo[] parameters)
     {
-        Table(data, "ReportDetail", "ReportID DataQuerySelectClause DataQuery QueryExecutionType WhereInColumn", reportID + "|Select *|From " + view + "|0");
-        Table(data, "ObjectWiseReportName", "ID Heading IsLANRERIAPivot PrintUserName PrintDateTime", reportID + "|" + menu + "|0|0|0");
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, new LANRERIADataReportParameters { Parameters = parameters.Concat(new[] { P(Name.UserType, "0"), P(Name.ReportID, reportID.ToString()) }).ToList() });
-        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
-        cluster.CompanyInfo.Basic.DBName = "Data2026";
-        cluster.CompanyDivisionSetup.Initialized = true;
-        cluster.CurrencyNumberInfo.Initialized = true;
-        int ledgerIndex = 0;
-        return new LANRERIADataReportUtility().GenerateDataSetForDataReport(menu, cluster, xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex).Tables[0];
+        AddReport(data, reportID, menu.ToString(), "From " + view);
+        return RunReport(data, menu, Cluster(data), parameters);
     }
 
     static object[] Values(DataRow row, string columns)

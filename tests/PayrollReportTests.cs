@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CaltaNiaUtility;
 using NorlaRex;
 using Xunit;
+using static TestData;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
 // The report engine keeps each run's state in static fields, so report tests run one at a time.
@@ -16,30 +15,11 @@ public class PayrollReportTests
     const string Main = "44444444-0000-0000-0000-000000000001", Depot = "44444444-0000-0000-0000-000000000002", Other = "44444444-0000-0000-0000-000000000003";
     static readonly Guid LoanA = Guid.NewGuid(), LoanB = Guid.NewGuid(), LoanC = Guid.NewGuid();
 
-    static LANRERIADataReportParameterInfo P(Name name, string value)
-    {
-        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ControlType = LANRERIADataReportParamControlTypeEnum.String };
-    }
-
-    static LANRERIAInfoCluster Cluster(SqlServerStandIn data)
-    {
-        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
-        cluster.CompanyInfo.Basic.DBName = "Data2026";
-        cluster.CompanyDivisionSetup.Initialized = true;
-        cluster.CurrencyNumberInfo.Initialized = true;
-        return cluster;
-    }
-
     /// <summary>Runs the report of the menu over the rows of the given table, as the report screen runs it.</summary>
     static DataTable Run(SqlServerStandIn data, LANRERIAMenuMaster menu, string table, LANRERIAInfoCluster cluster = null, params LANRERIADataReportParameterInfo[] parameters)
     {
-        string id = Guid.NewGuid().ToString();
-        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" }, new object[] { id, "Select *", "From " + table, 0, "" });
-        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" }, new object[] { id, menu.ToString(), 0, 0, 0, 0 });
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, new LANRERIADataReportParameters { Parameters = new[] { P(Name.UserType, "0"), P(Name.ReportID, id) }.Concat(parameters).ToList() });
-        int ledgerIndex = 0;
-        return new LANRERIADataReportUtility().GenerateDataSetForDataReport(menu, cluster ?? Cluster(data), xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex).Tables[0];
+        AddReport(data, Guid.NewGuid(), menu.ToString(), "From " + table);
+        return RunReport(data, menu, cluster ?? Cluster(data), parameters);
     }
 
     static object[] Column(DataTable table, string column)

@@ -1,12 +1,11 @@
 using System;
 using System.Data;
 using System.Drawing;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CaltaNiaUtility;
 using NorlaRex;
 using Xunit;
+using static TestData;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
 /// <summary>
@@ -19,17 +18,11 @@ public class ProductionReportTests
     static readonly Guid Report = Guid.NewGuid(), Style = Guid.NewGuid(), Order1 = Guid.NewGuid(), Order2 = Guid.NewGuid();
     static readonly Guid Combined = new Guid("cd981be8-46aa-5ace-8f71-f3540a9c831f");
 
-    static LANRERIADataReportParameterInfo P(Name name, string value)
-    {
-        return new LANRERIADataReportParameterInfo { Name = name, Value = value, Visible = false };
-    }
-
     /// <summary>The report's definition and its rows (table Report); more tables are added by the caller.</summary>
     static SqlServerStandIn Data(string columns, params object[][] rows)
     {
         SqlServerStandIn data = new SqlServerStandIn();
-        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" }, new object[] { Report.ToString(), "Select *", "From Report Where 1=1", 0, "" });
-        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "CompanyID", "Inactive", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" }, new object[] { Report.ToString(), "Report", null, 0, 0, 0, 0, 0 });
+        AddReport(data, Report, "Report", "From Report Where 1=1");
         data.AddTable("Report", columns.Split(' '), rows);
         return data;
     }
@@ -43,15 +36,9 @@ public class ProductionReportTests
 
     static DataTable Run(SqlServerStandIn data, LANRERIAMenuMaster menu, Action<LANRERIAInfoCluster> setup = null, params LANRERIADataReportParameterInfo[] parameters)
     {
-        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
-        cluster.CompanyInfo.Basic.DBName = "Data2026";
-        cluster.CompanyDivisionSetup.Initialized = true;
-        cluster.CurrencyNumberInfo.Initialized = true;
+        LANRERIAInfoCluster cluster = Cluster(data);
         setup?.Invoke(cluster);
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, new LANRERIADataReportParameters { Parameters = new[] { P(Name.UserType, "0"), P(Name.ReportID, data.Tables.Tables["ReportDetail"].Rows[0]["ReportID"].ToString()) }.Concat(parameters).ToList() });
-        int ledgerIndex = 0;
-        return new LANRERIADataReportUtility().GenerateDataSetForDataReport(menu, cluster, xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex).Tables[0];
+        return RunReport(data, menu, cluster, parameters);
     }
 
     static string[] Cells(DataRow row, params string[] columns)

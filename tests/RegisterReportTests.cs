@@ -1,11 +1,10 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CaltaNiaUtility;
 using NorlaRex;
 using Xunit;
+using static TestData;
 using Menu = CaltaNiaUtility.LANRERIAMenuMaster;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
@@ -19,11 +18,6 @@ public class RegisterReportTests
     static readonly Guid Gst18 = Guid.NewGuid(), Gst5 = Guid.NewGuid();
     const string Main = "44444444-0000-0000-0000-000000000001", Depot = "44444444-0000-0000-0000-000000000002";
 
-    static LANRERIADataReportParameterInfo P(Name name, string value, LANRERIADataReportListStateEnum state = LANRERIADataReportListStateEnum.Selected, int selected = 1)
-    {
-        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ListState = state, SelectedItemCount = selected, ListItemCount = 2, ControlType = LANRERIADataReportParamControlTypeEnum.ComboItems };
-    }
-
     static SqlServerStandIn Report(string table, string[] columns, params object[][] rows)
     {
         return Report(Guid.NewGuid(), table, columns, rows);
@@ -33,36 +27,15 @@ public class RegisterReportTests
     static SqlServerStandIn Report(Guid reportID, string table, string[] columns, params object[][] rows)
     {
         SqlServerStandIn data = new SqlServerStandIn();
-        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" },
-            new object[] { reportID.ToString(), "Select *", "From " + table, 0, "" });
-        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" }, new object[] { reportID.ToString(), table, 0, 0, 0, 0 });
+        AddReport(data, reportID, table, "From " + table);
         data.AddTable(table, columns, rows);
         return data;
     }
 
-    static LANRERIAInfoCluster Cluster(SqlServerStandIn data)
-    {
-        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
-        cluster.CompanyInfo.Basic.DBName = "Data2026";
-        cluster.CompanyDivisionSetup.Initialized = true;
-        cluster.CompanyDivisionSetup.Basic.BranchCount = 2;
-        cluster.CurrencyNumberInfo.Initialized = true;
-        return cluster;
-    }
-
+    /// <summary>The report of the stand-in's definition, with the parameters the screen sends, in a company of two branches.</summary>
     static DataTable Run(Menu menu, SqlServerStandIn data, params LANRERIADataReportParameterInfo[] parameters)
     {
-        return Run(menu, data, Cluster(data), parameters);
-    }
-
-    /// <summary>The report of the stand-in's definition, with the parameters the screen sends.</summary>
-    static DataTable Run(Menu menu, SqlServerStandIn data, LANRERIAInfoCluster cluster, params LANRERIADataReportParameterInfo[] parameters)
-    {
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, new LANRERIADataReportParameters
-            { Parameters = parameters.Concat(new[] { P(Name.UserType, "0"), P(Name.ReportID, data.Tables.Tables["ReportDetail"].Rows[0]["ReportID"].ToString()) }).ToList() });
-        int ledgerIndex = 0;
-        return new LANRERIADataReportUtility().GenerateDataSetForDataReport(menu, cluster, xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex).Tables[0];
+        return RunReport(data, menu, Cluster(data, 2), parameters);
     }
 
     static double[] Numbers(DataTable table, string column)
@@ -139,13 +112,13 @@ public class RegisterReportTests
         SqlServerStandIn data = Report("VwVATComputation", new[] { "TaxType", "ApplicableIn", "TaxCodeName", "Net_TaxAmount" },
             new object[] { "01.Local", "Sale", "VAT 5%", -600 }, new object[] { "02.Central", "Purchase", "CST 2%", 40 });
         data.AddTable("GetBalanceDetails", new[] { "GLID", "Amount" }, new object[] { local.ToString(), 1500 }, new object[] { central.ToString(), 300 }, new object[] { Guid.NewGuid().ToString(), 9 });
-        LANRERIAInfoCluster cluster = Cluster(data);
+        LANRERIAInfoCluster cluster = Cluster(data, 2);
         foreach (var ledger in new[] { (LANRERIADefaultLedger.VATonLocalPurchase, local), (LANRERIADefaultLedger.VATonCentralPurchase, central) })
         {
             cluster.CompanyDivisionSetup.General.DefaultAccounts[ledger.Item1] = new LANRERIALedger();
             cluster.CompanyDivisionSetup.General.DefaultAccounts[ledger.Item1].Ledger.SetValue(ledger.Item2.ToString(), "VAT");
         }
-        DataTable vat = Run(Menu.RptVATComputation, data, cluster, P(Name.VoucherFromDate, "01/04/2026"));
+        DataTable vat = RunReport(data, Menu.RptVATComputation, cluster, P(Name.VoucherFromDate, "01/04/2026"));
         Assert.Equal(new[] { "01.Local", "02.Central", "01.Local", "02.Central" }, vat.Rows.Cast<DataRow>().Select(row => row["TaxType"].ToString()));
         Assert.Equal(new[] { -600.0, 40, -1500, -300 }, Numbers(vat, "Net_TaxAmount"));
     }

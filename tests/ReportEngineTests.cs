@@ -4,10 +4,10 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CaltaNiaUtility;
 using NorlaRex;
 using Xunit;
+using static TestData;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
 // The report engine keeps a run's state in static fields, so its tests run one at a time.
@@ -17,10 +17,14 @@ public class ReportEngineTests
     static readonly Guid Ageing = new Guid("05876f87-7388-4fa0-ab21-2cf5395b1ac8"), Party = Guid.NewGuid(), Shirt = Guid.NewGuid();
     const string Main = "44444444-0000-0000-0000-000000000001", Depot = "44444444-0000-0000-0000-000000000002", Other = "44444444-0000-0000-0000-000000000003";
 
+    /// <summary>The shared parameter with the caption and value description the screen shows for it.</summary>
     static LANRERIADataReportParameterInfo P(Name name, string value, LANRERIADataReportParamControlTypeEnum type = LANRERIADataReportParamControlTypeEnum.ComboItems,
         int selected = 1, LANRERIADataReportListStateEnum state = LANRERIADataReportListStateEnum.Selected, bool visible = true)
     {
-        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ControlType = type, SelectedItemCount = selected, ListItemCount = 3, ListState = state, Visible = visible, DisplayText = name.ToString(), ValueDescription = value };
+        LANRERIADataReportParameterInfo parameter = TestData.P(name, value, state, selected, visible, type);
+        parameter.DisplayText = name.ToString();
+        parameter.ValueDescription = value;
+        return parameter;
     }
 
     static LANRERIADataReportParameters Parameters(params LANRERIADataReportParameterInfo[] parameters)
@@ -33,24 +37,10 @@ public class ReportEngineTests
         return new PrintControlProperty { ControlName = control, FilterFieldName = field, FieldOperator = operation, SelectionOption = (LANRERIAReportFilterSelectionOption)selection, ParamName = token };
     }
 
-    /// <summary>A session context the caller has filled: company, division setup and number formats.</summary>
-    static LANRERIAInfoCluster Cluster(SqlServerStandIn data)
-    {
-        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
-        cluster.CompanyInfo.Basic.DBName = "Data2026";
-        cluster.CompanyDivisionSetup.Initialized = true;
-        cluster.CompanyDivisionSetup.Basic.BranchCount = 3;
-        cluster.CurrencyNumberInfo.Initialized = true;
-        return cluster;
-    }
-
     static SqlServerStandIn AgeingReport()
     {
         SqlServerStandIn data = new SqlServerStandIn();
-        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" },
-            new object[] { Ageing.ToString(), "Select PartyID, DebitAmount, CreditAmount, OSBal0_30, OSBal31_60, OSBalTotal", "From VwPartyLedger Where 1=1 LANRERIA_REPORT_PARAM1", 0, "" });
-        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "CompanyID", "Inactive", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" },
-            new object[] { Ageing.ToString(), "Ageing", null, 0, 0, 0, 0, 0 });
+        AddReport(data, Ageing, "Ageing", "From VwPartyLedger Where 1=1 LANRERIA_REPORT_PARAM1", "Select PartyID, DebitAmount, CreditAmount, OSBal0_30, OSBal31_60, OSBalTotal");
         data.AddTable("ObjectWiseReportFilters", new[] { "ControlName", "FilterFieldName", "Operator", "ParamName" },
             new object[] { "Branch", "BranchID", "", "LANRERIA_REPORT_PARAM1" }, new object[] { "AsOnDate", "VDate", "<=", "LANRERIA_REPORT_PARAM1" });
         string[] columns = "PartyID BranchID VDate DebitAmount CreditAmount RunningTotal OSBal0_30 OSBal31_60 OSBal61_90 OSBal91_120 OSBal121_ OSBalTotal OSBalCredit".Split(' ');
@@ -74,10 +64,7 @@ public class ReportEngineTests
 
     static DataSet Generate(SqlServerStandIn data, LANRERIADataReportParameters parameters, LANRERIADataReportUtility report = null)
     {
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, parameters);
-        int ledgerIndex = 0;
-        return (report ?? new LANRERIADataReportUtility()).GenerateDataSetForDataReport(LANRERIAMenuMaster.RptPartyLedgerSummaryWithAgeing, Cluster(data), xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex);
+        return TestData.Generate(data, LANRERIAMenuMaster.RptPartyLedgerSummaryWithAgeing, Cluster(data, 3), parameters, report);
     }
 
     [Fact]
@@ -131,10 +118,10 @@ public class ReportEngineTests
         LANRERIADataReportParameters parameters = Parameters(P(Name.UserType, "0"), branch, P(Name.ItemID, Shirt.ToString()), P(Name.BaseAsOnFromDate, "01/04/2026", LANRERIADataReportParamControlTypeEnum.DateTime));
         List<PrintControlProperty> filters = new List<PrintControlProperty> { Filter("BranchID", "BranchID", selection: 1), Filter("ItemID", "ItemID", selection: 1), Filter("BaseAsOnFromDate", "VDate", ">="), Filter("ItemID", "ItemID", token: "LANRERIA_REPORT_PARAM9") };
         List<object> values;
-        Dictionary<string, string> where = LANRERIADataReportUtility.CreateWhereClause("From Stock Where 1=1 LANRERIA_REPORT_PARAM1", parameters, filters, "DataDB", data, Cluster(data), out values);
+        Dictionary<string, string> where = LANRERIADataReportUtility.CreateWhereClause("From Stock Where 1=1 LANRERIA_REPORT_PARAM1", parameters, filters, "DataDB", data, Cluster(data, 3), out values);
         Assert.Equal(" And BranchID IN COMMA_SEPERATED_IN_PARAMETERS0 And ItemID = LANRERIA_QUERY_FORMATUNIQUEID({0})  And VDate >= LANRERIA_QUERY_FORMATDATE({1})", where.Single().Value);
         Assert.Equal(new object[] { Shirt.ToString(), new DateTime(2026, 4, 1), Main + "," + Depot }, values);
-        Assert.Null(LANRERIADataReportUtility.CreateWhereClause("From Stock", Parameters(P(Name.BranchID, Main)), filters, "DataDB", data, Cluster(data), out values));
+        Assert.Null(LANRERIADataReportUtility.CreateWhereClause("From Stock", Parameters(P(Name.BranchID, Main)), filters, "DataDB", data, Cluster(data, 3), out values));
     }
 
     [Fact]
@@ -145,7 +132,7 @@ public class ReportEngineTests
             P(Name.ItemID, Shirt.ToString(), state: LANRERIADataReportListStateEnum.NoSelectAll), P(Name.txtBranchCode, Main + "," + Depot + "," + Other, selected: 3));
         List<PrintControlProperty> filters = new List<PrintControlProperty> { Filter("PartyID", "PartyID", "ALL", token: "P_A"), Filter("ItemID", "ItemID", token: "P_B"), Filter("txtBranchCode", "BranchID", token: "P_C") };
         List<object> values;
-        Dictionary<string, string> where = LANRERIADataReportUtility.CreateWhereClause("P_A P_B P_C", parameters, filters, "DataDB", data, Cluster(data), out values);
+        Dictionary<string, string> where = LANRERIADataReportUtility.CreateWhereClause("P_A P_B P_C", parameters, filters, "DataDB", data, Cluster(data, 3), out values);
         Assert.Equal(new[] { " And 1=2 ", "", "" }, new[] { "P_A", "P_B", "P_C" }.Select(token => where[token]));
         Assert.Empty(values);
     }
@@ -155,7 +142,7 @@ public class ReportEngineTests
     {
         SqlServerStandIn data = new SqlServerStandIn();
         List<LANRERIAReportFilterDetail> details = new[] { "BranchID", "txtBarcode", "NoSuchControl" }.Select(name => new LANRERIAReportFilterDetail { ControlName = name, Caption = name, FilterFieldName = "F", ParamName = "P", Operator = "=" }).ToList();
-        PrintControlProperty kept = LANRERIADataReportUtility.FillControlDetail("DataDB", details, Cluster(data), LANRERIAMenuMaster.StockDetail, data).Single();
+        PrintControlProperty kept = LANRERIADataReportUtility.FillControlDetail("DataDB", details, Cluster(data, 3), LANRERIAMenuMaster.StockDetail, data).Single();
         Assert.Equal(new[] { "BranchID", "BranchID", "F", "P", "=" }, new[] { kept.ControlName, kept.ControlLabelCaption, kept.FilterFieldName, kept.ParamName, kept.FieldOperator });
         Assert.Null(LANRERIADataReportUtility.FillControlDetail("DataDB", details, null, LANRERIAMenuMaster.StockDetail, data));
     }
@@ -180,7 +167,7 @@ public class ReportEngineTests
     [Fact]
     public void ValuationLeavesOutTheVoucherTypesTheirSetupMarks()
     {
-        LANRERIAInfoCluster cluster = Cluster(new SqlServerStandIn());
+        LANRERIAInfoCluster cluster = Cluster(new SqlServerStandIn(), 3);
         Assert.Equal("0", LANRERIADataReportUtility.GetExcludeVTypeForValuation(cluster));
         foreach (LANRERIAMenuMaster document in new[] { LANRERIAMenuMaster.OpeningBalance, LANRERIAMenuMaster.Consume })
             cluster.DocumentSetup.dicDocumentSetupApplicable[document] = new Dictionary<LANRERIADocumentSetupType, LANRERIADocumentSetup.DocumentSetupTypeProperty>

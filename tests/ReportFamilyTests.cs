@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CaltaNiaUtility;
 using NorlaRex;
 using Xunit;
+using static TestData;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 using State = CaltaNiaUtility.LANRERIADataReportListStateEnum;
 
@@ -15,9 +14,10 @@ public class ReportFamilyTests
 {
     static readonly Guid Cash = Guid.NewGuid(), Sales = Guid.NewGuid(), Kapoor = Guid.NewGuid(), Mehta = Guid.NewGuid();
 
+    /// <summary>The shared parameter with all three items of its list selected.</summary>
     static LANRERIADataReportParameterInfo P(Name name, string value = "", State state = State.Selected, bool visible = true)
     {
-        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ListState = state, Visible = visible, SelectedItemCount = 3 };
+        return TestData.P(name, value, state, 3, visible);
     }
 
     /// <summary>
@@ -36,18 +36,8 @@ public class ReportFamilyTests
     /// <summary>The report's first table after GenerateDataSetForDataReport, its query and parameters as given.</summary>
     static DataTable Run(SqlServerStandIn data, LANRERIAMenuMaster menu, string query, params LANRERIADataReportParameterInfo[] parameters)
     {
-        Guid reportID = Guid.NewGuid();
-        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" }, new object[] { reportID.ToString(), "Select *", query, 0, "" });
-        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "Inactive", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" }, new object[] { reportID.ToString(), menu.ToString(), 0, 0, 0, 0, 0 });
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, new LANRERIADataReportParameters { Parameters = parameters.Concat(new[] { P(Name.UserType, "0"), P(Name.ReportID, reportID.ToString()) }).ToList() });
-        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
-        cluster.CompanyInfo.Basic.DBName = "Data2026";
-        cluster.CompanyDivisionSetup.Initialized = true;
-        cluster.CompanyDivisionSetup.Basic.BranchCount = 3;
-        cluster.CurrencyNumberInfo.Initialized = true;
-        int ledgerIndex = 0;
-        return new LANRERIADataReportUtility().GenerateDataSetForDataReport(menu, cluster, xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex).Tables[0];
+        AddReport(data, Guid.NewGuid(), menu.ToString(), query);
+        return RunReport(data, menu, Cluster(data, 3), parameters);
     }
 
     static DataRow Opening(DataTable table, string key, Guid id)

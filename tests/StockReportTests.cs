@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using CaltaNiaUtility;
 using NorlaRex;
 using Xunit;
+using static TestData;
 using Method = CaltaNiaUtility.LANRERIAStockValuation;
 using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
 
@@ -20,20 +19,11 @@ public class StockReportTests
         new object[] { Shirt, Guid.Empty, "2026-04-10", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 100, 10000, 500, 0 },
         new object[] { Shirt, Guid.Empty, "2026-05-10", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 50, 5500, 250, 0 } };
 
-    static LANRERIADataReportParameterInfo P(Name name, string value, LANRERIADataReportListStateEnum state = LANRERIADataReportListStateEnum.Selected, bool visible = true)
-    {
-        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ListState = state, Visible = visible, SelectedItemCount = 1, ListItemCount = 3 };
-    }
-
     /// <summary>A filled session context with the valuation method, opening balances left out of valuation or not.</summary>
     static LANRERIAInfoCluster Cluster(SqlServerStandIn data, Method method = Method.ActualFIFO, bool openingLeftOut = true)
     {
-        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
-        cluster.CompanyInfo.Basic.DBName = "Data2026";
-        cluster.CompanyDivisionSetup.Initialized = true;
-        cluster.CompanyDivisionSetup.Basic.BranchCount = 3;
+        LANRERIAInfoCluster cluster = TestData.Cluster(data, 3);
         cluster.CompanyDivisionSetup.Inventory.StockValuationMethod = method;
-        cluster.CurrencyNumberInfo.Initialized = true;
         cluster.DocumentSetup.dicDocumentSetupApplicable[LANRERIAMenuMaster.OpeningBalance] = new Dictionary<LANRERIADocumentSetupType, LANRERIADocumentSetup.DocumentSetupTypeProperty>
             { { LANRERIADocumentSetupType.LeftOutFromValuation, new LANRERIADocumentSetup.DocumentSetupTypeProperty(true, true, "0") { Value = openingLeftOut ? "1" : "0" } } };
         return cluster;
@@ -51,12 +41,8 @@ public class StockReportTests
 
     static DataTable Run(SqlServerStandIn data, LANRERIAMenuMaster menu, string view, params LANRERIADataReportParameterInfo[] parameters)
     {
-        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" }, new object[] { Report.ToString(), "Select *", "From " + view + " Where 1=1 LANRERIA_REPORT_PARAM1", 0, "" });
-        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "CompanyID", "Inactive", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" }, new object[] { Report.ToString(), menu.ToString(), null, 0, 0, 0, 0, 0 });
-        StringWriter xml = new StringWriter();
-        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, new LANRERIADataReportParameters { Parameters = parameters.Concat(new[] { P(Name.UserType, "0"), P(Name.ReportID, Report.ToString()) }).ToList() });
-        int ledgerIndex = 0;
-        return new LANRERIADataReportUtility().GenerateDataSetForDataReport(menu, Cluster(data), xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex).Tables[0];
+        AddReport(data, Report, menu.ToString(), "From " + view + " Where 1=1 LANRERIA_REPORT_PARAM1");
+        return RunReport(data, menu, Cluster(data), parameters);
     }
 
     [Fact]

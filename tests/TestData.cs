@@ -1,12 +1,19 @@
 using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
 using CaltaNiaUtility;
+using NorlaRex;
 using Xunit;
+using Name = CaltaNiaUtility.LANRERIADataReportParameterNameEnum;
+using State = CaltaNiaUtility.LANRERIADataReportListStateEnum;
 
 // The library keeps a report run and some caches in static fields, as the application does: the
 // tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The company, user and division rows a session context needs, built in code.</summary>
+/// <summary>The company, user and division rows a session context needs, built in code, and the report runs of the report tests.</summary>
 static class TestData
 {
     public static readonly Guid Company = Guid.NewGuid(), User = Guid.NewGuid(), Division = Guid.NewGuid();
@@ -33,5 +40,47 @@ static class TestData
         foreach (var setting in settings)
             data.AddTable("ConCompanyConfig", new string[0], new object[] { 100, (int)setting.setting, setting.value, setting.setting.ToString(), Division, 1 });
         return data;
+    }
+
+    /// <summary>A session context the caller has filled: company, division setup with its branch count, and number formats.</summary>
+    public static LANRERIAInfoCluster Cluster(SqlServerStandIn data, int branchCount = 0)
+    {
+        LANRERIAInfoCluster cluster = new LANRERIAInfoCluster(data) { CompanyInfo = new LANRERIACompanyInfo(data) { Initialized = true } };
+        cluster.CompanyInfo.Basic.DBName = "Data2026";
+        cluster.CompanyDivisionSetup.Initialized = true;
+        cluster.CompanyDivisionSetup.Basic.BranchCount = branchCount;
+        cluster.CurrencyNumberInfo.Initialized = true;
+        return cluster;
+    }
+
+    /// <summary>Adds a report's definition: its stored query and its row in the report catalog.</summary>
+    public static void AddReport(SqlServerStandIn data, Guid reportID, string heading, string query, string select = "Select *")
+    {
+        data.AddTable("ReportDetail", new[] { "ReportID", "DataQuerySelectClause", "DataQuery", "QueryExecutionType", "WhereInColumn" }, new object[] { reportID.ToString(), select, query, 0, "" });
+        data.AddTable("ObjectWiseReportName", new[] { "ID", "Heading", "IsLANRERIAPivot", "ViewClientType", "PrintUserName", "PrintDateTime" }, new object[] { reportID.ToString(), heading, 0, 0, 0, 0 });
+    }
+
+    /// <summary>A report parameter as the screen sends it: from a list of three, one item selected unless told otherwise.</summary>
+    public static LANRERIADataReportParameterInfo P(Name name, string value = "", State state = State.Selected, int selected = 1, bool visible = true,
+        LANRERIADataReportParamControlTypeEnum type = LANRERIADataReportParamControlTypeEnum.ComboItems)
+    {
+        return new LANRERIADataReportParameterInfo { Name = name, Value = value, ListState = state, SelectedItemCount = selected, ListItemCount = 3, Visible = visible, ControlType = type };
+    }
+
+    /// <summary>The data set of a report run through the entry point with the parameters as given (null where the run is refused).</summary>
+    public static DataSet Generate(SqlServerStandIn data, LANRERIAMenuMaster menu, LANRERIAInfoCluster cluster, LANRERIADataReportParameters parameters, LANRERIADataReportUtility report = null)
+    {
+        StringWriter xml = new StringWriter();
+        new XmlSerializer(typeof(LANRERIADataReportParameters)).Serialize(xml, parameters);
+        int ledgerIndex = 0;
+        return (report ?? new LANRERIADataReportUtility()).GenerateDataSetForDataReport(menu, cluster, xml.ToString(), "CompanyDB", "DataDB", data, ref ledgerIndex);
+    }
+
+    /// <summary>The first table of the report last defined in the stand-in, run as the report screen runs it: the parameters, then the user type and the report ID.</summary>
+    public static DataTable RunReport(SqlServerStandIn data, LANRERIAMenuMaster menu, LANRERIAInfoCluster cluster, params LANRERIADataReportParameterInfo[] parameters)
+    {
+        DataTable reports = data.Tables.Tables["ReportDetail"];
+        string reportID = reports.Rows[reports.Rows.Count - 1]["ReportID"].ToString();
+        return Generate(data, menu, cluster, new LANRERIADataReportParameters { Parameters = parameters.Concat(new[] { P(Name.UserType, "0"), P(Name.ReportID, reportID) }).ToList() }).Tables[0];
     }
 }
