@@ -97,17 +97,17 @@ static partial class Jobs
             LANRERIAItemTag tag = cluster.GetTagForObject(document);
             Console.WriteLine("{0}: ledger {1}, posting based on {2}, GL mapping {3}, item-wise posting GL {4}, return {5}: {6}", document, retrievals.GetDefaultLedgerMode(tag, LANRERIAServiceInOutType.None),
                 retrievals.GetPostingBasedOn(tag), retrievals.GetPostingGLMapping(tag), retrievals.IsItemWisePostingGL(tag), retrievals.IsReturnCase(document),
-                Show(retrievals.GetDefaultLedger(tag, DivisionID, Branch, Godown, Guid.Empty, Shirt, 1, LANRERIAServiceInOutType.None)));
+                Show(retrievals.GetDefaultLedger(tag, DivisionID, Branch, Godown, Guid.Empty, Shirt, 0, LANRERIAServiceInOutType.None)));
         }
         foreach (var mapping in new[] { (LANRERIALedgerMappingBasedOn.ItemWise, Shirt), (LANRERIALedgerMappingBasedOn.ItemGroup, Fabric), (LANRERIALedgerMappingBasedOn.DivisionWise, Guid.Empty),
             (LANRERIALedgerMappingBasedOn.DivisionItemWise, Shirt), (LANRERIALedgerMappingBasedOn.ItemSalesMaster, LinenShirt), (LANRERIALedgerMappingBasedOn.CompanyWise, Shirt),
             (LANRERIALedgerMappingBasedOn.BranchWise, Shirt), (LANRERIALedgerMappingBasedOn.None, Shirt) })
-            Console.WriteLine("sales ledger based on {0}: {1}", mapping.Item1, Show(retrievals.GetDefaultLedger(mapping.Item1, DivisionID, Branch, Godown, Guid.Empty, mapping.Item2, 1, LANRERIADefaultLedger.Sales, false)));
-        Console.WriteLine("sales return ledger, item-wise: {0}", Show(retrievals.GetDefaultLedger(LANRERIALedgerMappingBasedOn.ItemWise, DivisionID, Branch, Godown, Guid.Empty, Shirt, 1, LANRERIADefaultLedger.Sales, true)));
-        Console.WriteLine("branch-wise without a branch: {0}", Show(retrievals.GetDefaultLedger(LANRERIALedgerMappingBasedOn.BranchWise, DivisionID, Guid.Empty, Godown, Guid.Empty, Shirt, 1, LANRERIADefaultLedger.Sales, false)));
+            Console.WriteLine("sales ledger based on {0}: {1}", mapping.Item1, Show(retrievals.GetDefaultLedger(mapping.Item1, DivisionID, Branch, Godown, Guid.Empty, mapping.Item2, 0, LANRERIADefaultLedger.Sales, false)));
+        Console.WriteLine("sales return ledger, item-wise: {0}", Show(retrievals.GetDefaultLedger(LANRERIALedgerMappingBasedOn.ItemWise, DivisionID, Branch, Godown, Guid.Empty, Shirt, 0, LANRERIADefaultLedger.Sales, true)));
+        Console.WriteLine("branch-wise without a branch: {0}", Show(retrievals.GetDefaultLedger(LANRERIALedgerMappingBasedOn.BranchWise, DivisionID, Guid.Empty, Godown, Guid.Empty, Shirt, 0, LANRERIADefaultLedger.Sales, false)));
         Console.WriteLine("inventory ledger of the shirt: {0}; COGS ledger (company-wise): {1}",
-            Show(retrievals.GetDefaultLedger(cluster.CompanyDivisionSetup.Inventory.InventoryGLSetting, DivisionID, Branch, Godown, Guid.Empty, Shirt, 1, LANRERIADefaultLedger.Inventory, false)),
-            Show(retrievals.GetDefaultLedger(cluster.CompanyDivisionSetup.Inventory.COGsGLSetting, DivisionID, Branch, Godown, Guid.Empty, Shirt, 1, LANRERIADefaultLedger.COGS, false)));
+            Show(retrievals.GetDefaultLedger(cluster.CompanyDivisionSetup.Inventory.InventoryGLSetting, DivisionID, Branch, Godown, Guid.Empty, Shirt, 0, LANRERIADefaultLedger.Inventory, false)),
+            Show(retrievals.GetDefaultLedger(cluster.CompanyDivisionSetup.Inventory.COGsGLSetting, DivisionID, Branch, Godown, Guid.Empty, Shirt, 0, LANRERIADefaultLedger.COGS, false)));
     }
 
     public static void DocumentFlags(SqlServerStandIn data, string[] args)

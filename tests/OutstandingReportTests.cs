@@ -62,8 +62,8 @@ public class OutstandingReportTests
     {
         SqlServerStandIn data = new SqlServerStandIn();
         Table(data, "VwCustomerAgeing", "PartyID SubPartyID PartyName BillDate Type OSAmt OSCurAmt " + Buckets,
-            Kapoor + "||Kapoor Traders|2026-03-15|0|700|700", Kapoor + "||Kapoor Traders|2026-06-20|0|800|800",
-            Mehta + "||Mehta Mills|2026-05-02|0|500|500", Mehta + "||Mehta Mills|2026-06-10|1|-900|-900");
+            Kapoor + "||Kapoor Traders|2026-03-15|1|700|700", Kapoor + "||Kapoor Traders|2026-06-20|1|800|800",
+            Mehta + "||Mehta Mills|2026-05-02|1|500|500", Mehta + "||Mehta Mills|2026-06-10|2|-900|-900");
         DataTable rows = Run(data, LANRERIAMenuMaster.RptCustomerAgeingAnalysis, LANRERIAGuidConstants.RptDataCustomerAgeingSummary, "VwCustomerAgeing",
             P(Name.BalanceDate, AsOn), P(Name.PrintSetting, "0"), P(Name.PrintSubPartyYN, "False"), P(Name.AgeingRange, "0-30|31-60|61-90"));
         Assert.Equal(new object[] { 1500.0, null, 800.0, 0.0, 700.0 }, Values(rows.Rows[0], "OSAmt NotDue Ageing1 Ageing2 Ageing7"));

@@ -107,7 +107,7 @@ public class PayrollReportTests
 
     static readonly string[] InstallmentColumns = "BookingID BookingNo BookingDate Status BranchID BranchName PartyID PartyName ChargeTypeID ChargeTypeName InstNo DueOn Amount ReceivedAmount SchduleAmount PendingAmount ReceiptAmount DueDays InstallmentAmount InstallmentReceipt LastLetterType CurLetterType DefaultFormat".Split(' ');
 
-    static object[] Installment(string booking, string branch, int instNo, string dueOn, double amount, double received, int dueDays, int lastLetter = 0, int status = 2)
+    static object[] Installment(string booking, string branch, int instNo, string dueOn, double amount, double received, int dueDays, int lastLetter = 0, int status = 0)
     {
         return new object[] { "b0000000-0000-0000-0000-00000000000" + booking.Last(), booking, null, status, branch, branch == Main ? "Main" : "Depot", null, "Party " + booking, null, "Instalment", instNo, dueOn, amount, received, amount, amount - received, received, dueDays, amount, received, lastLetter, lastLetter, "F0" };
     }

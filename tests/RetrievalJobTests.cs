@@ -60,7 +60,7 @@ public class RetrievalJobTests
         SqlServerStandIn data = new SqlServerStandIn();
         string punjab = Guid.NewGuid().ToString(), india = Guid.NewGuid().ToString();
         data.AddTable("GetTaxCodeNew", "RebatForm TaxCodeIDVat TaxCodeNameVat PartyCountry PartyState FirmType BranchState BranchCountry TaxCodeIDCST TaxCodeNameCST".Split(' '),
-            new object[] { 0, Guid.NewGuid().ToString(), "VAT 5%", india, punjab, 1, punjab, india, Guid.NewGuid().ToString(), "CST 2%" });
+            new object[] { 0, Guid.NewGuid().ToString(), "VAT 5%", india, punjab, 0, punjab, india, Guid.NewGuid().ToString(), "CST 2%" });
         data.AddTable("GetBusinessPartner", new[] { "ID", "SubParty" }, new object[] { Party, 0 });
         return data;
     }
@@ -153,12 +153,12 @@ public class RetrievalJobTests
         Assert.Equal(LANRERIALedgerMappingBasedOn.ItemWise, retrievals.GetPostingBasedOn(sales));
         Assert.Equal(LANRERIALedgerMappingBasedOn.ItemWise, retrievals.GetPostingGLMapping(sales));
         Assert.True(retrievals.IsItemWisePostingGL(sales) && retrievals.IsItemWiseInventoryGL() && !retrievals.IsItemWiseCOGsGL());
-        Assert.Equal("Sales - Item", retrievals.GetDefaultLedger(sales, G(Division), G(Branch), Guid.Empty, Guid.Empty, G(Item), 1, LANRERIAServiceInOutType.None).Ledger.name);
+        Assert.Equal("Sales - Item", retrievals.GetDefaultLedger(sales, G(Division), G(Branch), Guid.Empty, Guid.Empty, G(Item), 0, LANRERIAServiceInOutType.None).Ledger.name);
         sales.MenuButtonType = LANRERIAMenuMaster.SalesReturnCreditNote;
-        Assert.Equal("Returns - Item", retrievals.GetDefaultLedger(sales, G(Division), G(Branch), Guid.Empty, Guid.Empty, G(Item), 1, LANRERIAServiceInOutType.None).Ledger.name);
+        Assert.Equal("Returns - Item", retrievals.GetDefaultLedger(sales, G(Division), G(Branch), Guid.Empty, Guid.Empty, G(Item), 0, LANRERIAServiceInOutType.None).Ledger.name);
         LANRERIAItemTag receipt = new LANRERIAItemTag { MenuButtonType = LANRERIAMenuMaster.ReceiptCreditNote };
         Assert.Equal(LANRERIALedgerMappingBasedOn.CompanyWise, retrievals.GetPostingBasedOn(receipt));
-        Assert.Equal("", retrievals.GetDefaultLedger(receipt, G(Division), G(Branch), Guid.Empty, Guid.Empty, G(Item), 1, LANRERIAServiceInOutType.None).Ledger.id);
+        Assert.Equal("", retrievals.GetDefaultLedger(receipt, G(Division), G(Branch), Guid.Empty, Guid.Empty, G(Item), 0, LANRERIAServiceInOutType.None).Ledger.id);
     }
 
     static void SetGLSettings(LANRERIAInfoCluster cluster, LANRERIALedgerMappingBasedOn mapping)
@@ -173,7 +173,7 @@ public class RetrievalJobTests
         LANRERIAInfoCluster cluster;
         FCADataRetrivals2 retrievals = Retrievals(PostingData(), out cluster);
         Func<LANRERIALedgerMappingBasedOn, Guid, Guid, LANRERIADefaultLedger, bool, LANRERIALedger> ledger = (mapping, division, item, type, isReturn) =>
-            retrievals.GetDefaultLedger(mapping, division, G(Branch), Guid.Empty, Guid.Empty, item, 1, type, isReturn);
+            retrievals.GetDefaultLedger(mapping, division, G(Branch), Guid.Empty, Guid.Empty, item, 0, type, isReturn);
         Assert.Equal(new[] { "Sales - Item", "Sales - Group", "Sales - Division", "Sales - Division Item", "Sales - Linen", "Sales Account", "Stock - Item" },
             new[] { ledger(LANRERIALedgerMappingBasedOn.ItemWise, G(Division), G(Item), LANRERIADefaultLedger.Sales, false), ledger(LANRERIALedgerMappingBasedOn.ItemGroup, G(Division), G(Item), LANRERIADefaultLedger.Sales, false),
                 ledger(LANRERIALedgerMappingBasedOn.DivisionWise, G(Division), G(Item), LANRERIADefaultLedger.Sales, false), ledger(LANRERIALedgerMappingBasedOn.DivisionItemWise, G(Division), G(Item), LANRERIADefaultLedger.Sales, false),

@@ -44,7 +44,7 @@ namespace CaltaNiaUtility
 
     public enum FCAFirmType
     {
-        RAJ = 0,
+        RAJ = 1,
     }
 
     public enum FCAIQCBasedOn
@@ -483,10 +483,10 @@ namespace CaltaNiaUtility
 
     public enum LANRERIACreditLimitApply
     {
-        CreditDays = 0,
-        CreditLimit = 1,
-        MaximumLimit = 2,
-        Blank = 3,
+        CreditDays = 1,
+        CreditLimit = 2,
+        MaximumLimit = 3,
+        Blank = 0,
         NoLimits = 4,
         All = 5,
     }
@@ -952,9 +952,9 @@ namespace CaltaNiaUtility
 
     public enum LANRERIADocumentStatus
     {
-        Closed = 0,
+        Closed = 2,
         Canceled = 1,
-        Active = 2,
+        Active = 0,
         Inactive = 3,
         New = 4,
         InComplete = 5,
@@ -1664,34 +1664,34 @@ namespace CaltaNiaUtility
 
     public enum LANRERIAMiscCharges
     {
-        Misc1 = 0,
-        Misc2 = 1,
-        Misc3 = 2,
-        Misc4 = 3,
-        Misc5 = 4,
-        Misc6 = 5,
-        Misc7 = 6,
-        Misc8 = 7,
-        Misc9 = 8,
-        Misc10 = 9,
-        Service_EDU_Cess = 10,
-        Service_EDU_CessOnEDU = 11,
-        HS_EDU_Cess = 12,
-        Discount1 = 13,
-        Discount2 = 14,
-        Tax = 15,
-        Charges1 = 16,
-        Charges2 = 17,
-        Charges3 = 18,
-        Charges4 = 19,
-        Charges5 = 20,
-        Charges6 = 21,
-        Charges7 = 22,
-        Charges8 = 23,
-        Charges9 = 24,
-        Charges10 = 25,
-        PromotionDiscount1 = 26,
-        CardDiscount = 27,
+        Misc1 = 1,
+        Misc2 = 2,
+        Misc3 = 3,
+        Misc4 = 4,
+        Misc5 = 5,
+        Misc6 = 6,
+        Misc7 = 7,
+        Misc8 = 8,
+        Misc9 = 9,
+        Misc10 = 10,
+        Service_EDU_Cess = 11,
+        Service_EDU_CessOnEDU = 12,
+        HS_EDU_Cess = 13,
+        Discount1 = 14,
+        Discount2 = 15,
+        Tax = 16,
+        Charges1 = 17,
+        Charges2 = 18,
+        Charges3 = 19,
+        Charges4 = 20,
+        Charges5 = 21,
+        Charges6 = 22,
+        Charges7 = 23,
+        Charges8 = 24,
+        Charges9 = 25,
+        Charges10 = 26,
+        PromotionDiscount1 = 27,
+        CardDiscount = 28,
     }
 
     public enum LANRERIAMiscDiscountBasedOn
@@ -1936,7 +1936,7 @@ namespace CaltaNiaUtility
 
     public enum LANRERIATransactionTypesEnum
     {
-        OSAmount = 0,
+        OSAmount = 1,
     }
 
     public enum LANRERIATransportationBasedOn
@@ -1983,7 +1983,7 @@ namespace CaltaNiaUtility
 
     public enum PurchaseGSTType
     {
-        Import = 0,
+        Import = 2,
         Exports = 1,
     }
 
@@ -1994,7 +1994,7 @@ namespace CaltaNiaUtility
 
     public enum SalesGSTType
     {
-        Export = 0,
+        Export = 1,
     }
 
     public enum StockValuationLevelinProfitLoss
