@@ -670,7 +670,7 @@ namespace NorlaRex
                 criteria1 += " And DivisionID IN (" + DivisionIDs + ") ";
 
 
-            criteria1 += " And VDate <= FCA_QUERY_FORMATDATE(" + VDate + ") ";
+            criteria1 += " And VDate <= LANRERIA_QUERY_FORMATDATE(" + CaltaNiaUtility.LANRERIAConvert.ToDateString(VDate) + ") ";
 
             if (VoucherID != Guid.Empty)
                 criteria1 += " And VID <> '" + VoucherID + "'";
@@ -716,6 +716,8 @@ namespace NorlaRex
 
                 case CaltaNiaUtility.GetBalanceType.Party:
                 case CaltaNiaUtility.GetBalanceType.PartyOS:
+                case CaltaNiaUtility.GetBalanceType.AllBalancesIncludingAll_ALL:
+                case CaltaNiaUtility.GetBalanceType.SupplierBalance:
                     criteria1 += " And PartyID IN (" + idStr + ")";
                     queryFilter = "PartyID";
 

@@ -1027,6 +1027,7 @@ namespace NorlaRex
         /// </summary>
         public bool UpdateDataOnSubParty()
         {
+            DocumentDataSet.UpdateTaxCode = false;
             if (CurrentInput.SubPartyID == Guid.Empty || CurrentInput.SubPartyID == PreviousInput.SubPartyID)
             {
                 return false;
@@ -1111,8 +1112,6 @@ namespace NorlaRex
 
             {
                 // The tax code is refreshed even when the sub-party record was not found.
-                // UpdateTaxCode is not reset at the start of this method, so a true value left
-                // from an earlier call can remain.
                 LANRERIAItemTag objectType = this.InfoCluster.GetTagForObject(m_EntryType);
                 LANRERIALedger ledger = m_LANRERIADataRetrivals.GetTaxCode(objectType.MenuButtonType,
                                         CurrentInput.DivisionID, CurrentInput.BranchID, CurrentInput.GodownID, CurrentInput.PartyID, CurrentInput.SubPartyID, CurrentInput.OnlineStateID, Guid.Empty,

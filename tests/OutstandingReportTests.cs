@@ -51,8 +51,10 @@ public class OutstandingReportTests
         Table(data, "VwBillOutstanding", "PartyID PartyName BillNo BillDate OSAmt Days BillAmount ChequeNo",
             Kapoor + "|Kapoor Traders|INV/031|2026-03-15|1000", Kapoor + "|Kapoor Traders|INV/140|2026-06-20|500", Mehta + "|Mehta Mills|INV/077|2026-05-02|0");
         Table(data, "ChequeInhand", "PartyID PartyName IDName GLName VNo ChequeNo PresentDate Amount", Kapoor + "|Kapoor Traders|HDFC Bank|Debtors|RCT/060|HD-4512|2026-06-28|400");
+        Table(data, "GetBalanceDetails", "PartyID Amount", Kapoor + "|1500", Mehta + "|-300");
         DataTable rows = Run(data, LANRERIAMenuMaster.RptBillwiseCustomerOutstanding, Guid.NewGuid(), "VwBillOutstanding", P(Name.EffectiveDate, AsOn), P(Name.AgingTypeOption, "0"),
-            P(Name.BranchIDCommon, ""), P(Name.BranchID, ""), P(Name.CostCategoryID, ""), P(Name.ReportWise16, "False"), P(Name.ReportWise24, "True"));
+            P(Name.BranchIDCommon, ""), P(Name.BranchID, ""), P(Name.CostCategoryID, ""), P(Name.ReportWise16, "True"), P(Name.ReportWise24, "True"));
+        Assert.Equal("Kapoor Traders  - Ledger Balance: 1,500.00", rows.Rows[0]["PartyName"]);
         Assert.Equal(new object[] { 107.0, 10.0, null, null }, rows.Rows.Cast<DataRow>().Select(row => Values(row, "Days")[0]));
         Assert.Equal(new[] { "Kapoor Traders - HDFC Bank - Cheques In Hand", "RCT/060", "HD-4512", "400" }, new[] { "PartyName", "BillNo", "ChequeNo", "BillAmount" }.Select(column => rows.Rows[3][column].ToString()));
     }

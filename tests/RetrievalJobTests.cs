@@ -28,7 +28,9 @@ public class RetrievalJobTests
     {
         SqlServerStandIn data = new SqlServerStandIn();
         string ledger = Guid.NewGuid().ToString();
-        data.AddTable("GetBalanceDetails", "GLID PartyID SubPartyID Amount".Split(' '), new object[] { ledger, "", "", -500.0 }, new object[] { "", Party, "", 250.0 }, new object[] { "", "", SubParty, 75.0 });
+        string cash = Guid.NewGuid().ToString();
+        data.AddTable("GetBalanceDetails", "GLID PartyID SubPartyID Amount VDate".Split(' '), new object[] { ledger, "", "", -500.0, "2026-04-01" }, new object[] { "", Party, "", 250.0, "2026-04-01" },
+            new object[] { "", "", SubParty, 75.0, "2026-04-01" }, new object[] { cash, "", "", 72410.75, "2026-05-10" });
         LANRERIAInfoCluster cluster;
         FCADataRetrivals2 retrievals = Retrievals(data, out cluster);
         cluster.CompanyDivisionSetup.General.BalanceDisplayType = LANRERIABalanceFigure.Dr_Cr;
@@ -37,6 +39,9 @@ public class RetrievalJobTests
         Assert.Equal(250, retrievals.GetLedgerBalance(GetBalanceType.PartyOS, G(Party), "", "", DateTime.Today, Guid.Empty, "", BalanceDisplayMode.MessageBox));
         Assert.Equal("PartyOS Balance: 250.00 Dr.", data.Messages.Last());
         Assert.Equal(75, retrievals.GetLedgerBalance(GetBalanceType.SubPartyOS, new List<Guid> { G(SubParty) }, "", "", DateTime.Today, Guid.Empty)[G(SubParty)]);
+        // Postings after the as-on date are not counted.
+        Assert.Equal(0, retrievals.GetLedgerBalance(GetBalanceType.GL, G(cash), "", "", new DateTime(2026, 4, 30), Guid.Empty));
+        Assert.Equal(72410.75, retrievals.GetLedgerBalance(GetBalanceType.GL, G(cash), "", "", new DateTime(2026, 5, 10), Guid.Empty));
         Assert.Null(retrievals.GetLedgerBalance(GetBalanceType.GL, new List<Guid>(), "", "", DateTime.Today, Guid.Empty));
         Assert.Null(retrievals.GetLedgerBalance(GetBalanceType.GL, new List<Guid> { Guid.Empty }, "", "", DateTime.Today, Guid.Empty));
     }
