@@ -680,8 +680,8 @@ namespace NorlaRex
                         DataRow[] rows = dsToModify.Tables[0].Select("PartyID = '" + guildCurPartyID + "'");
                         if (rows == null || rows.Length <= intPointer)
                         {
-                            // The row made here is filled but never added to the table.
                             drToModify = dsToModify.Tables[0].NewRow();
+                            blnAddNewRow = true;
                         }
                         else
                         {

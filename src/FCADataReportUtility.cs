@@ -500,23 +500,23 @@ namespace NorlaRex
             // Add conditions.
             Dictionary<string, string> Filters = CreateWhereClause(strDataQuery, reportParameters, lstPrintControlProperty, m_strDataDBName, m_iUtilityDataAccess, m_InfoCluster, out m_QueryParameters);
 
-            if (Filters.ContainsKey("FCA_REPORT_PARAM1"))
+            if (Filters.ContainsKey("LANRERIA_REPORT_PARAM1"))
             {
-                Filters["FCA_REPORT_PARAM1"] = FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]) + " " + Filters["FCA_REPORT_PARAM1"];
+                Filters["LANRERIA_REPORT_PARAM1"] = FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]) + " " + Filters["LANRERIA_REPORT_PARAM1"];
             }
-            else if (Filters.ContainsKey("FCA_REPORT_PARAM_A"))
+            else if (Filters.ContainsKey("LANRERIA_REPORT_PARAM_A"))
             {
-                Filters["FCA_REPORT_PARAM_A"] = FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]) + " " + Filters["FCA_REPORT_PARAM_A"];
+                Filters["LANRERIA_REPORT_PARAM_A"] = FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]) + " " + Filters["LANRERIA_REPORT_PARAM_A"];
             }
             else if (FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]) != string.Empty)
             {  
                if (!string.IsNullOrWhiteSpace(selectedIDs))
                 {
-                    strDataQuery = strDataQuery.Replace("FCA_REPORT_PARAM1", " And " + FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]) + " IN " + selectedIDs);
+                    strDataQuery = strDataQuery.Replace("LANRERIA_REPORT_PARAM1", " And " + FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]) + " IN " + selectedIDs);
                 }
                 else
                 {
-                    Filters.Add("FCA_REPORT_PARAM1", FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]));
+                    Filters.Add("LANRERIA_REPORT_PARAM1", FCAConvert.ToString(dsDataReportReportDetail.Tables[0].Rows[0]["WhereInColumn"]));
                 }
             }
 

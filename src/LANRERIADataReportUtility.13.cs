@@ -466,9 +466,7 @@ namespace NorlaRex
 
                         sizeColIndex = "S" + dictSizeIndex[LANRERIAConvert.ToString(row["Size"])];
 
-                        // A repeated colour and size pair overwrites the cell with the last
-                        // quantity while the row and size totals still add every quantity.
-                        dictOfColorRow[colorName][sizeColIndex] = row["DocQty"];
+                        dictOfColorRow[colorName][sizeColIndex] = LANRERIAConvert.ToDouble(dictOfColorRow[colorName][sizeColIndex]) + LANRERIAConvert.ToDouble(row["DocQty"]);
                         dictOfColorRow[colorName]["Total"] = LANRERIAConvert.ToDouble(dictOfColorRow[colorName]["Total"]) + LANRERIAConvert.ToDouble(row["DocQty"]);
 
                         drSizeTotal[sizeColIndex] = LANRERIAConvert.ToDouble(drSizeTotal[sizeColIndex]) + LANRERIAConvert.ToDouble(row["DocQty"]);

@@ -422,10 +422,9 @@ namespace NorlaRex
 
         private void Customize_ProjectManagementReport(ref DataSet dsToModify, LANRERIADataReportParameters ReportParameters)
         {
-            // The source rows are copied and the table is cleared first. If the bill query returns
-            // nothing, the method returns with the table left empty.
+            // The source rows are copied; the table is cleared once the bill query has returned
+            // rows. If it returns nothing, the method returns with the table as it was.
             DataTable dtTemp = dsToModify.Tables[0].Copy();
-            dsToModify.Tables[0].Clear();
 
             String WhereClause = String.Empty;
 
@@ -484,6 +483,7 @@ namespace NorlaRex
 
             if (LANRERIAValidateData.IsNotValidDataSet(dsPendingOrders1))
                 return;
+            dsToModify.Tables[0].Clear();
 
             foreach (DataRow dRow in dtTemp.Rows)
             {

@@ -49,7 +49,6 @@ namespace NorlaRex
             // Stock-based rates are fetched only for methods other than Moving, Microsoft Dynamics
             // NAV and NAV; for those methods dsItemRatesFromStock stays null.
             if (m_InfoCluster.CompanyDivisionSetup.Inventory.StockValuationMethod != LANRERIAStockValuation.Moving
-                && m_InfoCluster.CompanyDivisionSetup.Inventory.StockValuationMethod != LANRERIAStockValuation.MovingInwardOutwardWeightedAverage
                 && m_InfoCluster.CompanyDivisionSetup.Inventory.StockValuationMethod != LANRERIAStockValuation.MicrosoftDynamicsNav
                 && m_InfoCluster.CompanyDivisionSetup.Inventory.StockValuationMethod != LANRERIAStockValuation.NAV)
             {
@@ -82,9 +81,6 @@ namespace NorlaRex
                 // flagged SkipForValuation; a null SkipForValuation counts as not skipped.
                 string strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Report, FCADBQueries.LANRERIAGetQuerySubType.ItemPurchasePOSComboRates, ref paramArray, strCriteria1 + " And RITag =0 And Vtype not in ("+GetExcludeVTypeForValuation(m_InfoCluster)+")  And ISNULL(MstGodown.SkipForValuation,0) = 0 ", LANRERIAStaticDataAccessFunctions.GetExtraCostCrit(m_InfoCluster));
                 dsItemRatesFromStock = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, strInSearchValues1.ToArray());
-                // This branch sits inside a block that already rejects
-                // MovingInwardOutwardWeightedAverage, so the purchase-bill-only query below never
-                // runs here and dsItemRatesFromStockPurchaseInvoice stays null.
                 if (m_InfoCluster.CompanyDivisionSetup.Inventory.StockValuationMethod == LANRERIAStockValuation.MovingInwardOutwardWeightedAverage)
                 {
                     strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Report, FCADBQueries.LANRERIAGetQuerySubType.ItemPurchasePOSComboRates, ref paramArray, strCriteria1 + " And VType = " + LANRERIAMenuMaster.PurchaseBill.GetHashCode(), LANRERIAStaticDataAccessFunctions.GetExtraCostCrit(m_InfoCluster));

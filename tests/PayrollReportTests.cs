@@ -103,6 +103,12 @@ public class PayrollReportTests
         DataTable interest = Run(data, LANRERIAMenuMaster.RptREInterestDetail, "VwInterest", null, P(Name.ToDate, "30/06/2026"));
         Assert.Equal(new object[] { 30, DBNull.Value, 15 }, Column(interest, "DelayDays"));
         Assert.Equal(986.30, (double)interest.Rows[0]["InterestReceivable"], 2);
+
+        // A work order not billed yet keeps its lines.
+        data = new SqlServerStandIn();
+        data.AddTable("VwREWorkOrderLines", new[] { "WODetID", "WONo" }, new object[] { Guid.NewGuid().ToString(), "WO/21" });
+        DataTable project = Run(data, LANRERIAMenuMaster.RptProjectManagementReport, "VwREWorkOrderLines", null, P(Name.Branch, "", selected: 0), P(Name.Division, "", visible: false), P(Name.AsOnDate, "30/06/2026"));
+        Assert.Equal(new object[] { "WO/21" }, Column(project, "WONo"));
     }
 
     static readonly string[] InstallmentColumns = "BookingID BookingNo BookingDate Status BranchID BranchName PartyID PartyName ChargeTypeID ChargeTypeName InstNo DueOn Amount ReceivedAmount SchduleAmount PendingAmount ReceiptAmount DueDays InstallmentAmount InstallmentReceipt LastLetterType CurLetterType DefaultFormat".Split(' ');

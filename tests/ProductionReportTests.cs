@@ -65,6 +65,29 @@ public class ProductionReportTests
     }
 
     [Fact]
+    public void BuyerOrderRegisterAddsEachColourAndSizeIntoItsCell()
+    {
+        string detail = Guid.NewGuid().ToString();
+        SqlServerStandIn data = Data("DetID Color Size DocQty Total S1 S2", new object[] { detail, "Navy", "S", 40 }, new object[] { detail, "Navy", "M", 25 }, new object[] { detail, "Navy", "S", 10 });
+        DataTable grid = Run(data, LANRERIAMenuMaster.RptGarBuyerOrderRegister);
+        Assert.Equal(new[] { "S", "M", "Total" }, Cells(grid.Rows[0], "S1", "S2", "Total"));
+        Assert.Equal(new[] { "50", "25", "75" }, Cells(grid.Rows[1], "S1", "S2", "Total"));
+    }
+
+    [Fact]
+    public void PartyMaterialStatusSetsEachKindOfDocumentSideBySideAndKeepsEveryDocument()
+    {
+        string party = Guid.NewGuid().ToString();
+        string layout = string.Join(" ", new[] { "RMRec", "SerInv" }.SelectMany(kind => new[] { "VNo", "Date", "Item", "ProcessName", "SubProcessName", "Qty", "GrossWt" }.Select(field => kind + field)));
+        SqlServerStandIn data = FiledUnder(Data("PartyID PartyName Type CombinedVNo DocQty VDate ItemName ProcessName SubProcessName GrossWt " + layout,
+            new object[] { party, "Kapoor", "RM Received From Customer", "RMR/05", 100 }, new object[] { party, "Kapoor", "Service Invoice", "SI/201", 60 },
+            new object[] { party, "Kapoor", "Service Invoice", "SI/202", 30 }, new object[] { null, "Walk-in", "RM Received From Customer", "RMR/07", 10 },
+            new object[] { null, "Walk-in", "Service Invoice", "SI/205", 10 }), "adc888db-c617-4e13-bc12-c6ac8bb0485a");
+        DataTable status = Run(data, LANRERIAMenuMaster.RptPartyMaterialStatus);
+        Assert.Equal(new[] { "Kapoor RMR/05 SI/201", "Kapoor  SI/202", "Walk-in RMR/07 ", "Walk-in  SI/205" }, status.Rows.Cast<DataRow>().Select(row => row["PartyName"] + " " + row["RMRecVNo"] + " " + row["SerInvVNo"]));
+    }
+
+    [Fact]
     public void WireDrawingSheetOpensEachOrdersReelSectionsAfresh()
     {
         SqlServerStandIn data = Data("ID OrderDate PartyName RefDocNo RefDate DocQty ItemName SizeName Remark ProcessName Description " + string.Join(" ", Enumerable.Range(1, 8).Select(i => "Col" + i)),

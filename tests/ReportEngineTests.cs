@@ -76,7 +76,12 @@ public class ReportEngineTests
         Assert.Equal(2, rows.Rows.Count);
         Assert.All(rows.Rows.Cast<DataRow>(), row => Assert.Equal(new[] { 0.0, 600, 600 }, new[] { "OSBal0_30", "OSBal31_60", "OSBalTotal" }.Select(column => LANRERIAConvert.ToDouble(row[column]))));
         Assert.Equal("Ageing", report.GetReportHeading());
-        Assert.Contains(data.Calls, call => call.StartsWith("GetData SQL on DataDB: Select PartyID") && call.EndsWith("Where 1=1  And BranchID IN (Select Value From STRING_SPLIT(@InSearchParam0, ',')) And VDate <= LANRERIA_QUERY_FORMATDATE(30/06/2026) (" + Main + "," + Depot + ")"));
+        Assert.Contains(data.Calls, call => call.StartsWith("GetData SQL on DataDB: Select PartyID") && call.EndsWith("Where 1=1   And BranchID IN (Select Value From STRING_SPLIT(@InSearchParam0, ',')) And VDate <= LANRERIA_QUERY_FORMATDATE(30/06/2026) (" + Main + "," + Depot + ")"));
+
+        // The definition's own condition goes in before the filters.
+        data.Tables.Tables["ReportDetail"].Rows[0]["WhereInColumn"] = "And DebitAmount > 0";
+        Generate(data, AgeingParameters());
+        Assert.Contains(data.Calls, call => call.StartsWith("GetData SQL on DataDB: Select PartyID") && call.Contains("Where 1=1 And DebitAmount > 0  And BranchID IN"));
     }
 
     [Fact]

@@ -73,6 +73,32 @@ public class StockReportTests
         Assert.All(rows.Rows.Cast<DataRow>(), row => Assert.Equal(new[] { 10475 / 95.0, (int)row["ClosingStock"] * 10475 / 95.0 }, new[] { (double)row["Rate"], (double)row["Amount"] }, new Rounded()));
     }
 
+    [Fact]
+    public void PosStockUnderTheInwardOutwardAverageIsValuedAtItsPurchaseBills()
+    {
+        SqlServerStandIn data = StockData();
+        data.AddTable("EtStockTransFile", new string[0], new object[] { Shirt, Guid.Empty, "2026-06-05", (int)LANRERIAMenuMaster.PurchaseBill, 0, 20, 2600, 0, 0 });
+        data.AddTable("VwPOSStock", new[] { "ItemID", "BranchID", "SubItemID", "ClosingStock", "StockValue" }, new object[] { Shirt, Main, null, 10, null });
+        AddReport(data, Report, "POS Stock", "From VwPOSStock Where 1=1 LANRERIA_REPORT_PARAM1");
+        DataTable rows = RunReport(data, LANRERIAMenuMaster.RptPOSStockSalesAnalysis, Cluster(data, Method.MovingInwardOutwardWeightedAverage), P(Name.BranchID, ""), P(Name.ItemID, ""));
+        Assert.Equal(10 * 130.0, LANRERIAConvert.ToDouble(rows.Rows[0]["StockValue"]));
+    }
+
+    [Fact]
+    public void ItemStockAgeingValuesTheStockOfTheSelectedBranchOnly()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Guid other = Guid.NewGuid();
+        data.AddTable("EtStockTransFile", new[] { "ItemID", "BranchID", "VDate", "VType", "RITag", "StockQty", "ItemValue", "ExtraCost", "Exclude", "Rate" },
+            new object[] { Shirt, Main.ToString(), "2026-05-10", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 100, 10000, 0, 0, 100 }, new object[] { Shirt, other.ToString(), "2026-05-20", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 50, 7500, 0, 0, 150 });
+        data.AddTable("VwItemStockAgeing", "ItemID BranchID ClosingBalance NotDue Ageing1 Ageing2 Ageing3 Ageing7 NotDueValue Ageing1Value Ageing2Value Ageing3Value Ageing7Value".Split(' '), new object[] { Shirt, Main, 100 });
+        DataRow row = Run(data, LANRERIAMenuMaster.RptItemStockAgeingAnalysis, "VwItemStockAgeing", P(Name.ShowMode, "0"), P(Name.AsOnDate, "30/06/2026"), P(Name.BranchIDs, Main.ToString()),
+            P(Name.DivisionIDs, "", visible: false), P(Name.GodownIDs, "", visible: false), P(Name.ItemID, "", LANRERIADataReportListStateEnum.AllItems), P(Name.Branch, ""),
+            P(Name.ExportsWithoutGST, "False"), P(Name.AgeingRange, "0-30|31-60|61-90")).Rows[0];
+        // The 100 of the main branch, 51 days old, at its own receipt's 100.
+        Assert.Equal(new[] { 100.0, 10000 }, new[] { "Ageing2", "Ageing2Value" }.Select(column => LANRERIAConvert.ToDouble(row[column])));
+    }
+
     class Rounded : IEqualityComparer<double>
     {
         public bool Equals(double x, double y) { return Math.Abs(x - y) < 1e-6; }

@@ -147,9 +147,11 @@ namespace CaltaNiaUtility
         /// <summary>
         /// The value of the stock on a date, in total and per item (per item and sub-item for the
         /// stock trial, whose rows are sub-items), of the selected item groups, sub-groups, items
-        /// and categories (sub-groups): each balance (receipts less issues up to the date) at the
-        /// rate GetItemRateAsPerValuation gives by the valuation method of the setup, from the
-        /// receipts up to the date that the valuation does not leave out, or from the rate master.
+        /// and categories (sub-groups), or, for a caller that names no menu (the item stock
+        /// ageing), of the selected branches, godowns, items and divisions: each balance (receipts
+        /// less issues up to the date) at the rate GetItemRateAsPerValuation gives by the valuation
+        /// method of the setup, from the receipts up to the date that the valuation does not leave
+        /// out, or from the rate master.
         /// </summary>
         public static double GetTotalStockValuation(LANRERIAMenuMaster menuMaster, NorlaRex.LANRERIAInfoCluster infoCluster, DateTime asOnDate, string groupIDs, string subGroupIDs, string itemIDs, string nameType,
             out Dictionary<string, double> itemValues, IFCAUtilityDataAccess dataAccess, StockValuationLevelinProfitLoss level = StockValuationLevelinProfitLoss.ItemWise)
@@ -157,12 +159,16 @@ namespace CaltaNiaUtility
             itemValues = new Dictionary<string, double>();
             string database = infoCluster.CompanyInfo.Basic.DBName, stockCriteria = string.Empty, masterCriteria = string.Empty;
             List<string> lists = new List<string>();
-            foreach (string[] selection in new[] { new[] { groupIDs, "MstItemSubGroup.GroupID", "MstItemSubGroup.GroupID" }, new[] { subGroupIDs, "MstItem.SubGroupID", "MstItem.SubGroupID" },
-                new[] { itemIDs, "EtStockTransFile.ItemID", "MstItem.ID" }, new[] { nameType, "MstItem.SubGroupID", "MstItem.SubGroupID" } })
+            string[][] selections = menuMaster == LANRERIAMenuMaster.NONE
+                ? new[] { new[] { groupIDs, "EtStockTransFile.BranchID", "" }, new[] { subGroupIDs, "EtStockTransFile.GodownID", "" }, new[] { itemIDs, "EtStockTransFile.ItemID", "MstItem.ID" }, new[] { nameType, "EtStockTransFile.DivisionID", "" } }
+                : new[] { new[] { groupIDs, "MstItemSubGroup.GroupID", "MstItemSubGroup.GroupID" }, new[] { subGroupIDs, "MstItem.SubGroupID", "MstItem.SubGroupID" },
+                    new[] { itemIDs, "EtStockTransFile.ItemID", "MstItem.ID" }, new[] { nameType, "MstItem.SubGroupID", "MstItem.SubGroupID" } };
+            foreach (string[] selection in selections)
                 if (!string.IsNullOrWhiteSpace(selection[0]))
                 {
                     stockCriteria += " And " + selection[1] + " IN (" + FCADBQueries.CommaSeperatedIDs(selection[0], lists.Count) + ")";
-                    masterCriteria += " And " + selection[2] + " IN (" + FCADBQueries.CommaSeperatedIDs(selection[0], lists.Count) + ")";
+                    if (selection[2] != string.Empty)
+                        masterCriteria += " And " + selection[2] + " IN (" + FCADBQueries.CommaSeperatedIDs(selection[0], lists.Count) + ")";
                     lists.Add(selection[0]);
                 }
             string[] queryParameters = null;
