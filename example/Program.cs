@@ -1,12 +1,15 @@
 // The caller's part: loads the SQL Server stand-in from a DataSet XML file, creates the library's
 // classes the way the application does, runs one job and prints its result.
 using System;
+using System.Globalization;
 using System.Reflection;
 
 static class Program
 {
     static int Main(string[] args)
     {
+        // The application's machines are day-first, and the library writes and reads dates so.
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo("en-GB");
         if (args.Length < 2)
         {
             Console.WriteLine("usage: NorlaRexExample JOB DATA.xml [ARGS]");

@@ -874,7 +874,7 @@ namespace NorlaRex
         public LANRERIACompanyDivisionSetup.RealEstateInfo RealEstate = new LANRERIACompanyDivisionSetup.RealEstateInfo();
         public LANRERIACompanyDivisionSetup.GarmentInfo Garment = new LANRERIACompanyDivisionSetup.GarmentInfo();
         /// <summary>
-        /// The connection settings of the AlignBooks integration of the division.
+        /// The connection settings of the division's integration.
         /// </summary>
         public class LANRERIAAlignBooksIntegration
         {

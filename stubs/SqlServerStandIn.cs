@@ -8,22 +8,26 @@
 //   of the table that the optional StandInRoute table (Subtype, Table) names for it.
 // - A criterion handed in as text ("And …" or "Where …") narrows the rows by each of its "And"
 //   parts that reads as a DataTable filter; parts that do not (Exists, sub-queries) are passed over.
+//   The rows kept stay in the table's order.
 // - A statement handed in as text, or passed as SQL, answers with the table after its first
 //   top-level FROM, narrowed by its top-level WHERE in the same way (an empty table when it
-//   holds no such table, as a query that finds nothing answers). Its IN lists of search
+//   holds no such table, as a query that finds nothing answers) and sorted by the columns of its
+//   top-level ORDER BY that the table holds (others are passed over). Its IN lists of search
 //   parameters (STRING_SPLIT(@InSearchParamN, ',')) read as the lists passed with it. Parts
 //   joined by a top-level UNION ALL answer with the rows of each part.
 // - A statement that reads from a bracketed sub-query (From (Select …) As A), or that is
 //   bracketed itself (as the parts of a UNION are), answers as its first bracketed statement.
 // - A StandInRoute row with a When text sends a statement on its Subtype table that holds that
 //   text to its Table, so that statements of different shapes on one table read their own rows.
-// - LANRERIA_QUERY_FORMATDATE(x) in a criterion reads as the date x written yyyy-MM-dd (as the
-//   sample data writes dates), LANRERIA_QUERY_FORMATUNIQUEID(x) as the text 'x'.
+// - LANRERIA_QUERY_FORMATDATE(x) and Convert(DateTime, 'x', 103) (day first, in any case) in a
+//   criterion read as the date x written yyyy-MM-dd (as the sample data writes dates),
+//   LANRERIA_QUERY_FORMATUNIQUEID(x) as the text 'x'.
 // - SetData keeps its values as a row of the subtype's (or routed) table; a statement handed to
 //   it is recorded only.
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CaltaNiaUtility;
@@ -31,6 +35,7 @@ using NorlaRex;
 
 public class SqlServerStandIn : IFCAUtilityDataAccess
 {
+    static readonly CultureInfo DayFirst = new CultureInfo("en-GB");
     public DataSet Tables = new DataSet("StandIn");
     public List<string> Calls = new List<string>();
     public List<string> Messages = new List<string>();
@@ -153,9 +158,44 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
             Match end = Regex.Match(TopLevel(criterion), @"\b(GROUP|ORDER)\s+BY\b", RegexOptions.IgnoreCase);
             table = Narrow(table, end.Success ? criterion.Substring(0, end.Index) : criterion);
         }
+        Match order = Regex.Match(topLevel, @"\bORDER\s+BY\b", RegexOptions.IgnoreCase);
+        if (order.Success)
+            table = Ordered(table, statement.Substring(order.Index + order.Length));
         result.Tables.Add(table.Copy());
         return result;
     }
+
+    /// <summary>
+    /// The rows sorted by the columns of an ORDER BY list that the table holds, in turn (the rest
+    /// of the list is passed over): nulls first, texts without regard to case, rows that tie in
+    /// the table's order.
+    /// </summary>
+    static DataTable Ordered(DataTable table, string orderBy)
+    {
+        IOrderedEnumerable<DataRow> rows = null;
+        foreach (string item in orderBy.Split(','))
+        {
+            Match key = Regex.Match(item, @"^\s*(?:\w+\.)?\[?(\w+)\]?(\s+(?:ASC|DESC))?\s*$", RegexOptions.IgnoreCase);
+            if (!key.Success || !table.Columns.Contains(key.Groups[1].Value))
+                continue;
+            string column = key.Groups[1].Value;
+            bool descending = key.Groups[2].Value.Trim().Equals("DESC", StringComparison.OrdinalIgnoreCase);
+            Func<DataRow, object> value = row => row[column];
+            rows = rows == null ? (descending ? table.Rows.Cast<DataRow>().OrderByDescending(value, SqlOrder) : table.Rows.Cast<DataRow>().OrderBy(value, SqlOrder))
+                : descending ? rows.ThenByDescending(value, SqlOrder) : rows.ThenBy(value, SqlOrder);
+        }
+        if (rows == null)
+            return table;
+        DataTable sorted = table.Clone();
+        foreach (DataRow row in rows.ToList())
+            sorted.ImportRow(row);
+        return sorted;
+    }
+
+    static readonly IComparer<object> SqlOrder = Comparer<object>.Create((x, y) =>
+        x is DBNull || y is DBNull ? (y is DBNull ? 1 : 0) - (x is DBNull ? 1 : 0)
+        : x is string || y is string ? string.Compare(x.ToString(), y.ToString(), StringComparison.OrdinalIgnoreCase)
+        : x.GetType() == y.GetType() ? System.Collections.Comparer.Default.Compare(x, y) : Convert.ToDouble(x).CompareTo(Convert.ToDouble(y)));
 
     /// <summary>The statement with what stands inside brackets blanked out, so positions stay.</summary>
     static string TopLevel(string statement)
@@ -193,8 +233,10 @@ public class SqlServerStandIn : IFCAUtilityDataAccess
             filter = Regex.Replace(filter, @"LANRERIA_QUERY_FORMATUNIQUEID\(\s*([^)]*?)\s*\)", id => "'" + id.Groups[1].Value.Trim('\'') + "'");
             try
             {
+                filter = Regex.Replace(filter, @"Convert\s*\(\s*DateTime\s*,\s*'([^']*)'\s*,\s*103\s*\)", date => "'" + DateTime.Parse(date.Groups[1].Value, DayFirst).ToString("yyyy-MM-dd") + "'", RegexOptions.IgnoreCase);
+                HashSet<DataRow> kept = new HashSet<DataRow>(table.Select(Regex.Replace(filter, @"\b[A-Za-z_]\w*\.(?=[A-Za-z_])", "")));
                 DataTable narrowed = table.Clone();
-                foreach (DataRow row in table.Select(Regex.Replace(filter, @"\b[A-Za-z_]\w*\.(?=[A-Za-z_])", "")))
+                foreach (DataRow row in table.Rows.Cast<DataRow>().Where(kept.Contains))
                     narrowed.ImportRow(row);
                 table = narrowed;
             }

@@ -13,10 +13,23 @@ using State = CaltaNiaUtility.LANRERIADataReportListStateEnum;
 // tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 /// <summary>The company, user and division rows a session context needs, built in code, and the report runs of the report tests.</summary>
 static class TestData
 {
     public static readonly Guid Company = Guid.NewGuid(), User = Guid.NewGuid(), Division = Guid.NewGuid();
+
+    /// <summary>The application's machines are day-first, and the library writes and reads dates so: the tests run under en-GB.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void DayFirst()
+    {
+        System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+    }
 
     public static SqlServerStandIn CompanyData(string dbName = "Data2026", bool exists = true, bool permitted = true)
     {

@@ -252,11 +252,8 @@ namespace CaltaNiaUtility
 
     public enum LANRERIABillSetupDocumentType
     {
-        SalesDocument = 0,
-        PurchaseDocument = 1,
         ServiceIn = 2,
         ServiceOut = 3,
-        PosSales = 4,
         Transporter = 5,
         Normal = 6,
         Sales = 7,
@@ -713,7 +710,6 @@ namespace CaltaNiaUtility
         GroupID = 137,
         SubGroupID = 138,
         PartyDivision = 139,
-        txtAssociatePartnerCode = 140,
         txtUSERID = 141,
         txtDivisionCode = 142,
         txtBranchCode = 143,
@@ -738,7 +734,6 @@ namespace CaltaNiaUtility
         txtReference = 162,
         txtTax = 163,
         PartyName = 164,
-        ParamReportID = 165,
         ParentType = 166,
         FromVType = 167,
         ParamLabelDebitPobInterestRate = 168,
@@ -775,7 +770,6 @@ namespace CaltaNiaUtility
         DivisionIDs = 199,
         GodownIDs = 200,
         ExportsWithoutGST = 201,
-        ReportId = 202,
         Branches = 203,
         MultiPartyIds = 204,
         MultiAccountIds = 205,
