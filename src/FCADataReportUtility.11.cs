@@ -663,7 +663,7 @@ namespace NorlaRex
                     // "[25][10]|[50][40]" and a collection of 60, the payable percentage is 40.
                     string[] doublerModeValues = FCAConvert.ToString(dr["PaymentLandmark"]).Split(new char[] { '|' });
                     double payableBrokeragePercentage = 0;
-                    double forCalculation = 0;
+                    double forCalculation = double.MinValue;
                     foreach (var v in doublerModeValues)
                     {
                         if (!string.IsNullOrWhiteSpace(v))

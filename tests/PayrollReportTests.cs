@@ -111,6 +111,16 @@ public class PayrollReportTests
         Assert.Equal(new object[] { "WO/21" }, Column(project, "WONo"));
     }
 
+    [Fact]
+    public void BrokerageLandmarkAtNilCollectionIsPayable()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        data.AddTable("VwBrokerage", new[] { "BrokerageType", "BrokerageRate", "BrokerageOn", "AgentDiscountAmount", "SuperArea", "AgentDiscount", "PaymentLandmark", "CollectionPercentage", "AlreadyCredited",
+            "PayableBrokeragePercent", "TBrokrage", "TADiscount", "TNetBrokrage", "PayableBrokerage", "BalanceDue" }, new object[] { 0, 2.0, 1000000.0, 0, 0, null, "[0][20]|[50][100]", 40, 0 });
+        DataTable brokerage = Run(data, LANRERIAMenuMaster.RptREBrokerageStatement, "VwBrokerage");
+        Assert.Equal(new object[] { 20.0, 4000.0 }, new[] { "PayableBrokeragePercent", "PayableBrokerage" }.Select(column => brokerage.Rows[0][column]));
+    }
+
     static readonly string[] InstallmentColumns = "BookingID BookingNo BookingDate Status BranchID BranchName PartyID PartyName ChargeTypeID ChargeTypeName InstNo DueOn Amount ReceivedAmount SchduleAmount PendingAmount ReceiptAmount DueDays InstallmentAmount InstallmentReceipt LastLetterType CurLetterType DefaultFormat".Split(' ');
 
     static object[] Installment(string booking, string branch, int instNo, string dueOn, double amount, double received, int dueDays, int lastLetter = 0, int status = 0)
