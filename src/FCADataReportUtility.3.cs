@@ -326,7 +326,7 @@ namespace NorlaRex
                     sCondition1 += " FSubPartyID = '" + FCAConvert.ToGuid(dr["SubPartyID"]) + "'";
                     // The GLID column exists only in the NonFC query, so the ledger match is added
                     // only for NonFC.
-                    if (FCAConvert.ToInt32(paramGroupBy.Value) == (int)FCALedgerJournalSubPartyGroupByEnum.NonFC)
+                    if (FCAConvert.ToInt32(paramGroupBy.Value) == (int)FCALedgerJournalSubPartyGroupByEnum.NonFC && !bFCSPL)
                     {
                         sCondition1 += " And FGLID = '" + FCAConvert.ToGuid(dr["GLID"]) + "'";
                     }
@@ -366,9 +366,9 @@ namespace NorlaRex
                     UpdateColumn(drNew, "ContraLedgerName", "   Opening");
                 }
 
-                // Ledger columns are copied only for NonFC, the one query that returns GLID and
-                // GLName.
-                if (FCAConvert.ToInt32(paramGroupBy.Value) == (int)FCALedgerJournalSubPartyGroupByEnum.NonFC)
+                // Ledger columns are copied only when the NonFC query ran, the one query that
+                // returns GLID and GLName.
+                if (FCAConvert.ToInt32(paramGroupBy.Value) == (int)FCALedgerJournalSubPartyGroupByEnum.NonFC && !bFCSPL)
                 {
                     UpdateColumn(drNew, "FGLID", dr["GLID"]);
                     UpdateColumn(drNew, "LedgerName", dr["GLName"]);

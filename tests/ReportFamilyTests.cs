@@ -74,6 +74,22 @@ public class ReportFamilyTests
     }
 
     [Fact]
+    public void SubPartyLedgerOfTheCurrencyFormOpensEachSubPartyWhateverTheGrouping()
+    {
+        // The form's per-currency opening statement runs even under the NonFC grouping: its rows have no ledger columns.
+        Guid amritsar = Guid.NewGuid();
+        SqlServerStandIn data = new SqlServerStandIn();
+        data.AddTable("LedgerLines", new[] { "FSubPartyID", "FCurID", "VDate", "DebitAmount", "CreditAmount", "LANRERIARunningBalance" }, new object[] { amritsar, Guid.Empty, new DateTime(2026, 4, 5), 700, 0, 700 });
+        data.AddTable("StandInRoute", new[] { "Subtype", "Table", "When" }, new object[] { "EtTransactionMaster", "Openings", "VDate < LANRERIA_QUERY_FORMATDATE(01/04/2026)" });
+        data.AddTable("Openings", new[] { "PartyID", "PartyName", "SubPartyID", "SubPartyName", "SubPartyIDName", "SalesmanName", "CityName", "AreaName", "CurID", "CurName", "Amount", "CurAmount" },
+            new object[] { Kapoor, "Kapoor", amritsar, "Amritsar", "KT-AMR", null, null, null, Guid.Empty, "INR", 5000, 5000 });
+        DataTable table = Run(data, LANRERIAMenuMaster.RptSubPartyLedger, "From LedgerLines", P(Name.Branch), P(Name.Division, visible: false), P(Name.Party, state: State.AllItemsSelected),
+            P(Name.SubParty, state: State.AllItemsSelected), P(Name.Territory, visible: false), P(Name.FromDate, "01/04/2026"), P(Name.GroupByJournalSubParty, "1"),
+            P(Name.FormID_ReportTypeWise_FormName, "27d71155-fee0-4754-a6c6-c791db18c997"));
+        Assert.Equal(5000.0, table.Rows.Cast<DataRow>().Single(row => (DateTime)row["VDate"] == new DateTime(2026, 4, 1))["DebitAmount"]);
+    }
+
+    [Fact]
     public void DayWiseFlowOpensEachLedgerBlockAtItsBalanceOfTheDayBefore()
     {
         SqlServerStandIn data = new SqlServerStandIn();
