@@ -277,10 +277,10 @@ namespace NorlaRex
                     // same keys the sub-type groups by: party alone for sub-type 0, plus GL for 1
                     // to 4, plus sub-party for 2, plus currency for 3, and both for 4.
                     string existParamValues = "FPartyID = '" + FCAConvert.ToGuid(dr["PartyID"]) + "'";
-                    if (FCAConvert.ToInt32(ReportSubTypeParam.Value) != 0) { existParamValues += " And FGLID = '" + FCAConvert.ToGuid(dr["GLID"]) + "'"; }
-                    if (FCAConvert.ToInt32(ReportSubTypeParam.Value) == 2) { existParamValues += " And FSubPartyID = '" + FCAConvert.ToGuid(dr["SubPartyID"]) + "'"; }
+                    if (isTradeDebtors == false && FCAConvert.ToInt32(ReportSubTypeParam.Value) != 0) { existParamValues += " And FGLID = '" + FCAConvert.ToGuid(dr["GLID"]) + "'"; }
+                    if (isTradeDebtors == false && FCAConvert.ToInt32(ReportSubTypeParam.Value) == 2) { existParamValues += " And FSubPartyID = '" + FCAConvert.ToGuid(dr["SubPartyID"]) + "'"; }
                     else if (FCAConvert.ToInt32(ReportSubTypeParam.Value) == 3) { existParamValues += " And FCurID = '" + FCAConvert.ToGuid(dr["CurID"]) + "'"; }
-                    else if (FCAConvert.ToInt32(ReportSubTypeParam.Value) == 4) { existParamValues += " And FSubPartyID = '" + FCAConvert.ToGuid(dr["SubPartyID"]) + "'"; existParamValues += " And FCurID = '" + FCAConvert.ToGuid(dr["CurID"]) + "'"; }
+                    else if (FCAConvert.ToInt32(ReportSubTypeParam.Value) == 4) { if (isTradeDebtors == false) { existParamValues += " And FSubPartyID = '" + FCAConvert.ToGuid(dr["SubPartyID"]) + "'"; } existParamValues += " And FCurID = '" + FCAConvert.ToGuid(dr["CurID"]) + "'"; }
                     DataRow[] existingRows = dsToModify.Tables[0].Select(existParamValues);
                     // A missing match skips the row entirely; a non-zero balance never reaches
                     // this check and always gets an opening row.
@@ -330,12 +330,12 @@ namespace NorlaRex
                     UpdateColumn(newOpeningRow, "FCCreditAmount", -d_CurAmount);
                 }
 
-                if (FCAConvert.ToInt32(ReportSubTypeParam.Value) != 0)
+                if (isTradeDebtors == false && FCAConvert.ToInt32(ReportSubTypeParam.Value) != 0)
                 {
                     UpdateColumn(newOpeningRow, "FGLID", dr["GLID"]);
                     UpdateColumn(newOpeningRow, "LedgerName", dr["GLName"]);
                 }
-                if (FCAConvert.ToInt32(ReportSubTypeParam.Value) == 2)
+                if (isTradeDebtors == false && FCAConvert.ToInt32(ReportSubTypeParam.Value) == 2)
                 {
                     UpdateColumn(newOpeningRow, "FSubPartyID", dr["SubPartyID"]);
                     UpdateColumn(newOpeningRow, "SubPartyName", dr["SubPartyName"]);
@@ -347,8 +347,12 @@ namespace NorlaRex
                 }
                 else if (FCAConvert.ToInt32(ReportSubTypeParam.Value) == 4)
                 {
-                    UpdateColumn(newOpeningRow, "FSubPartyID", dr["SubPartyID"]);
-                    UpdateColumn(newOpeningRow, "SubPartyName", dr["SubPartyName"]);
+                    // The trade-debtors query has no sub-party columns; it does group by currency.
+                    if (isTradeDebtors == false)
+                    {
+                        UpdateColumn(newOpeningRow, "FSubPartyID", dr["SubPartyID"]);
+                        UpdateColumn(newOpeningRow, "SubPartyName", dr["SubPartyName"]);
+                    }
                     UpdateColumn(newOpeningRow, "FCurID", dr["CurID"]);
                     UpdateColumn(newOpeningRow, "CurrencyName", dr["CurName"]);
                 }

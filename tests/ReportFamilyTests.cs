@@ -61,6 +61,22 @@ public class ReportFamilyTests
     }
 
     [Fact]
+    public void TradeDebtorsLedgerOpensEachPartyUnderALedgerSubType()
+    {
+        // The trade-debtors opening statement groups by party and currency: its rows have no ledger columns.
+        SqlServerStandIn data = new SqlServerStandIn();
+        data.AddTable("LedgerLines", new[] { "FPartyID", "TMonth", "DebitAmount", "CreditAmount", "LANRERIARunningBalance" }, new object[] { Kapoor, "April", 700, 0, 700 });
+        data.AddTable("StandInRoute", new[] { "Subtype", "Table", "When" }, new object[] { "EtTransactionMaster", "Openings", "VDate < LANRERIA_QUERY_FORMATDATE(01/04/2026)" });
+        data.AddTable("Openings", new[] { "PartyID", "PartyName", "PartyCode", "PartyIDName", "CurID", "CurName", "CityName", "SalesmanName", "AreaName", "Amount", "CurAmount" },
+            new object[] { Kapoor, "Kapoor", "C001", "KT", Guid.Empty, "INR", null, null, null, -600, -600 });
+        DataTable table = Run(data, LANRERIAMenuMaster.RptPartyLedgerTransaction, "From LedgerLines", P(Name.FCADRPNameBranch), P(Name.FCADRPNameDivision, visible: false),
+            P(Name.FCADRPNameGL, state: State.FCADRLSAll), P(Name.FCADRPNameParty, state: State.FCADRLSAll), P(Name.FCADRPNamePartyCategory, visible: false),
+            P(Name.FCADRPNamePartyTerritory, visible: false), P(Name.FCADRPNameSalesman, visible: false), P(Name.FCADRPNameReportSubType, "1"), P(Name.FCADRPNameShowChequesOnHand, "False"),
+            P(Name.FCADRPNameFromDate, "01/04/2026"), P(Name.FCADRPNameToDate, "30/04/2026"), P(Name.FCADRPNameTradeLedger, "81000b49-3661-40c8-8748-4250e029cbf1"));
+        Assert.Equal(600.0, table.Rows.Cast<DataRow>().Single(row => row["TMonth"].ToString() == "   Opening")["CreditAmount"]);
+    }
+
+    [Fact]
     public void ACreditBalanceOpensOnTheCreditSideAndANilOneOnlyWhereThePeriodHasRows()
     {
         SqlServerStandIn data = Ledger(new object[0][], new object[] { Sales, Kapoor, -600 }, new object[] { Sales, Mehta, 0 });
