@@ -605,9 +605,9 @@ namespace NorlaRex
                         {
                             // Stock is matched on item name, the attribute chain and the attribute
                             // value, and only the first matching row is used.
-                            arrSORow = dsStock.Tables[0].Select("ItemName = '" + rowRec["ItemName"] + "' " +
-                                        " And AttributeName = '" + rowRec["AttributeName"] + "' " +
-                                        " And MDAttributeName = '" + attribName + "'");
+                            arrSORow = dsStock.Tables[0].Select("ItemName = '" + FCAConvert.ToString(rowRec["ItemName"]).Replace("'", "''") + "' " +
+                                        " And AttributeName = '" + FCAConvert.ToString(rowRec["AttributeName"]).Replace("'", "''") + "' " +
+                                        " And MDAttributeName = '" + attribName.Replace("'", "''") + "'");
                             if (arrSORow != null && arrSORow.Length > 0)
                             {
                                 rowStock["Qty" + dicDataColumn[itemID][attribName]] = arrSORow[0]["StkQty"];

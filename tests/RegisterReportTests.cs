@@ -141,6 +141,17 @@ public class RegisterReportTests
     }
 
     [Fact]
+    public void SalesOrderVsFinishReceivedFindsTheStockOfAnItemWithAQuoteInItsName()
+    {
+        SqlServerStandIn data = Report("VwSOVsDispatch", new[] { "ID", "ItemName", "SOQty", "AttributeName", "MDAttributeName", "MDQty", "Status", "Description", "Qty1" },
+            new object[] { Guid.NewGuid(), "Men's Shirt", 100, "Blue", "M", 100, "Pending" });
+        data.AddTable("EtStockTransMultiDetail", new[] { "ItemName", "AttributeName", "MDAttributeName", "StkQty" }, new object[] { "Men's Shirt", "Blue", "M", 20 });
+        LANRERIADataReportParameterInfo all(Name name) => P(name, "", LANRERIADataReportListStateEnum.All);
+        DataTable rows = Run(Menu.RptSalesOrderVsDispatch, data, all(Name.Model), all(Name.SubGroup), all(Name.Group));
+        Assert.Equal(20.0, LANRERIAConvert.ToDouble(rows.Rows.Cast<DataRow>().Single(row => row["Description"].ToString() == "Stock")["Qty1"]));
+    }
+
+    [Fact]
     public void PendingForStatisticsCountsEachLinkageOfThePeriodPerBranch()
     {
         SqlServerStandIn data = Report("VwPendingStatistics", new[] { "Linkage", "BranchName", "TotalCount", "PendingCount" }, new object[4]);
