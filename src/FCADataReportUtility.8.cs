@@ -168,7 +168,7 @@ namespace NorlaRex
                     " And ST.RITag = 0 " +
                     " And ISNULL(ST.Exclude,0) = 0 " +
                     " And ST.VID Not IN (Select Distinct VID From EtStockTransFile Where ISNULL(CancelFlag, 0) = 1) " +
-                    " And ST.VDate <= Convert(DateTime, '" + AsOnDate + "', 103) ";
+                    " And ST.VDate <= Convert(DateTime, '" + FCAConvert.ToDateTimeString(AsOnDate) + "', 103) ";
 
             // The valuation type is fixed to LIFO above, so the descending order is the branch
             // taken. SQL order and the in-memory Select order below must agree, or layers are
@@ -453,6 +453,7 @@ namespace NorlaRex
             query = " Select DebitCredit, Amount, VDate, PartyID, SubPartyID " +
                         " From EtTransactionMaster " +
                         " Where 1=1 " + strCondition +
+                        " And VDate <= Convert(DateTime, '" + FCAConvert.ToDateTimeString(AsOnDate) + "', 103) " +
                     " Order By DebitCredit, VDate ";
 
             query = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.Q_SP, FCADBQueries.LANRERIAGetQuerySubType.Q_TempQuery, ref tables, query);

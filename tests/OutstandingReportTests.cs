@@ -115,6 +115,17 @@ public class OutstandingReportTests
     }
 
     [Fact]
+    public void CreditLimitDaysCountOnlyEntriesUpToTheTillDate()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Table(data, "VwPartyCreditLimit", "PartyID SubPartyID PartyName CreditLimit DaysExceedCredit", Kapoor + "||Kapoor Traders|1000");
+        // Over the limit from 20 June; a receipt dated after the till date does not count.
+        Table(data, "EtTransactionMaster", "PartyID SubPartyID DebitCredit VDate Amount", Kapoor + "||0|2026-06-20|1500", Kapoor + "||1|2026-07-05|600");
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptCustomerPartyExceedingCreditLimit, Guid.NewGuid(), "VwPartyCreditLimit", P(Name.TillDate, AsOn), P(Name.PartyName, Kapoor));
+        Assert.Equal(new object[] { 10.0 }, Values(rows.Rows[0], "DaysExceedCredit"));
+    }
+
+    [Fact]
     public void ProfitAndLossSetsBothSidesSideBySideWithGroupTotalsAndTheNetProfit()
     {
         SqlServerStandIn data = new SqlServerStandIn();

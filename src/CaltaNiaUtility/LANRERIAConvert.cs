@@ -116,6 +116,12 @@ namespace CaltaNiaUtility
             return value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         }
 
+        /// <summary>The day-first text that a style-103 Convert in a statement reads, whatever the machine's culture.</summary>
+        public static string ToDateTimeString(DateTime value)
+        {
+            return value.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
         public static string LeftString(string value, int length)
         {
             value = value ?? string.Empty;
