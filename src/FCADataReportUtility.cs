@@ -84,8 +84,8 @@ namespace NorlaRex
             string strSendToField = FCAConvert.ToString(drMessageConfiguration["SendToField"]);
             string strMessageQuery = FCAConvert.ToString(drMessageConfiguration["Query"]);
 
-            strMessageQuery = strMessageQuery.Replace("'01/01/1753'", "Convert(DateTime, '" + FCAConvert.ToDateTime(drMessageConfiguration["PeriodFrom"]) + "', 103)");
-            strMessageQuery = strMessageQuery.Replace("'01/01/1754'", "Convert(DateTime, '" + FCAConvert.ToDateTime(drMessageConfiguration["PeriodTo"]) + "', 103)");
+            strMessageQuery = strMessageQuery.Replace("'01/01/1753'", "Convert(DateTime, '" + FCAConvert.ToDateTimeString(FCAConvert.ToDateTime(drMessageConfiguration["PeriodFrom"])) + "', 103)");
+            strMessageQuery = strMessageQuery.Replace("'01/01/1754'", "Convert(DateTime, '" + FCAConvert.ToDateTimeString(FCAConvert.ToDateTime(drMessageConfiguration["PeriodTo"])) + "', 103)");
 
             DataSet dsResult = iUtilityDataAccess.GetData(FCAGetQueryType.DDL, FCAGetQuerySubType.SMS, DBName, strMessageQuery);
 
