@@ -894,8 +894,7 @@ namespace NorlaRex
         private static void SaveCompanyDivisionSetupInVerticalStructure(string strDataDBName, Guid selectedDivisionID, Guid ConsolidationCurrency, IFCAUtilityDataAccess objUtilityDataAccess, LANRERIAInfoCluster infoCluster)
         {
             // The migration is gated on the selected division only. If any Type 100 row already
-            // exists for it, nothing is rebuilt. Otherwise every division returned below is
-            // rebuilt.
+            // exists for it, nothing is rebuilt. Otherwise only that division is rebuilt.
             DataSet alreadLogMigrationSetupSubtype = LANRERIAStaticDataAccessFunctions.GetDataSet(objUtilityDataAccess, FCADBQueries.LANRERIAGetQueryType.CommonData, FCADBQueries.LANRERIAGetQuerySubType.LANRERIA_947_CompanyDivisionsetup,
                                     strDataDBName, new object[] { " Select Top 1 ID from ConCompanyConfig Where Type = 100 And DivisionID = '" + selectedDivisionID + "'" }, false);
             if (LANRERIAValidateData.IsNotValidDataSet(alreadLogMigrationSetupSubtype) == false)
@@ -906,7 +905,7 @@ namespace NorlaRex
             // StateISID comes from the user's default branch, not from the division, so every
             // division row carries the same value.
             DataSet dsBranchDivision = LANRERIAStaticDataAccessFunctions.GetDataSet(objUtilityDataAccess, FCADBQueries.LANRERIAGetQueryType.CommonData, FCADBQueries.LANRERIAGetQuerySubType.LANRERIA_947_CompanyDivisionsetup,
-                                    strDataDBName, new object[] { " Select ID, Name, (Select MstState.ISID From MstBranchWarehouse LEFT OUTER JOIN MstState ON MstState.ID = MstBranchWarehouse.StateID Where MstBranchWarehouse.ID = '" + infoCluster.UserDataRights.DefaultBranchID + "') as StateISID  from MstDivision " }, false);
+                                    strDataDBName, new object[] { " Select ID, Name, (Select MstState.ISID From MstBranchWarehouse LEFT OUTER JOIN MstState ON MstState.ID = MstBranchWarehouse.StateID Where MstBranchWarehouse.ID = '" + infoCluster.UserDataRights.DefaultBranchID + "') as StateISID  from MstDivision Where ID = '" + selectedDivisionID + "' " }, false);
             
             // Both Division and Migration rows are loaded once for all divisions and filtered in
             // memory inside the loop.
@@ -1782,6 +1781,7 @@ namespace NorlaRex
             companyDivisionSetup.Inventory.LookupPriority = new List<LANRERIALookupPriority>();
             companyDivisionSetup.Inventory.PartyLookupPriority = new List<LANRERIAPartyLookupPriority>();
             companyDivisionSetup.Inventory.ItemBalanceDisplayConfig = new List<string>();
+            companyDivisionSetup.Inventory.TransporterRateAttributes = new List<LANRERIATransporterRateAttribute>();
 
             // The defaults apply only when the division has no rows at all. When any row exists, a
             // setting without its own row keeps the type's zero value, not these defaults.

@@ -35,6 +35,21 @@ public class ClusterJobTests
     }
 
     [Fact]
+    public void DivisionSetupMigrationLeavesTheRowsOfOtherDivisionsAlone()
+    {
+        SqlServerStandIn data = TestData.SessionData();
+        Guid other = Guid.NewGuid();
+        data.AddTable("StandInRoute", new string[0], new object[] { "LANRERIA_114_DivisionFixValue", "ConCompanyConfig" });
+        data.AddTable("MstDivision", new[] { "ID", "Name", "StateISID" }, new object[] { Division, "Textiles", 3 }, new object[] { other, "Garments", 3 });
+        data.AddTable("ConCompanyConfig", new string[0], new object[] { (int)LANRERIACompanyGenralSetupType.Division, (int)LANRERIACompanyGenralSetupSubType.inventory, "0|0|0|" + (int)LANRERIALedgerMappingBasedOn.ItemWise, "", Division, 0 },
+            new object[] { 100, (int)LANRERIACompanyDivisionSetupType.inventory_GLSetting, (int)LANRERIALedgerMappingBasedOn.Item, "inventory_GLSetting", other, 0 });
+
+        Cluster(data);
+        Assert.Contains(data.Calls, call => call.StartsWith("SetData") && call.Contains(Division.ToString()));
+        Assert.DoesNotContain(data.Calls, call => call.StartsWith("SetData") && call.Contains(other.ToString()));
+    }
+
+    [Fact]
     public void ClusterKeepsWhatIsInitialisedAndItsLoginDivision()
     {
         SqlServerStandIn data = TestData.SessionData();
