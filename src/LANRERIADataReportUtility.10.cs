@@ -139,7 +139,7 @@ namespace NorlaRex
 				{
 					if (LANRERIAConvert.ToGuid(drAgeingRow["SubPartyID"]) != SubPartyID)
 					{
-						if (SubPartyID != Guid.Empty)
+						if (drAgeingInvidual != null)
 							dsToModify.Tables[0].Rows.Add(drAgeingInvidual);
 						drAgeingInvidual = dsToModify.Tables[0].NewRow();
 						drAgeingInvidual.ItemArray = drAgeingRow.ItemArray;

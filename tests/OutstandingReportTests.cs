@@ -126,6 +126,17 @@ public class OutstandingReportTests
     }
 
     [Fact]
+    public void AgeingSummaryBySubPartyKeepsThePartysEntriesWithoutASubParty()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Table(data, "VwCustomerAgeing", "PartyID SubPartyID PartyName BillDate Type OSAmt OSCurAmt " + Buckets,
+            Kapoor + "||Kapoor Traders|2026-03-15|1|700|700", Kapoor + "|cccccccc-0000-0000-0000-000000000001|Kapoor Traders|2026-06-20|1|800|800");
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptCustomerAgeingAnalysis, LANRERIAGuidConstants.RptDataCustomerAgeingSummary, "VwCustomerAgeing",
+            P(Name.BalanceDate, AsOn), P(Name.PrintSetting, "0"), P(Name.PrintSubPartyYN, "True"), P(Name.AgeingRange, "0-30|31-60|61-90"));
+        Assert.Equal(new[] { 700.0, 800.0 }, rows.Rows.Cast<DataRow>().Select(row => LANRERIAConvert.ToDouble(row["OSAmt"])));
+    }
+
+    [Fact]
     public void ProfitAndLossSetsBothSidesSideBySideWithGroupTotalsAndTheNetProfit()
     {
         SqlServerStandIn data = new SqlServerStandIn();
