@@ -342,8 +342,8 @@ namespace NorlaRex
 
 
 
-             // Jobwork lines are always filtered by PODet.ID, with no Guid.Empty check as in the
-             // sections above.
+             // Jobwork lines are filtered by style, and by PODet.ID only when an order is given,
+             // as in the sections above.
              strQuery = @" Select MstItem.Name as ItemName, MstItemSub.Name as SubItemName, (Case When ISNULL(DetExt.JwlMetalWeight,0) = 0 then 1 else DetExt.JwlMetalWeight End) as AvgQty, PODet.DocQty as BuyerOrderQty, ODet.DocQty as ReqQty, " + System.Environment.NewLine
                             + " (Select Sum(DocQty) From EtDeliveryDetail SRN LEFT OUTER JOIN EtDocumentDetailExtin ON EtDocumentDetailExtin.ID = SRN.ID Where SRN.VType = " + (int)LANRERIAMenuMaster.TD_SUBCONTRACTOR_RECEIPT_JOBWORK_INWARD + " And EtDocumentDetailExtin.SubDetAttribID2 = PO.ID And SRN.ItemID = ODet.ItemID And ISNULL(SRN.SubItemID, '" + Guid.Empty + "') = ISNULL(ODet.SubItemID, '" + Guid.Empty + "')) as SRNQty, " + System.Environment.NewLine
                             + " (Select Sum(DocQty) From EtDeliveryDetail SRN LEFT OUTER JOIN EtDocumentDetailExtin ON EtDocumentDetailExtin.ID = SRN.ID Where SRN.VType = " + (int)LANRERIAMenuMaster.TD_SUBCONTRACTOR_RECEIPT_JOBWORK_REJECTION + " And EtDocumentDetailExtin.SubDetAttribID2 = PO.ID And SRN.ItemID = ODet.ItemID And ISNULL(SRN.SubItemID, '" + Guid.Empty + "') = ISNULL(ODet.SubItemID, '" + Guid.Empty + "')) as RejectionQty " + System.Environment.NewLine
@@ -355,7 +355,12 @@ namespace NorlaRex
                             + " LEFT OUTER JOIN EtProductionOrder PO ON PO.ID = DetExt.SubDetAttribID2 " + System.Environment.NewLine
                             + " LEFT OUTER JOIN EtProductionOrderDetail PODet ON PODet.ID = (Select Top 1 ID From EtProductionOrderDetail Where OrderID = PO.ID And ItemID = DetExt.SubDetAttribID1) " + System.Environment.NewLine
                             + " Where ODet.VType = " + (int)LANRERIAMenuMaster.TD_SUBCONTRACTOR_JOBWORK_ORDER + " " + System.Environment.NewLine
-                                + " And PODet.ID = '" + LANRERIAConvert.ToGuid(ReportParaOreaderID.Value) + "' ";
+                                + " And DetExt.SubDetAttribID1 = '" + LANRERIAConvert.ToGuid(ReportParaStyleID.Value) + "' ";
+
+             if (LANRERIAConvert.ToGuid(ReportParaOreaderID.Value) != System.Guid.Empty)
+             {
+                 strQuery += " And PODet.ID = '" + LANRERIAConvert.ToGuid(ReportParaOreaderID.Value) + "' ";
+             }
 
              strQuery = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.GETQUERY_DIRECT_EXECQUERY, FCADBQueries.LANRERIAGetQuerySubType.DB_QRY_SELECT, ref arrQryParams, strQuery);
              dsStatus = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, lstParam.ToArray());

@@ -75,6 +75,20 @@ public class ProductionReportTests
     }
 
     [Fact]
+    public void BuyerOrderStatusListsTheStylesJobworkOrdersWhenNoOrderIsPicked()
+    {
+        string header = "StyleCode StyleName Description BuyerName Destination ExPlanDate MDName1 MDName2 DocQty GroupHeading " + string.Join(" ", Enumerable.Range(1, 12).Select(i => "Col" + i));
+        SqlServerStandIn data = Data(header, new object[] { "ST-101", "Polo Tee", "REF-88", "Harbor", "Rotterdam", "2026-08-20", "S", "Navy", 40 });
+        data.AddTable("EtOrderFileItems", "ID VType SubDetAttribID1 ItemName SubItemName AvgQty BuyerOrderQty ReqQty SRNQty RejectionQty".Split(' '),
+            new object[] { Guid.NewGuid().ToString(), (int)LANRERIAMenuMaster.TD_SUBCONTRACTOR_JOBWORK_ORDER, Style.ToString(), "Collar Knitting", "Navy", 1, 125, 125, 110, 3 },
+            new object[] { Guid.NewGuid().ToString(), (int)LANRERIAMenuMaster.TD_SUBCONTRACTOR_JOBWORK_ORDER, Guid.NewGuid().ToString(), "Other Style Collar", "Navy", 1, 50, 50, 0, 0 });
+        DataTable sheet = Run(data, LANRERIAMenuMaster.RptGarBuyerOrderStatusRegister, null, P(Name.PARA_STYLEID, Style.ToString()), P(Name.PARA_PO, ""));
+        DataRow[] jobwork = sheet.Select("GroupHeading = '05.Jobwork Order Status'");
+        Assert.Equal(new[] { "Item", "Collar Knitting", "" }, jobwork.Select(row => row["Col1"].ToString()));
+        Assert.Equal(new[] { "125", "110", "3", "18" }, Cells(jobwork[1], "Col5", "Col6", "Col7", "Col8"));
+    }
+
+    [Fact]
     public void PartyMaterialStatusSetsEachKindOfDocumentSideBySideAndKeepsEveryDocument()
     {
         string party = Guid.NewGuid().ToString();
