@@ -311,8 +311,9 @@ namespace NorlaRex
                     " LEFT OUTER JOIN MstCommon MstColor ON MstColor.ID = Ext.BinID " +
                     " LEFT OUTER JOIN MstCommon MstSize ON MstSize.ID = Ext.RackID " +
                     " Where ReqDet.VType = " + LANRERIAMenuMaster.EtRequisition.GetHashCode() +
+                    (m_InfoCluster.CompanyDivisionSetup.Garment.UseKNP == LANRERIAYesNo.Yes ?
                     " And ISNULL((Select Top 1 GarKNPDetail.Release From GarKNPDetail LEFT OUTER JOIN EtProductionOrderDetail ON EtProductionOrderDetail.ID = GarKNPDetail.POItemID " +
-                                " LEFT OUTER JOIN EtProductionOrder ON EtProductionOrder.ID = EtProductionOrderDetail.OrderID Where EtProductionOrder.ID = Ext.SubDetAttribID2 Order By GarKNPDetail.RowVersion Desc),0) = 1 " +
+                                " LEFT OUTER JOIN EtProductionOrder ON EtProductionOrder.ID = EtProductionOrderDetail.OrderID Where EtProductionOrder.ID = Ext.SubDetAttribID2 Order By GarKNPDetail.RowVersion Desc),0) = 1 " : "") +
                     sWhere +
                     " Group By MstItem.Name, MstItem.Code, MstItemSub.Name, Ext.JwlMetalWeight, MstItemUnit.Name, " +
                     " (Case When ISNULL(Ext.UrgencyLevel, 0) = 1 then 'Imported' else 'Indian' End), Ext.Remark, " +

@@ -102,6 +102,19 @@ public class ProductionReportTests
     }
 
     [Fact]
+    public void AccessoriesSheetListsTheRequisitionsOfADivisionWithoutTheKnittingPlan()
+    {
+        string columns = "VType SubDetAttribID1 ItemName ItemCode Shade ConsPerPc UnitName ColorName SizeName MadeIn Remark SourceName GarIndianPer GarImportedPer ReqQty";
+        SqlServerStandIn data = Data(string.Join(" ", Enumerable.Range(1, 20).Select(i => "Col" + i)));
+        data.AddTable("EtRequisitionDetail", columns.Split(' '), new object[] { (int)LANRERIAMenuMaster.EtRequisition, Style.ToString(), "Main Label", "LBL-01", "White", 1, "Pcs", "Navy", null, "Indian", "Woven", "Local", 2, 5, 130 });
+        // No order has a released plan line, so a statement holding the release filter finds no requisition.
+        data.AddTable("StandInRoute", new[] { "Subtype", "Table", "When" }, new object[] { "EtRequisitionDetail", "ReleasedRequisitions", "GarKNPDetail.Release" });
+        data.AddTable("ReleasedRequisitions", columns.Split(' '));
+        DataTable sheet = Run(data, LANRERIAMenuMaster.RptGarAccessoriesRequirement, null, P(Name.StyleID, Style.ToString()), P(Name.POID, ""));
+        Assert.Equal(new[] { "1", "Main Label", "130", "2" }, Cells(sheet.Rows[sheet.Rows.Count - 1], "Col1", "Col2", "Col9", "Col12"));
+    }
+
+    [Fact]
     public void WireDrawingSheetOpensEachOrdersReelSectionsAfresh()
     {
         SqlServerStandIn data = Data("ID OrderDate PartyName RefDocNo RefDate DocQty ItemName SizeName Remark ProcessName Description " + string.Join(" ", Enumerable.Range(1, 8).Select(i => "Col" + i)),
