@@ -139,9 +139,9 @@ namespace NorlaRex
             Double d64EDU_Closing = 0;
             Double d64SCess_Closing = 0;
 
-            // Sorting by VDate puts the opening row, dated FromDate, ahead of rows dated later.
+            // Sorting by VDate, with the opening row moved first, puts it ahead of every other row.
             // The running balance depends on this order.
-            DataRow[] drRows = dsToModify.Tables[0].Select("", "VDate");
+            DataRow[] drRows = dsToModify.Tables[0].Select("", "VDate").OrderBy(r => r == drOpening ? 0 : 1).ToArray();
 
             // The seed is whatever BED_Opening the first sorted row already holds. The new opening
             // row never sets this column.

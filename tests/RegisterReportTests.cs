@@ -165,4 +165,23 @@ public class RegisterReportTests
             rows.Rows.Cast<DataRow>().Select(row => string.Join(" ", row.ItemArray)));
         Assert.Contains(data.Calls, call => call.Contains("HeaderTable.VDate >= LANRERIA_QUERY_FORMATDATE(") && call.Contains(" UNION ALL "));
     }
+
+    [Fact]
+    public void PlaRegisterRunsTheOpeningAheadOfADepositDatedOnTheFromDate()
+    {
+        Guid bed = Guid.NewGuid();
+        SqlServerStandIn data = Report("VwPLARegister", "VDate VNo Narration BED_Opening BED_Credit BED_Debit BED_Closing EDU_Opening EDU_Credit EDU_Debit EDU_Closing SCess_Opening SCess_Credit SCess_Debit SCess_Closing".Split(' '),
+            new object[] { new DateTime(2026, 4, 1), "TR6/01", "Deposit", null, 2000 });
+        data.AddTable("EtTransactionMaster", new[] { "GLID", "SLID", "Amount", "CurAmount" }, new object[] { bed.ToString(), Guid.Empty.ToString(), 5000, 5000 });
+        LANRERIAInfoCluster cluster = Cluster(data, 2);
+        for (int type = 0; type < 3; type++)
+        {
+            LANRERIALedger ledger = new LANRERIALedger();
+            ledger.Ledger.SetValue((type == 0 ? bed : Guid.NewGuid()).ToString(), "Duty " + type);
+            ledger.Party_SubLedger.SetValue(Guid.Empty.ToString(), "");
+            cluster.CompanyDivisionSetup.General.DefaultAccounts[(LANRERIADefaultLedger)type] = ledger;
+        }
+        DataTable rows = RunReport(data, Menu.RptPLARegister, cluster, P(Name.BranchID, Main + "," + Depot, selected: 2), P(Name.DivisionID, "", visible: false), P(Name.FromDate, "01/04/2026"));
+        Assert.Equal(new[] { "Deposit 5000 7000", "Opening 0 5000" }, rows.Rows.Cast<DataRow>().Select(row => row["Narration"] + " " + row["BED_Opening"] + " " + row["BED_Closing"]));
+    }
 }
