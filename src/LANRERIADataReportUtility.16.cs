@@ -139,11 +139,11 @@ namespace NorlaRex
                         if (LANRERIAConvert.ToDouble(dr["TaxRate"]) != 0)
                         {
                             UpdateColumn(dr, "PNBVat31_InvoiceValue", LANRERIAConvert.ToDouble(dr["TaxableAmt"]));
-                            UpdateColumn(dr, "PNBVat31_ExpOutofIndiaValVAT", LANRERIAConvert.ToDouble(dr["TaxRate"]));
+                            UpdateColumn(dr, "PNBVat31_ExpOutofIndiaValVAT", LANRERIAConvert.ToDouble(dr["TaxableAmt"]));
                         }
                         else
                         {
-                            UpdateColumn(dr, "PNBVat31_ExpOutofIndiaVATPer", LANRERIAConvert.ToDouble(dr["TaxableAmt"]));
+                            UpdateColumn(dr, "PNBVat31_ExpOutofIndiaVATPer", LANRERIAConvert.ToDouble(dr["TaxRate"]));
                         }
                     }
                     // This condition is also true for IGST rows of any UsedFor, not only for Sale
@@ -174,15 +174,13 @@ namespace NorlaRex
                     if (UsedFor == TaxUsedfor.Sale || TaxType == LANRERIATaxType.IGST)
                     {
                         UpdateColumn(dr, "PNBVat31_InterStateSaleTotalSale", LANRERIAConvert.ToDouble(dr["PNBVat31_ExpOutofIndia0RateSale"])
-                            + LANRERIAConvert.ToDouble(dr["TaxableAmt"]));
+                            + LANRERIAConvert.ToDouble(dr["TaxAmount"]));
                     }
-                    // ConOfBrTransferTax already holds TaxableAmt from the earlier branch-transfer
-                    // block, and ValVAT holds TaxableAmt too. A TaxableAmt of 1000 therefore ends
-                    // up as 2000 here.
+                    // ConOfBrTransferTax is set here to the row's tax amount, replacing the
+                    // TaxableAmt written by the earlier branch-transfer block.
                     if (UsedFor == TaxUsedfor.BranchTransferSale)
                     {
-                        UpdateColumn(dr, "PNBVat31_ConOfBrTransferTax", LANRERIAConvert.ToDouble(dr["PNBVat31_ConOfBrTransferTax"])
-                            + LANRERIAConvert.ToDouble(dr["PNBVat31_ConOfBrTransferValVAT"]));
+                        UpdateColumn(dr, "PNBVat31_ConOfBrTransferTax", LANRERIAConvert.ToDouble(dr["TaxAmount"]));
                     }
                 }
                 else if (menuMaster == LANRERIAMenuMaster.FormPNBVat23 || menuMaster == LANRERIAMenuMaster.FormPNBVat24)

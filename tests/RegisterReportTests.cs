@@ -97,7 +97,7 @@ public class RegisterReportTests
     public void PunjabVatFormsFillTheColumnsOfTheirFormAndVatComputationOpensWithTheLedgerBalances()
     {
         string[] columns = { "TaxType", "UsedFor", "TaxRate", "TaxableAmt", "TaxAmount", "TINNo", "PNBVat23_Taxable", "PNBVat23_Exempted", "PNBVat24_PurFromOtherStateTaxable",
-            "PNBVat31_OutputTax", "PNBVat31_SalesToConsValVAT", "PNBVat31_ExpOutofIndia0RateSale", "PNBVat31_ConOfBrTransferValVAT", "PNBVat31_ConOfBrTransferTax" };
+            "PNBVat31_OutputTax", "PNBVat31_SalesToConsValVAT", "PNBVat31_ExpOutofIndia0RateSale", "PNBVat31_ConOfBrTransferValVAT", "PNBVat31_ConOfBrTransferTax", "PNBVat31_InterStateSaleTotalSale" };
         object[][] rows = { new object[] { 1, (int)TaxUsedfor.Sale, 5, 3000, 150 }, new object[] { 1, (int)TaxUsedfor.PurchaseExempted, 0, 700, 0 }, new object[] { 0, (int)TaxUsedfor.Sale, 12, 900, 108 } };
         DataTable form23 = Run(Menu.RptFormPNBVAT23, Report("VwPNBVAT", columns, rows));
         Assert.Equal(new[] { 3000.0, 0, 0 }, Numbers(form23, "PNBVat23_Taxable"));
@@ -106,6 +106,7 @@ public class RegisterReportTests
         DataTable form31 = Run(Menu.RptFormPNBVAT31, Report("VwPNBVAT", columns, rows));
         Assert.Equal(new[] { 3000.0, 700, 900 }, Numbers(form31, "PNBVat31_OutputTax"));
         Assert.Equal(new[] { 3000.0, 0, 900 }, Numbers(form31, "PNBVat31_ExpOutofIndia0RateSale"));
+        Assert.Equal(new[] { 3150.0, 0, 1008 }, Numbers(form31, "PNBVat31_InterStateSaleTotalSale"));
         Assert.Empty(Numbers(Run(Menu.RptFormPNBVAT25, Report("VwPNBVAT", columns, rows)), "PNBVat31_OutputTax").Where(value => value != 0));
 
         Guid local = Guid.NewGuid(), central = Guid.NewGuid();
