@@ -1730,15 +1730,15 @@ namespace NorlaRex
                         {
                             asWeekDaysNew = asWeekDaysNew.Replace(asWeekDaysNew.Substring(LANRERIAConvert.ToInt32(item), 1), "1");
                         }
-
-                        asWeekDaysNew = asWeekDaysNew.Replace('A', '0');
-                        asWeekDaysNew = asWeekDaysNew.Replace('B', '0');
-                        asWeekDaysNew = asWeekDaysNew.Replace('C', '0');
-                        asWeekDaysNew = asWeekDaysNew.Replace('D', '0');
-                        asWeekDaysNew = asWeekDaysNew.Replace('E', '0');
-                        asWeekDaysNew = asWeekDaysNew.Replace('F', '0');
-                        asWeekDaysNew = asWeekDaysNew.Replace('G', '0');
                     }
+
+                    asWeekDaysNew = asWeekDaysNew.Replace('A', '0');
+                    asWeekDaysNew = asWeekDaysNew.Replace('B', '0');
+                    asWeekDaysNew = asWeekDaysNew.Replace('C', '0');
+                    asWeekDaysNew = asWeekDaysNew.Replace('D', '0');
+                    asWeekDaysNew = asWeekDaysNew.Replace('E', '0');
+                    asWeekDaysNew = asWeekDaysNew.Replace('F', '0');
+                    asWeekDaysNew = asWeekDaysNew.Replace('G', '0');
 
                     sWhere += " And Camp.WeekDays = '" + asWeekDaysNew + "'";
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", sWhere);
@@ -1786,9 +1786,9 @@ namespace NorlaRex
                     sTableName = "DateAdd(d, -1, DateAdd(m, 1, convert(datetime, '01/'+cast(" + iMonth + " as varchar) +'/' + cast(" + iYear + " as varchar),103)))";
                     strQuery = strQuery.Replace("'01/01/1753'", sTableName);
 
-                    sWhere = " And (Month(Emp.JoiningDate) = " + iMonth + "  And Year(Emp.JoiningDate) = " + iYear + " And Emp.PFApplicable = 1 And Emp.PFStartDate <= "
+                    sWhere = " And ((Month(Emp.JoiningDate) = " + iMonth + "  And Year(Emp.JoiningDate) = " + iYear + " And Emp.PFApplicable = 1 And Emp.PFStartDate <= "
                                     + "DateAdd(d, -1, DateAdd(m, 1, convert(datetime, '01/'+cast(" + iMonth + " as varchar) +'/' + cast(" + iYear + " as varchar),103))))"
-                                    + " OR  (Month(Emp.PFStartDate) = " + iMonth + " And Year(Emp.PFStartDate) = " + iYear + ") ";
+                                    + " OR  (Month(Emp.PFStartDate) = " + iMonth + " And Year(Emp.PFStartDate) = " + iYear + ")) ";
 
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", sWhere);
                     break;

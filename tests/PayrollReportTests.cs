@@ -50,6 +50,17 @@ public class PayrollReportTests
     }
 
     [Fact]
+    public void FullAndFinalKeepsTheReportsOwnFilterBesideTheMonthsJoinersAndPFStarters()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        AddReport(data, Guid.NewGuid(), "Full and Final", "From Emp Where Emp.BranchID = '" + Main + "' LANRERIA_REPORT_PARAM5");
+        data.AddTable("Emp", new[] { "Name", "BranchID", "JoiningDate", "PFApplicable", "PFStartDate" },
+            new object[] { "Asha", Main, "2026-04-10", 1, "2026-04-10" }, new object[] { "Ravi", Depot, "2026-04-12", 1, "2026-04-12" });
+        DataTable employees = RunReport(data, LANRERIAMenuMaster.Menu4248_FullandFinal, Cluster(data), P(Name.AcctMonth, "4"), P(Name.AcctYear, "2026"));
+        Assert.Equal(new object[] { "Asha" }, Column(employees, "Name"));
+    }
+
+    [Fact]
     public void PayrollFormulaValuesTheLeaveAtTheEmployeesDayRate()
     {
         SqlServerStandIn data = new SqlServerStandIn();
