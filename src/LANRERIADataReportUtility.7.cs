@@ -409,14 +409,13 @@ namespace NorlaRex
 
             if (oFPChkFilterRecords.Value == "True")
             {
-                // Keeps a group unless its opening quantity is zero and the Count(*) subquery
-                // finds no rows from the start date to the end date. That subquery is not tied to
-                // the group, so it counts every row that matches the filters, across all groups.
+                // Keeps a group unless its opening quantity is zero and the group itself has no
+                // rows from the start date to the end date. The count is taken over the group's
+                // own rows, so each group is judged on its own movement.
                 // The clause is added after the Group By, so it must stay the last part appended
                 // to Query.
                 Query = Query + " Having Not(Sum(Case When VDate < LANRERIA_QUERY_FORMATDATE(" + DFromDate + ") then (Case When RITag = 0 then StockQty else -StockQty End) Else 0 End) = 0 " +
-                        " And (Select Count(*) From EtStockTransFile ST LEFT OUTER JOIN MstItem ON MstItem.ID = ST.ItemID LEFT OUTER JOIN MstItemSubGroup ON MstItemSubGroup.ID = MstItem.SubGroupID" +
-                        " Where ISNULL(ST.Exclude,0) = 0 And VDate >= LANRERIA_QUERY_FORMATDATE(" + DFromDate + ") And VDate <= LANRERIA_QUERY_FORMATDATE(" + FToDate + ") " + whereClause + ") = 0) ";
+                        " And Sum(Case When VDate >= LANRERIA_QUERY_FORMATDATE(" + DFromDate + ") And VDate <= LANRERIA_QUERY_FORMATDATE(" + FToDate + ") then 1 Else 0 End) = 0) ";
             }
 
             Query = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DBTransaction, FCADBQueries.LANRERIAGetQuerySubType.GetOpeningBalance, ref FDBParameterInfo, Query);
