@@ -760,10 +760,12 @@ namespace NorlaRex
                 double itemrateValue = 0;
                 if (dictItemValue.ContainsKey(LANRERIAConvert.ToString(dr["ItemID"])))
                 {
-                    // Average rate per unit, for example a value of 1500 over a closing of 15
-                    // gives 100. An item missing from the valuation keeps a rate of 0, so only
-                    // quantities are placed.
-                    itemrateValue = dictItemValue[LANRERIAConvert.ToString(dr["ItemID"])] / closing;
+                    // Average rate per unit, for example a value of 1500 over the item's total
+                    // closing of 15 across all its rows gives 100. An item missing from the
+                    // valuation keeps a rate of 0, so only quantities are placed.
+                    double itemClosing = dtToModify.Rows.Cast<DataRow>().Where(r => LANRERIAConvert.ToString(r["ItemID"]) == LANRERIAConvert.ToString(dr["ItemID"])).Sum(r => LANRERIAConvert.ToDouble(r["ClosingBalance"]));
+                    if (itemClosing == 0) itemClosing = closing;
+                    itemrateValue = dictItemValue[LANRERIAConvert.ToString(dr["ItemID"])] / itemClosing;
                 }
 
                 foreach (DataRow stockRow in stockRows)

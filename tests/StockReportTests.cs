@@ -99,6 +99,22 @@ public class StockReportTests
         Assert.Equal(new[] { 100.0, 10000 }, new[] { "Ageing2", "Ageing2Value" }.Select(column => LANRERIAConvert.ToDouble(row[column])));
     }
 
+    [Fact]
+    public void ItemStockAgeingOverTwoBranchesSplitsTheItemsValueOverBothBranches()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Guid other = Guid.NewGuid();
+        data.AddTable("EtStockTransFile", new[] { "ItemID", "BranchID", "VDate", "VType", "RITag", "StockQty", "ItemValue", "ExtraCost", "Exclude", "Rate" },
+            new object[] { Shirt, Main.ToString(), "2026-05-10", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 100, 10000, 0, 0, 100 }, new object[] { Shirt, other.ToString(), "2026-05-20", (int)LANRERIAMenuMaster.PurchaseChallan, 0, 50, 7500, 0, 0, 150 });
+        data.AddTable("VwItemStockAgeing", "ItemID BranchID ClosingBalance NotDue Ageing1 Ageing2 Ageing3 Ageing7 NotDueValue Ageing1Value Ageing2Value Ageing3Value Ageing7Value".Split(' '),
+            new object[] { Shirt, Main, 100 }, new object[] { Shirt, other, 50 });
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptItemStockAgeingAnalysis, "VwItemStockAgeing", P(Name.ShowMode, "0"), P(Name.AsOnDate, "30/06/2026"), P(Name.BranchIDs, Main + "," + other, selected: 2),
+            P(Name.DivisionIDs, "", visible: false), P(Name.GodownIDs, "", visible: false), P(Name.ItemID, "", LANRERIADataReportListStateEnum.AllItems), P(Name.Branch, ""),
+            P(Name.ExportsWithoutGST, "False"), P(Name.AgeingRange, "0-30|31-60|61-90"));
+        // The item's 17500 over its 150 in both branches: 100 and 50 at 116.67 each, together the item's value.
+        Assert.Equal(new[] { 100 * 17500 / 150.0, 50 * 17500 / 150.0 }, rows.Rows.Cast<DataRow>().Select(row => LANRERIAConvert.ToDouble(row["Ageing2Value"])), new Rounded());
+    }
+
     class Rounded : IEqualityComparer<double>
     {
         public bool Equals(double x, double y) { return Math.Abs(x - y) < 1e-6; }
