@@ -430,7 +430,7 @@ namespace NorlaRex
                 // reused for the finer filter below. This relies on the input being ordered by
                 // party and then project.
                 if (partyAndProject != (LANRERIAConvert.ToString(drUnbilledReceivable["PartyID"]) + LANRERIAConvert.ToString(drUnbilledReceivable["ProjectID"]))) {
-                    DataRow[] rowsPartyAndProject = dtRef.Select("PartyID = '" + LANRERIAConvert.ToString(drUnbilledReceivable["PartyID"]) + "' and ISNULL(ProjectID, '" + Guid.Empty + "') = '" + LANRERIAConvert.ToString(drUnbilledReceivable["ProjectID"]) +  "'");
+                    DataRow[] rowsPartyAndProject = dtRef.Select("PartyID = '" + LANRERIAConvert.ToString(drUnbilledReceivable["PartyID"]) + "' and ISNULL(ProjectID, '" + Guid.Empty + "') = '" + LANRERIAConvert.ToString(LANRERIAConvert.ToGuid(drUnbilledReceivable["ProjectID"])) +  "'");
                     partyAndProject = LANRERIAConvert.ToString(drUnbilledReceivable["PartyID"]) + LANRERIAConvert.ToString(drUnbilledReceivable["ProjectID"]);
 
                     if (rowsPartyAndProject == null || rowsPartyAndProject.Length < 1)

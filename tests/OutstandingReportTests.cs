@@ -137,6 +137,16 @@ public class OutstandingReportTests
     }
 
     [Fact]
+    public void UnbilledReceivableAgesAPartysEntriesWithoutAProject()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Table(data, "VwProjectReceivable", "PartyID PartyName ProjectID WorkOrderID SiteID ActivityID CurID DebitCredit CombinedVNo VDate Amount CurAmount " + Buckets,
+            Mehta + "|Mehta Mills||W1|S1|A1|INR|0|WD/020|2026-06-10|600|600", Mehta + "|Mehta Mills||W2|S1|A1|INR|0|WD/021|2026-06-10|900|900");
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptUnbilledReceivable, Guid.NewGuid(), "VwProjectReceivable", P(Name.AsOnDate, AsOn), P(Name.AgeingRange, "0-30|31-60|61-90"));
+        Assert.Equal(new object[] { 1500.0, 1500.0 }, Values(rows.Rows.Cast<DataRow>().Single(), "Amount Ageing1"));
+    }
+
+    [Fact]
     public void ProfitAndLossSetsBothSidesSideBySideWithGroupTotalsAndTheNetProfit()
     {
         SqlServerStandIn data = new SqlServerStandIn();
