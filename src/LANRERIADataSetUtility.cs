@@ -110,7 +110,7 @@ namespace NorlaRex
             }
             if (dicCopositeChildItems.ContainsKey(ItemID))
             {
-                return dicCopositeChildItems[ItemID];
+                return LANRERIAValidateData.IsNotValidDataSet(dicCopositeChildItems[ItemID]) ? null : dicCopositeChildItems[ItemID];
             }
             DataSet dsItemBOM = iUtilityDataAccess.GetData(LANRERIAGetQueryType.UtilityGets, LANRERIAGetQuerySubType.GetUtilityDetails, infoCluster.CompanyInfo.Basic.DBName, new Object[] { " Select C.*, MstItemSubGroup.ID as SubGroupID, MstItemGroup.ID as GroupID "+
           @" From MstItemBillOfMaterial C "+
