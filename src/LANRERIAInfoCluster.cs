@@ -425,9 +425,8 @@ namespace NorlaRex
                 {
                     if (CompanyDivisionSetup.Basic.CustomizationFor == LANRERIACustomizationFor.RALLETRO)
                     {
-                        // The file is keyed by division and date only. Every user in the division
-                        // reads the same rows, whichever user's rights applied when the file was
-                        // written.
+                        // The file is keyed by division, user and date, so each user reads only
+                        // rows filtered by their own rights.
                         m_ItemProperty = GetStaticFromFile(LANRERIAMenuMaster.ItemProperty, this.DivisionInfo.LoginDivisionID);
 
                         if (m_ItemProperty != null)
@@ -467,7 +466,7 @@ namespace NorlaRex
 
         /// <summary>
         /// Reads the cached item property table from today's file. The name has the form
-        /// IP_&lt;division id&gt;_dd_MM_yyyy.txt and uses the local date, so the file in use
+        /// IP_&lt;division id&gt;_&lt;user id&gt;_dd_MM_yyyy.txt and uses the local date, so the file in use
         /// changes at local midnight. Any other master type returns null.
         /// </summary>
         private DataSet GetStaticFromFile(LANRERIAMenuMaster MasterType, Guid DivisionID)
@@ -476,7 +475,7 @@ namespace NorlaRex
 
             if (MasterType == LANRERIAMenuMaster.ItemProperty)
             {
-                strFilePath = strFilePath + "IP_" + DivisionID + "_" + System.DateTime.Now.ToString("dd_MM_yyyy") + ".txt";
+                strFilePath = strFilePath + "IP_" + DivisionID + "_" + this.UserInfo.Basic.ID + "_" + System.DateTime.Now.ToString("dd_MM_yyyy") + ".txt";
             }
             else
             {
@@ -522,15 +521,15 @@ namespace NorlaRex
 
             if (MasterType == LANRERIAMenuMaster.ItemProperty)
             {
-                strFileName = "IP_" + DivisionID + "_";
+                strFileName = "IP_" + DivisionID + "_" + this.UserInfo.Basic.ID + "_";
             }
             else
             {
                 return;
             }
 
-            // Before writing, every file in the folder whose name starts with IP_<division id>_ is
-            // deleted, including today's. At most one cache file per division is left afterwards.
+            // Before writing, every file in the folder whose name starts with IP_<division id>_<user id>_ is
+            // deleted, including today's. At most one cache file per division and user is left afterwards.
             string[] strFiles = Directory.GetFiles(strFolderPath);
 
             if (strFiles != null && strFiles.Length > 0)

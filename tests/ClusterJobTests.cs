@@ -110,12 +110,14 @@ public class ClusterJobTests
         SqlServerStandIn data = TestData.SessionData();
         data.AddTable("LANRERIA_685_CompanyOrderConfig", new[] { "configValue" }, new object[] { (int)LANRERIACustomizationFor.RALLETRO });
         data.AddTable("ItemPropertyBrowse", new[] { "ID", "Name" }, new object[] { Guid.NewGuid(), "Shirt" });
-        Assert.Equal(1, Cluster(data).ItemProperty.Tables[0].Rows.Count);
-        string file = Path.Combine(LANRERIAResourceUtility.GetPath(LANRERIAPath.StaticFolder), "IP_" + Division + "_" + DateTime.Now.ToString("dd_MM_yyyy") + ".txt");
+        Func<Guid, DataTable> items = user => { LANRERIAInfoCluster cluster = Cluster(data); cluster.UserInfo.Basic.ID = user; return cluster.ItemProperty.Tables[0]; };
+        Assert.Equal(1, items(TestData.User).Rows.Count);
+        string file = Path.Combine(LANRERIAResourceUtility.GetPath(LANRERIAPath.StaticFolder), "IP_" + Division + "_" + TestData.User + "_" + DateTime.Now.ToString("dd_MM_yyyy") + ".txt");
         Assert.True(File.Exists(file));
 
         data.Tables.Tables["ItemPropertyBrowse"].Rows.Clear();
-        Assert.Equal("Shirt", Cluster(data).ItemProperty.Tables[0].Rows[0]["Name"]);
+        Assert.Equal("Shirt", items(TestData.User).Rows[0]["Name"]);
+        Assert.Equal(0, items(Guid.NewGuid()).Rows.Count);
         File.Delete(file);
     }
 }
