@@ -191,7 +191,7 @@ namespace NorlaRex
                 // report row.
                 DataSet dsLedgerDetails = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.UTILITY_SP, (FCADBQueries.LANRERIAGetQuerySubType)FCADBQueries.FCADBUtilityQuerySubType.LEDGER_QUERY, m_InfoCluster.CompanyInfo.Basic.DBName, " Select VDate, ItemID, ISNULL(SubItemID, '" + Guid.Empty + "') as SubItemID, StockQty, Rate "
                                                                             + " From EtStockTransFile " + " Where RITag = 0 "
-                                                                            + " And VDate >= Convert(DateTime, '" + FromDate.Date + "', 103) And VDate <= Convert(DateTime, '" + ToDate.Date + "', 103) ");
+                                                                            + " And VDate >= Convert(DateTime, '" + FCAConvert.ToDateTimeString(FromDate.Date) + "', 103) And VDate <= Convert(DateTime, '" + FCAConvert.ToDateTimeString(ToDate.Date) + "', 103) ");
 
 
                         foreach (DataRow dr in dt.Rows)

@@ -87,8 +87,8 @@ namespace NorlaRex
                                 " LEFT OUTER JOIN MstItemSubGroup MstRMSubGroup ON MstRMSubGroup.ID = MstRMItem.SubGroupID " +
                                 " LEFT OUTER JOIN MstItemGroup MstRMGroup ON MstRMGroup.ID = MstRMSubGroup.GroupID " +
                                 " Where B.VType IN (" + FCAMenuMaster.SaleBill.GetHashCode() + ", " + FCAMenuMaster.GSTBill.GetHashCode() + ") " +
-                                " And B.VDate <= Convert(DateTime, '" + dtTo + "', 103) " +
-                                " And B.Vdate >= dateAdd(d, -" + intSalesDays + ", Convert(DateTime, '" + dtTo + "', 103)) " +
+                                " And B.VDate <= Convert(DateTime, '" + FCAConvert.ToDateTimeString(dtTo) + "', 103) " +
+                                " And B.Vdate >= dateAdd(d, -" + intSalesDays + ", Convert(DateTime, '" + FCAConvert.ToDateTimeString(dtTo) + "', 103)) " +
                                 " And FIN.ID IS NOT NULL " +
                                 " And ISNULL(MstFinItem.ProcurementType,0) = " + FCAItemProcurementType.InHouse.GetHashCode() +
                                 " And ISNULL(MstRMItem.ProcurementType,0) = " + rmProcType.GetHashCode() + strCondition + ") As A " +
@@ -204,7 +204,7 @@ namespace NorlaRex
                               " Sum(Case When ST.RITag = 0 then ST.StockQty Else -ST.StockQty End) as Opening " +
                               " From EtStockTransFile ST " +
                               " LEFT OUTER JOIN MstItem ON MstItem.ID = ST.ItemID " +
-                              " Where ST.VDate < Convert(DateTime, '" + dtAsOn + "', 103) And ISNULL(ST.Exclude,0) = 0 " + strCondition +
+                              " Where ST.VDate < Convert(DateTime, '" + FCAConvert.ToDateTimeString(dtAsOn) + "', 103) And ISNULL(ST.Exclude,0) = 0 " + strCondition +
                               " Group By MstItem.HSNCodeID ";
             strQuery          = FCADBQueries.GetQuery(FCADBQueries.LANRERIAGetQueryType.DataReportQuery, FCADBQueries.LANRERIAGetQuerySubType.WithValues, ref fieldNames, strQuery);
             DataSet dsOpening = m_iUtilityDataAccess.GetData(strQuery, m_InfoCluster.CompanyInfo.Basic.DBName, lstToFilterIDs.ToArray());

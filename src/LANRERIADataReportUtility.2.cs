@@ -532,11 +532,11 @@ namespace NorlaRex
 
                     if (iEmpTypeSearch == 0)
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And SO.VDate >= convert(datetime,'" + dtFromDate.Date + "',103) And SO.VDate <= convert(datetime,'" + dtToDate.Date + "',103) ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And SO.VDate >= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate.Date) + "',103) And SO.VDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.Date) + "',103) ");
                     }
                     else
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And EtDocumentDetailExtin.ExpectedDeliveryDate >= convert(datetime,'" + dtFromDate.Date + "',103) And EtDocumentDetailExtin.ExpectedDeliveryDate <= convert(datetime,'" + dtToDate.Date + "',103) ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And EtDocumentDetailExtin.ExpectedDeliveryDate >= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate.Date) + "',103) And EtDocumentDetailExtin.ExpectedDeliveryDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.Date) + "',103) ");
                     }
 
                     if (iFromOperationStatus == 0)
@@ -587,11 +587,11 @@ namespace NorlaRex
                     //OrderStatus
                     if (iEmpTypeSearch == 0)
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And ODate >= convert(datetime,'" + dtFromDate.Date + "',103) And ODate <= convert(datetime,'" + dtToDate.Date + "',103) ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And ODate >= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate.Date) + "',103) And ODate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.Date) + "',103) ");
                     }
                     else
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And ExpectedDeliveryDate >= convert(datetime,'" + dtFromDate.Date + "',103) And ExpectedDeliveryDate <= convert(datetime,'" + dtToDate.Date + "',103) ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And ExpectedDeliveryDate >= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate.Date) + "',103) And ExpectedDeliveryDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.Date) + "',103) ");
                     }
 
                     if (iFromOperationStatus == 0)
@@ -1003,18 +1003,18 @@ namespace NorlaRex
 
                 #region Date Replacement
                 case LANRERIAMenuMaster.Menu4371_DPR:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate.Date + "',103)");
-                    strQuery = strQuery.Replace("'01/31/1753'", "convert(datetime,'" + dtToDate.Date + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate.Date) + "',103)");
+                    strQuery = strQuery.Replace("'01/31/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.Date) + "',103)");
                     break;
 
                 case LANRERIAMenuMaster.Menu4077_DPM:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtToDate.Date + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.Date) + "',103)");
                     break;
 
                 case LANRERIAMenuMaster.Menu4004_TBWOcLNonOperational:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom + "',103)");
-                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + dtToDate.AddDays(-(dtToDate.Day - 1)) + "',103)");
-                    strQuery = strQuery.Replace("'01/01/1755'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom) + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.AddDays(-(dtToDate.Day - 1))) + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1755'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     break;
                 #endregion
 
@@ -1066,8 +1066,8 @@ namespace NorlaRex
                     {
                         strQuery = strQuery + sNewClause + sOrderBy;
                     }
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
-                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     if (ReportID == LANRERIAGuidConstants.RptDataRG1ItemLevel)
                     {
                         strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", " And ST.ItemID = MstItem.ID ");
@@ -1131,8 +1131,8 @@ namespace NorlaRex
                                     .Replace("LANRERIA_REPORT_PARAM5", sSubClause)
                                     .Replace("LANRERIA_REPORT_PARAM6", sOrderBy);
 
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
-                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     if (ReportID == LANRERIAGuidConstants.RptDataRG23APart1ItemLevel)
                     {
                         strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", " And ST.ItemID = MstItem.ID ");
@@ -1543,8 +1543,8 @@ namespace NorlaRex
 
                 #region MonthWiseStyleColor
                 case LANRERIAMenuMaster.Menu4438_MonthWiseStyleColorReport:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
-                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     break;
                 #endregion
 
@@ -1552,8 +1552,8 @@ namespace NorlaRex
                 case LANRERIAMenuMaster.Menu4207_EmployeeSalaryReport:
                     LANRERIAPeriod payrollPeriod = GetPayrollMonthPeriod(iMonth, iYear, iEmpTypeSearch);
 
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + payrollPeriod.FromDate + "',103)");
-                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + payrollPeriod.ToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(payrollPeriod.FromDate) + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(payrollPeriod.ToDate) + "',103)");
                     break;
                 #endregion
 
@@ -1572,10 +1572,10 @@ namespace NorlaRex
 
                 #region CBW
                 case LANRERIAMenuMaster.Menu4066_CostBehaviourReportWithSalary:
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And TM.VDate < convert(datetime,'" + InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom + "',103)");
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", " And TM.VDate >= convert(datetime,'" + InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom + "',103) And TM.VDate <= convert(datetime,'" + dtToDate + "',103)");
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM4", " And TM.VDate <= convert(datetime,'" + dtToDate + "',103)");
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And EffectiveFrom <= convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And TM.VDate < convert(datetime,'" + LANRERIAConvert.ToDateTimeString(InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom) + "',103)");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", " And TM.VDate >= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom) + "',103) And TM.VDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM4", " And TM.VDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And EffectiveFrom <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     break;
                 #endregion
 
@@ -1584,8 +1584,8 @@ namespace NorlaRex
                     dtFromDate = new DateTime(iYear, iMonth, 1);
                     dtToDate = dtFromDate.AddMonths(1).AddDays(-1);
 
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
-                    strQuery = strQuery.Replace("'01/31/1753'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
+                    strQuery = strQuery.Replace("'01/31/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And Month(VDate) = " + iMonth + " And Year(VDate) = " + iYear);
                     break;
                 #endregion
@@ -1593,8 +1593,8 @@ namespace NorlaRex
                 #region ConnectiveBreak
                 case LANRERIAMenuMaster.Menu4008_ConnectiveBreak:
 
-                    strQuery = strQuery.Replace("'1/2/1753'", "convert(datetime,'" + dtToDate + "',103)")
-                                        .Replace("'1/1/1753'", "convert(datetime,'" + InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom + "',103)");
+                    strQuery = strQuery.Replace("'1/2/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)")
+                                        .Replace("'1/1/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom) + "',103)");
 
                     break;
                 #endregion
@@ -1747,14 +1747,14 @@ namespace NorlaRex
 
                 #region LeavePostingReport
                 case LANRERIAMenuMaster.Menu4262_LeavePostingReport:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
 
                     break;
                 #endregion
 
                 #region VoucherWiseOutstandingDetails
                 case LANRERIAMenuMaster.Menu4068_VoucherWiseOutstandingDetails:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
 
                     if (iEmpTypeSearch == 0)
                     {
@@ -1769,14 +1769,14 @@ namespace NorlaRex
 
                 #region PartyWiseOutstandingSummary
                 case LANRERIAMenuMaster.Menu4067_PartyWiseOutstandingSummary:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
                     break;
                 #endregion
 
                 #region PartyWiseBillWiseClearance
                 case LANRERIAMenuMaster.Menu4069_PartyWiseBillWiseClearance:
                     //Clearance
-                    sWhere = " And (TM.ClearingDate IS NULL OR Year(TM.ClearingDate) < 1900 OR TM.ClearingDate > convert(datetime,'" + dtToDate + "',103))";
+                    sWhere = " And (TM.ClearingDate IS NULL OR Year(TM.ClearingDate) < 1900 OR TM.ClearingDate > convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103))";
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", sWhere);
                     break;
                 #endregion
@@ -1820,7 +1820,7 @@ namespace NorlaRex
 
                 #region EmployeeWiseSalarySlip 
                 case LANRERIAMenuMaster.Menu4240_EmployeeWisePaySlip:
-                    sWhere = " And EffectiveFrom <= convert(datetime,'" + dtToDate + "',103)";
+                    sWhere = " And EffectiveFrom <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)";
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", sWhere);
                     sWhere = string.Empty;
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", sWhere);
@@ -1836,18 +1836,18 @@ namespace NorlaRex
 
                 #region ConsultantAttendanceSummary_ConsultantAttendanceDetails
                 case LANRERIAMenuMaster.Menu4231_ConsultantAttendanceSummary:
-                    sWhere = " Where Emp.JoiningDate <= convert(datetime,'" + dtToDate + "',103) And (Emp.LeaveDate IS NULL OR Emp.LeaveDate >= convert(datetime,'" + dtToDate + "',103)) "
-                                    + " And Emp.ID Not IN (Select EmpID From PayEtAttendenceDaily Where DateAdd(D,0,DateDiff(D,0,InDateTime)) = convert(datetime,'" + dtToDate + "',103) )";
+                    sWhere = " Where Emp.JoiningDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103) And (Emp.LeaveDate IS NULL OR Emp.LeaveDate >= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)) "
+                                    + " And Emp.ID Not IN (Select EmpID From PayEtAttendenceDaily Where DateAdd(D,0,DateDiff(D,0,InDateTime)) = convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103) )";
 
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", sWhere);
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     break;
 
                 case LANRERIAMenuMaster.Menu4230_ConsultantAttendanceDetails:
-                    sWhere = " Where Emp.JoiningDate <= convert(datetime,'" + dtToDate + "',103) And (Emp.LeaveDate IS NULL OR Emp.LeaveDate >= convert(datetime,'" + dtToDate + "',103)) ";
+                    sWhere = " Where Emp.JoiningDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103) And (Emp.LeaveDate IS NULL OR Emp.LeaveDate >= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)) ";
 
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", sWhere);
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
 
                     break;
                 #endregion
@@ -1856,14 +1856,14 @@ namespace NorlaRex
                 case LANRERIAMenuMaster.Menu4588_InsuranceManagement:
                     if (LANRERIAConvert.ToInt32(order) >= 0)
                     {
-                        sWhere = "  OR LastDate <= convert(datetime,'" + dtToDate.AddDays(LANRERIAConvert.ToInt32(order)) + "',103) ";
+                        sWhere = "  OR LastDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.AddDays(LANRERIAConvert.ToInt32(order))) + "',103) ";
                     }
 
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", sWhere);
                     break;
 
                 case LANRERIAMenuMaster.Menu4594_InsuranceManagementDateOfMaturity:
-                    sWhere = "  And Latest.RenewUpTo <= convert(datetime,'" + dtToDate.AddDays(LANRERIAConvert.ToInt32(order)) + "',103) ";
+                    sWhere = "  And Latest.RenewUpTo <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate.AddDays(LANRERIAConvert.ToInt32(order))) + "',103) ";
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", sWhere);
                     break;
                 #endregion
@@ -1916,9 +1916,9 @@ namespace NorlaRex
 
                 #region Product Movement
                 case LANRERIAMenuMaster.Menu4437_ProductMovement:
-                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
 
-                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     break;
                 #endregion
 
@@ -1995,18 +1995,18 @@ namespace NorlaRex
                     //Age On Basis of Bill
                     if (iFromOperationStatus == 0)
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And OS.VDate <= convert(datetime,'" + dtToDate + "',103) ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And OS.VDate <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103) ");
                     }
                     else if (iFromOperationStatus == 1)
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And (Case When B.DueDate IS NULL then OS.BillDate else B.DueDate End) <= convert(datetime,'" + dtToDate + "',103) ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And (Case When B.DueDate IS NULL then OS.BillDate else B.DueDate End) <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103) ");
                     }
                     else if (iFromOperationStatus == 2)
                     {
                         if (menuMaster == LANRERIAMenuMaster.Menu4079_OutstandingStatus_PayablesWithLedger
                             || menuMaster == LANRERIAMenuMaster.Menu4080_OutstandingStatus_PayablesOnlyLedger)
                         {
-                            strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And (Case When B.RefDate IS NULL then OS.BillDate else B.RefDate End) <= convert(datetime,'" + dtToDate + "',103) ");
+                            strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", " And (Case When B.RefDate IS NULL then OS.BillDate else B.RefDate End) <= convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103) ");
                         }
                     }
 
@@ -2070,14 +2070,14 @@ namespace NorlaRex
                     }
                     strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM5", sWhere);
 
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM_A", " And VDate > convert(datetime,'" + InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom.Date + "',103) ");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM_A", " And VDate > convert(datetime,'" + LANRERIAConvert.ToDateTimeString(InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom.Date) + "',103) ");
                     break;
                 #endregion
 
                 #region Outstanding Balance Information
                 case LANRERIAMenuMaster.Menu4062_CrvsTransactionGrid:
 
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM_A", " And VDate > convert(datetime,'" + InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom.Date + "',103) ");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM_A", " And VDate > convert(datetime,'" + LANRERIAConvert.ToDateTimeString(InfoCluster.CompanyInfo.Accounting.AcctPeriodFrom.Date) + "',103) ");
                     break;
                 #endregion
 
@@ -2102,11 +2102,11 @@ namespace NorlaRex
 
                     if (iEmpTypeSearch == 0)
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And Round(IBIDet.DocQty - Round(ISNULL((Select Sum(DocQty) From EtLinkage L Where L.BillItemID = IBIDet.ID And L.VType = 62 And L.VDate <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtToDate + "',103)))),0)    ,2),2 ) > 0 ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And Round(IBIDet.DocQty - Round(ISNULL((Select Sum(DocQty) From EtLinkage L Where L.BillItemID = IBIDet.ID And L.VType = 62 And L.VDate <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)))),0)    ,2),2 ) > 0 ");
                     }
                     else if (iEmpTypeSearch == 1)
                     {
-                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And Round(IBIDet.DocQty - Round(ISNULL((Select Sum(DocQty) From EtLinkage L Where L.BillItemID = IBIDet.ID And L.VType = 62 And L.VDate <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtToDate + "',103)))),0),2),2 ) <= 0 ");
+                        strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", " And Round(IBIDet.DocQty - Round(ISNULL((Select Sum(DocQty) From EtLinkage L Where L.BillItemID = IBIDet.ID And L.VType = 62 And L.VDate <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)))),0),2),2 ) <= 0 ");
                     }
                     else
                     {
@@ -2117,27 +2117,27 @@ namespace NorlaRex
 
                 #region Employee Activity Report By Time
                 case LANRERIAMenuMaster.Menu4328_EmployeeActivityReportByTime:
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", "And DateAdd(D,0,DateDiff(D,0,convert(datetime,datetimein,103))) >= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtFromDate + "',103))) And DateAdd(D,0,DateDiff(D,0,convert(datetime,datetimeOut,103))) <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtToDate + "',103)))");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", "And DateAdd(D,0,DateDiff(D,0,convert(datetime,datetimein,103))) >= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103))) And DateAdd(D,0,DateDiff(D,0,convert(datetime,datetimeOut,103))) <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)))");
                     break;
                 #endregion
 
                 #region Daily Activity Report
                 case LANRERIAMenuMaster.Menu4377_DailyActivityReport:
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM1", "And DateAdd(D,0,DateDiff(D,0,convert(datetime,StartTime,103))) >= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtFromDate + "',103))) And DateAdd(D,0,DateDiff(D,0,convert(datetime,StartTime,103))) <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtToDate + "',103)))");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM1", "And DateAdd(D,0,DateDiff(D,0,convert(datetime,StartTime,103))) >= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103))) And DateAdd(D,0,DateDiff(D,0,convert(datetime,StartTime,103))) <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)))");
                     break;
                 #endregion
 
                 #region GpsVsDuration  
                 case LANRERIAMenuMaster.Menu4358_GpsVsDuration:
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", "And DateAdd(D,0,DateDiff(D,0,convert(datetime,GPS.VDate,103))) >= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtFromDate + "',103))) And DateAdd(D,0,DateDiff(D,0,convert(datetime,GPS.VDate,103))) <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + dtToDate + "',103)))");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", "And DateAdd(D,0,DateDiff(D,0,convert(datetime,GPS.VDate,103))) >= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103))) And DateAdd(D,0,DateDiff(D,0,convert(datetime,GPS.VDate,103))) <= DateAdd(D,0,DateDiff(D,0,convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)))");
                     break;
                 #endregion
 
                 #region Employee DWR
                 case LANRERIAMenuMaster.Menu4349_EmployeeDWR:
                     strQuery = strQuery.Replace("'1/1/1753'", string.Empty);
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", "convert(datetime,'" + dtFromDate + "',103)");
-                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", "convert(datetime,'" + dtToDate + "',103)");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
+                    strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
                     break;
                 #endregion
 
@@ -2296,8 +2296,8 @@ namespace NorlaRex
                 #endregion
             }
 
-            strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + dtFromDate + "',103)");
-            strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + dtToDate + "',103)");
+            strQuery = strQuery.Replace("'01/01/1753'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtFromDate) + "',103)");
+            strQuery = strQuery.Replace("'01/01/1754'", "convert(datetime,'" + LANRERIAConvert.ToDateTimeString(dtToDate) + "',103)");
 
             return strQuery;
         }

@@ -131,7 +131,7 @@ namespace NorlaRex
                                 " from EtStockTransFile " +
                                 " where ItemID = '" + itemID + "' " +
                                 " And RITag = 0 " +
-                                " And vdate <= Convert(DateTime, '" + effectiveFrom + "', 103)" +
+                                " And vdate <= Convert(DateTime, '" + LANRERIAConvert.ToDateTimeString(effectiveFrom) + "', 103)" +
                                 " Order By vdate Desc ";
             object[] queryPara = { condition };
             DataSet destDataSet = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.Utilities,
