@@ -35,6 +35,21 @@ public class ClusterJobTests
     }
 
     [Fact]
+    public void DivisionSetupMigrationLeavesTheRowsOfOtherDivisionsAlone()
+    {
+        SqlServerStandIn data = TestData.SessionData();
+        Guid other = Guid.NewGuid();
+        data.AddTable("StandInRoute", new string[0], new object[] { "LANRERIA_114_DivisionFixValue", "ConCompanyConfig" });
+        data.AddTable("MstDivision", new[] { "ID", "Name", "StateISID" }, new object[] { Division, "Textiles", 3 }, new object[] { other, "Garments", 3 });
+        data.AddTable("ConCompanyConfig", new string[0], new object[] { (int)LANRERIACompanyGenralSetupType.Division, (int)LANRERIACompanyGenralSetupSubType.inventory, "0|0|0|" + (int)LANRERIALedgerMappingBasedOn.ItemWise, "", Division, 0 },
+            new object[] { 100, (int)LANRERIACompanyDivisionSetupType.inventory_GLSetting, (int)LANRERIALedgerMappingBasedOn.Item, "inventory_GLSetting", other, 0 });
+
+        Cluster(data);
+        Assert.Contains(data.Calls, call => call.StartsWith("SetData") && call.Contains(Division.ToString()));
+        Assert.DoesNotContain(data.Calls, call => call.StartsWith("SetData") && call.Contains(other.ToString()));
+    }
+
+    [Fact]
     public void ClusterKeepsWhatIsInitialisedAndItsLoginDivision()
     {
         SqlServerStandIn data = TestData.SessionData();
@@ -95,12 +110,14 @@ public class ClusterJobTests
         SqlServerStandIn data = TestData.SessionData();
         data.AddTable("LANRERIA_685_CompanyOrderConfig", new[] { "configValue" }, new object[] { (int)LANRERIACustomizationFor.RALLETRO });
         data.AddTable("ItemPropertyBrowse", new[] { "ID", "Name" }, new object[] { Guid.NewGuid(), "Shirt" });
-        Assert.Equal(1, Cluster(data).ItemProperty.Tables[0].Rows.Count);
-        string file = Path.Combine(LANRERIAResourceUtility.GetPath(LANRERIAPath.StaticFolder), "IP_" + Division + "_" + DateTime.Now.ToString("dd_MM_yyyy") + ".txt");
+        Func<Guid, DataTable> items = user => { LANRERIAInfoCluster cluster = Cluster(data); cluster.UserInfo.Basic.ID = user; return cluster.ItemProperty.Tables[0]; };
+        Assert.Equal(1, items(TestData.User).Rows.Count);
+        string file = Path.Combine(LANRERIAResourceUtility.GetPath(LANRERIAPath.StaticFolder), "IP_" + Division + "_" + TestData.User + "_" + DateTime.Now.ToString("dd_MM_yyyy") + ".txt");
         Assert.True(File.Exists(file));
 
         data.Tables.Tables["ItemPropertyBrowse"].Rows.Clear();
-        Assert.Equal("Shirt", Cluster(data).ItemProperty.Tables[0].Rows[0]["Name"]);
+        Assert.Equal("Shirt", items(TestData.User).Rows[0]["Name"]);
+        Assert.Equal(0, items(Guid.NewGuid()).Rows.Count);
         File.Delete(file);
     }
 }

@@ -115,6 +115,38 @@ public class OutstandingReportTests
     }
 
     [Fact]
+    public void CreditLimitDaysCountOnlyEntriesUpToTheTillDate()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Table(data, "VwPartyCreditLimit", "PartyID SubPartyID PartyName CreditLimit DaysExceedCredit", Kapoor + "||Kapoor Traders|1000");
+        // Over the limit from 20 June; a receipt dated after the till date does not count.
+        Table(data, "EtTransactionMaster", "PartyID SubPartyID DebitCredit VDate Amount", Kapoor + "||0|2026-06-20|1500", Kapoor + "||1|2026-07-05|600");
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptCustomerPartyExceedingCreditLimit, Guid.NewGuid(), "VwPartyCreditLimit", P(Name.TillDate, AsOn), P(Name.PartyName, Kapoor));
+        Assert.Equal(new object[] { 10.0 }, Values(rows.Rows[0], "DaysExceedCredit"));
+    }
+
+    [Fact]
+    public void AgeingSummaryBySubPartyKeepsThePartysEntriesWithoutASubParty()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Table(data, "VwCustomerAgeing", "PartyID SubPartyID PartyName BillDate Type OSAmt OSCurAmt " + Buckets,
+            Kapoor + "||Kapoor Traders|2026-03-15|1|700|700", Kapoor + "|cccccccc-0000-0000-0000-000000000001|Kapoor Traders|2026-06-20|1|800|800");
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptCustomerAgeingAnalysis, LANRERIAGuidConstants.RptDataCustomerAgeingSummary, "VwCustomerAgeing",
+            P(Name.BalanceDate, AsOn), P(Name.PrintSetting, "0"), P(Name.PrintSubPartyYN, "True"), P(Name.AgeingRange, "0-30|31-60|61-90"));
+        Assert.Equal(new[] { 700.0, 800.0 }, rows.Rows.Cast<DataRow>().Select(row => LANRERIAConvert.ToDouble(row["OSAmt"])));
+    }
+
+    [Fact]
+    public void UnbilledReceivableAgesAPartysEntriesWithoutAProject()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        Table(data, "VwProjectReceivable", "PartyID PartyName ProjectID WorkOrderID SiteID ActivityID CurID DebitCredit CombinedVNo VDate Amount CurAmount " + Buckets,
+            Mehta + "|Mehta Mills||W1|S1|A1|INR|0|WD/020|2026-06-10|600|600", Mehta + "|Mehta Mills||W2|S1|A1|INR|0|WD/021|2026-06-10|900|900");
+        DataTable rows = Run(data, LANRERIAMenuMaster.RptUnbilledReceivable, Guid.NewGuid(), "VwProjectReceivable", P(Name.AsOnDate, AsOn), P(Name.AgeingRange, "0-30|31-60|61-90"));
+        Assert.Equal(new object[] { 1500.0, 1500.0 }, Values(rows.Rows.Cast<DataRow>().Single(), "Amount Ageing1"));
+    }
+
+    [Fact]
     public void ProfitAndLossSetsBothSidesSideBySideWithGroupTotalsAndTheNetProfit()
     {
         SqlServerStandIn data = new SqlServerStandIn();

@@ -50,6 +50,17 @@ public class PayrollReportTests
     }
 
     [Fact]
+    public void FullAndFinalKeepsTheReportsOwnFilterBesideTheMonthsJoinersAndPFStarters()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        AddReport(data, Guid.NewGuid(), "Full and Final", "From Emp Where Emp.BranchID = '" + Main + "' LANRERIA_REPORT_PARAM5");
+        data.AddTable("Emp", new[] { "Name", "BranchID", "JoiningDate", "PFApplicable", "PFStartDate" },
+            new object[] { "Asha", Main, "2026-04-10", 1, "2026-04-10" }, new object[] { "Ravi", Depot, "2026-04-12", 1, "2026-04-12" });
+        DataTable employees = RunReport(data, LANRERIAMenuMaster.Menu4248_FullandFinal, Cluster(data), P(Name.AcctMonth, "4"), P(Name.AcctYear, "2026"));
+        Assert.Equal(new object[] { "Asha" }, Column(employees, "Name"));
+    }
+
+    [Fact]
     public void PayrollFormulaValuesTheLeaveAtTheEmployeesDayRate()
     {
         SqlServerStandIn data = new SqlServerStandIn();
@@ -109,6 +120,16 @@ public class PayrollReportTests
         data.AddTable("VwREWorkOrderLines", new[] { "WODetID", "WONo" }, new object[] { Guid.NewGuid().ToString(), "WO/21" });
         DataTable project = Run(data, LANRERIAMenuMaster.RptProjectManagementReport, "VwREWorkOrderLines", null, P(Name.Branch, "", selected: 0), P(Name.Division, "", visible: false), P(Name.AsOnDate, "30/06/2026"));
         Assert.Equal(new object[] { "WO/21" }, Column(project, "WONo"));
+    }
+
+    [Fact]
+    public void BrokerageLandmarkAtNilCollectionIsPayable()
+    {
+        SqlServerStandIn data = new SqlServerStandIn();
+        data.AddTable("VwBrokerage", new[] { "BrokerageType", "BrokerageRate", "BrokerageOn", "AgentDiscountAmount", "SuperArea", "AgentDiscount", "PaymentLandmark", "CollectionPercentage", "AlreadyCredited",
+            "PayableBrokeragePercent", "TBrokrage", "TADiscount", "TNetBrokrage", "PayableBrokerage", "BalanceDue" }, new object[] { 0, 2.0, 1000000.0, 0, 0, null, "[0][20]|[50][100]", 40, 0 });
+        DataTable brokerage = Run(data, LANRERIAMenuMaster.RptREBrokerageStatement, "VwBrokerage");
+        Assert.Equal(new object[] { 20.0, 4000.0 }, new[] { "PayableBrokeragePercent", "PayableBrokerage" }.Select(column => brokerage.Rows[0][column]));
     }
 
     static readonly string[] InstallmentColumns = "BookingID BookingNo BookingDate Status BranchID BranchName PartyID PartyName ChargeTypeID ChargeTypeName InstNo DueOn Amount ReceivedAmount SchduleAmount PendingAmount ReceiptAmount DueDays InstallmentAmount InstallmentReceipt LastLetterType CurLetterType DefaultFormat".Split(' ');

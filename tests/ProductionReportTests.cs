@@ -75,6 +75,20 @@ public class ProductionReportTests
     }
 
     [Fact]
+    public void BuyerOrderStatusListsTheStylesJobworkOrdersWhenNoOrderIsPicked()
+    {
+        string header = "StyleCode StyleName Description BuyerName Destination ExPlanDate MDName1 MDName2 DocQty GroupHeading " + string.Join(" ", Enumerable.Range(1, 12).Select(i => "Col" + i));
+        SqlServerStandIn data = Data(header, new object[] { "ST-101", "Polo Tee", "REF-88", "Harbor", "Rotterdam", "2026-08-20", "S", "Navy", 40 });
+        data.AddTable("EtOrderFileItems", "ID VType SubDetAttribID1 ItemName SubItemName AvgQty BuyerOrderQty ReqQty SRNQty RejectionQty".Split(' '),
+            new object[] { Guid.NewGuid().ToString(), (int)LANRERIAMenuMaster.TD_SUBCONTRACTOR_JOBWORK_ORDER, Style.ToString(), "Collar Knitting", "Navy", 1, 125, 125, 110, 3 },
+            new object[] { Guid.NewGuid().ToString(), (int)LANRERIAMenuMaster.TD_SUBCONTRACTOR_JOBWORK_ORDER, Guid.NewGuid().ToString(), "Other Style Collar", "Navy", 1, 50, 50, 0, 0 });
+        DataTable sheet = Run(data, LANRERIAMenuMaster.RptGarBuyerOrderStatusRegister, null, P(Name.PARA_STYLEID, Style.ToString()), P(Name.PARA_PO, ""));
+        DataRow[] jobwork = sheet.Select("GroupHeading = '05.Jobwork Order Status'");
+        Assert.Equal(new[] { "Item", "Collar Knitting", "" }, jobwork.Select(row => row["Col1"].ToString()));
+        Assert.Equal(new[] { "125", "110", "3", "18" }, Cells(jobwork[1], "Col5", "Col6", "Col7", "Col8"));
+    }
+
+    [Fact]
     public void PartyMaterialStatusSetsEachKindOfDocumentSideBySideAndKeepsEveryDocument()
     {
         string party = Guid.NewGuid().ToString();
@@ -85,6 +99,19 @@ public class ProductionReportTests
             new object[] { null, "Walk-in", "Service Invoice", "SI/205", 10 }), "adc888db-c617-4e13-bc12-c6ac8bb0485a");
         DataTable status = Run(data, LANRERIAMenuMaster.RptPartyMaterialStatus);
         Assert.Equal(new[] { "Kapoor RMR/05 SI/201", "Kapoor  SI/202", "Walk-in RMR/07 ", "Walk-in  SI/205" }, status.Rows.Cast<DataRow>().Select(row => row["PartyName"] + " " + row["RMRecVNo"] + " " + row["SerInvVNo"]));
+    }
+
+    [Fact]
+    public void AccessoriesSheetListsTheRequisitionsOfADivisionWithoutTheKnittingPlan()
+    {
+        string columns = "VType SubDetAttribID1 ItemName ItemCode Shade ConsPerPc UnitName ColorName SizeName MadeIn Remark SourceName GarIndianPer GarImportedPer ReqQty";
+        SqlServerStandIn data = Data(string.Join(" ", Enumerable.Range(1, 20).Select(i => "Col" + i)));
+        data.AddTable("EtRequisitionDetail", columns.Split(' '), new object[] { (int)LANRERIAMenuMaster.EtRequisition, Style.ToString(), "Main Label", "LBL-01", "White", 1, "Pcs", "Navy", null, "Indian", "Woven", "Local", 2, 5, 130 });
+        // No order has a released plan line, so a statement holding the release filter finds no requisition.
+        data.AddTable("StandInRoute", new[] { "Subtype", "Table", "When" }, new object[] { "EtRequisitionDetail", "ReleasedRequisitions", "GarKNPDetail.Release" });
+        data.AddTable("ReleasedRequisitions", columns.Split(' '));
+        DataTable sheet = Run(data, LANRERIAMenuMaster.RptGarAccessoriesRequirement, null, P(Name.StyleID, Style.ToString()), P(Name.POID, ""));
+        Assert.Equal(new[] { "1", "Main Label", "130", "2" }, Cells(sheet.Rows[sheet.Rows.Count - 1], "Col1", "Col2", "Col9", "Col12"));
     }
 
     [Fact]

@@ -97,7 +97,7 @@ public class RegisterReportTests
     public void PunjabVatFormsFillTheColumnsOfTheirFormAndVatComputationOpensWithTheLedgerBalances()
     {
         string[] columns = { "TaxType", "UsedFor", "TaxRate", "TaxableAmt", "TaxAmount", "TINNo", "PNBVat23_Taxable", "PNBVat23_Exempted", "PNBVat24_PurFromOtherStateTaxable",
-            "PNBVat31_OutputTax", "PNBVat31_SalesToConsValVAT", "PNBVat31_ExpOutofIndia0RateSale", "PNBVat31_ConOfBrTransferValVAT", "PNBVat31_ConOfBrTransferTax" };
+            "PNBVat31_OutputTax", "PNBVat31_SalesToConsValVAT", "PNBVat31_ExpOutofIndia0RateSale", "PNBVat31_ConOfBrTransferValVAT", "PNBVat31_ConOfBrTransferTax", "PNBVat31_InterStateSaleTotalSale" };
         object[][] rows = { new object[] { 1, (int)TaxUsedfor.Sale, 5, 3000, 150 }, new object[] { 1, (int)TaxUsedfor.PurchaseExempted, 0, 700, 0 }, new object[] { 0, (int)TaxUsedfor.Sale, 12, 900, 108 } };
         DataTable form23 = Run(Menu.RptFormPNBVAT23, Report("VwPNBVAT", columns, rows));
         Assert.Equal(new[] { 3000.0, 0, 0 }, Numbers(form23, "PNBVat23_Taxable"));
@@ -106,6 +106,7 @@ public class RegisterReportTests
         DataTable form31 = Run(Menu.RptFormPNBVAT31, Report("VwPNBVAT", columns, rows));
         Assert.Equal(new[] { 3000.0, 700, 900 }, Numbers(form31, "PNBVat31_OutputTax"));
         Assert.Equal(new[] { 3000.0, 0, 900 }, Numbers(form31, "PNBVat31_ExpOutofIndia0RateSale"));
+        Assert.Equal(new[] { 3150.0, 0, 1008 }, Numbers(form31, "PNBVat31_InterStateSaleTotalSale"));
         Assert.Empty(Numbers(Run(Menu.RptFormPNBVAT25, Report("VwPNBVAT", columns, rows)), "PNBVat31_OutputTax").Where(value => value != 0));
 
         Guid local = Guid.NewGuid(), central = Guid.NewGuid();
@@ -141,6 +142,17 @@ public class RegisterReportTests
     }
 
     [Fact]
+    public void SalesOrderVsFinishReceivedFindsTheStockOfAnItemWithAQuoteInItsName()
+    {
+        SqlServerStandIn data = Report("VwSOVsDispatch", new[] { "ID", "ItemName", "SOQty", "AttributeName", "MDAttributeName", "MDQty", "Status", "Description", "Qty1" },
+            new object[] { Guid.NewGuid(), "Men's Shirt", 100, "Blue", "M", 100, "Pending" });
+        data.AddTable("EtStockTransMultiDetail", new[] { "ItemName", "AttributeName", "MDAttributeName", "StkQty" }, new object[] { "Men's Shirt", "Blue", "M", 20 });
+        LANRERIADataReportParameterInfo all(Name name) => P(name, "", LANRERIADataReportListStateEnum.All);
+        DataTable rows = Run(Menu.RptSalesOrderVsDispatch, data, all(Name.Model), all(Name.SubGroup), all(Name.Group));
+        Assert.Equal(20.0, LANRERIAConvert.ToDouble(rows.Rows.Cast<DataRow>().Single(row => row["Description"].ToString() == "Stock")["Qty1"]));
+    }
+
+    [Fact]
     public void PendingForStatisticsCountsEachLinkageOfThePeriodPerBranch()
     {
         SqlServerStandIn data = Report("VwPendingStatistics", new[] { "Linkage", "BranchName", "TotalCount", "PendingCount" }, new object[4]);
@@ -153,5 +165,24 @@ public class RegisterReportTests
         Assert.Equal(new[] { "Order to Delivery Main 12 3", "Order to Receipt - Material Main 7 2" },
             rows.Rows.Cast<DataRow>().Select(row => string.Join(" ", row.ItemArray)));
         Assert.Contains(data.Calls, call => call.Contains("HeaderTable.VDate >= LANRERIA_QUERY_FORMATDATE(") && call.Contains(" UNION ALL "));
+    }
+
+    [Fact]
+    public void PlaRegisterRunsTheOpeningAheadOfADepositDatedOnTheFromDate()
+    {
+        Guid bed = Guid.NewGuid();
+        SqlServerStandIn data = Report("VwPLARegister", "VDate VNo Narration BED_Opening BED_Credit BED_Debit BED_Closing EDU_Opening EDU_Credit EDU_Debit EDU_Closing SCess_Opening SCess_Credit SCess_Debit SCess_Closing".Split(' '),
+            new object[] { new DateTime(2026, 4, 1), "TR6/01", "Deposit", null, 2000 });
+        data.AddTable("EtTransactionMaster", new[] { "GLID", "SLID", "Amount", "CurAmount" }, new object[] { bed.ToString(), Guid.Empty.ToString(), 5000, 5000 });
+        LANRERIAInfoCluster cluster = Cluster(data, 2);
+        for (int type = 0; type < 3; type++)
+        {
+            LANRERIALedger ledger = new LANRERIALedger();
+            ledger.Ledger.SetValue((type == 0 ? bed : Guid.NewGuid()).ToString(), "Duty " + type);
+            ledger.Party_SubLedger.SetValue(Guid.Empty.ToString(), "");
+            cluster.CompanyDivisionSetup.General.DefaultAccounts[(LANRERIADefaultLedger)type] = ledger;
+        }
+        DataTable rows = RunReport(data, Menu.RptPLARegister, cluster, P(Name.BranchID, Main + "," + Depot, selected: 2), P(Name.DivisionID, "", visible: false), P(Name.FromDate, "01/04/2026"));
+        Assert.Equal(new[] { "Deposit 5000 7000", "Opening 0 5000" }, rows.Rows.Cast<DataRow>().Select(row => row["Narration"] + " " + row["BED_Opening"] + " " + row["BED_Closing"]));
     }
 }

@@ -61,6 +61,22 @@ public class ReportFamilyTests
     }
 
     [Fact]
+    public void TradeDebtorsLedgerOpensEachPartyUnderALedgerSubType()
+    {
+        // The trade-debtors opening statement groups by party and currency: its rows have no ledger columns.
+        SqlServerStandIn data = new SqlServerStandIn();
+        data.AddTable("LedgerLines", new[] { "FPartyID", "TMonth", "DebitAmount", "CreditAmount", "LANRERIARunningBalance" }, new object[] { Kapoor, "April", 700, 0, 700 });
+        data.AddTable("StandInRoute", new[] { "Subtype", "Table", "When" }, new object[] { "EtTransactionMaster", "Openings", "VDate < LANRERIA_QUERY_FORMATDATE(01/04/2026)" });
+        data.AddTable("Openings", new[] { "PartyID", "PartyName", "PartyCode", "PartyIDName", "CurID", "CurName", "CityName", "SalesmanName", "AreaName", "Amount", "CurAmount" },
+            new object[] { Kapoor, "Kapoor", "C001", "KT", Guid.Empty, "INR", null, null, null, -600, -600 });
+        DataTable table = Run(data, LANRERIAMenuMaster.RptPartyLedgerTransaction, "From LedgerLines", P(Name.FCADRPNameBranch), P(Name.FCADRPNameDivision, visible: false),
+            P(Name.FCADRPNameGL, state: State.FCADRLSAll), P(Name.FCADRPNameParty, state: State.FCADRLSAll), P(Name.FCADRPNamePartyCategory, visible: false),
+            P(Name.FCADRPNamePartyTerritory, visible: false), P(Name.FCADRPNameSalesman, visible: false), P(Name.FCADRPNameReportSubType, "1"), P(Name.FCADRPNameShowChequesOnHand, "False"),
+            P(Name.FCADRPNameFromDate, "01/04/2026"), P(Name.FCADRPNameToDate, "30/04/2026"), P(Name.FCADRPNameTradeLedger, "81000b49-3661-40c8-8748-4250e029cbf1"));
+        Assert.Equal(600.0, table.Rows.Cast<DataRow>().Single(row => row["TMonth"].ToString() == "   Opening")["CreditAmount"]);
+    }
+
+    [Fact]
     public void ACreditBalanceOpensOnTheCreditSideAndANilOneOnlyWhereThePeriodHasRows()
     {
         SqlServerStandIn data = Ledger(new object[0][], new object[] { Sales, Kapoor, -600 }, new object[] { Sales, Mehta, 0 });
@@ -71,6 +87,22 @@ public class ReportFamilyTests
         DataRow kapoor = Opening(table, "FPartyID", Kapoor);
         Assert.Equal(new object[] { 600.0, DBNull.Value, -600.0 }, new[] { "CreditAmount", "DebitAmount", "LANRERIARunningBalance" }.Select(column => kapoor[column]));
         Assert.Single(table.Rows);
+    }
+
+    [Fact]
+    public void SubPartyLedgerOfTheCurrencyFormOpensEachSubPartyWhateverTheGrouping()
+    {
+        // The form's per-currency opening statement runs even under the NonFC grouping: its rows have no ledger columns.
+        Guid amritsar = Guid.NewGuid();
+        SqlServerStandIn data = new SqlServerStandIn();
+        data.AddTable("LedgerLines", new[] { "FSubPartyID", "FCurID", "VDate", "DebitAmount", "CreditAmount", "LANRERIARunningBalance" }, new object[] { amritsar, Guid.Empty, new DateTime(2026, 4, 5), 700, 0, 700 });
+        data.AddTable("StandInRoute", new[] { "Subtype", "Table", "When" }, new object[] { "EtTransactionMaster", "Openings", "VDate < LANRERIA_QUERY_FORMATDATE(01/04/2026)" });
+        data.AddTable("Openings", new[] { "PartyID", "PartyName", "SubPartyID", "SubPartyName", "SubPartyIDName", "SalesmanName", "CityName", "AreaName", "CurID", "CurName", "Amount", "CurAmount" },
+            new object[] { Kapoor, "Kapoor", amritsar, "Amritsar", "KT-AMR", null, null, null, Guid.Empty, "INR", 5000, 5000 });
+        DataTable table = Run(data, LANRERIAMenuMaster.RptSubPartyLedger, "From LedgerLines", P(Name.Branch), P(Name.Division, visible: false), P(Name.Party, state: State.AllItemsSelected),
+            P(Name.SubParty, state: State.AllItemsSelected), P(Name.Territory, visible: false), P(Name.FromDate, "01/04/2026"), P(Name.GroupByJournalSubParty, "1"),
+            P(Name.FormID_ReportTypeWise_FormName, "27d71155-fee0-4754-a6c6-c791db18c997"));
+        Assert.Equal(5000.0, table.Rows.Cast<DataRow>().Single(row => (DateTime)row["VDate"] == new DateTime(2026, 4, 1))["DebitAmount"]);
     }
 
     [Fact]
