@@ -777,7 +777,7 @@ namespace NorlaRex
                     // Every row is applied in turn, so the last row of each kind wins.
                     if (InfoCluster.CompanyDivisionSetup.Inventory.BrandWiseDocument == LANRERIAYesNo.Yes && InfoCluster.DocumentSetup.GetValue(m_EntryType, LANRERIADocumentSetupType.IsBrandWiesRateInDocument) == "1" && CurrentInput.BrandID != Guid.Empty)
                     {
-                        DataSet dsSalesMtf = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.CommonRetrivals, (FCADBQueries.LANRERIAGetQuerySubType)947,
+                        DataSet dsSalesMtf = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.CommonRetrivals, FCADBQueries.LANRERIAGetQuerySubType.LANRERIA_947_CompanyDivisionsetup,
                             InfoCluster.CompanyInfo.Basic.DBName,
                             new object[] { string.Concat(" Select SalesmanAgent, SalesmanID  From MstBPBrandSalesmanMapping "
                                     , " Where PartyID = '" , CurrentInput.PartyID , "' "
@@ -1089,7 +1089,7 @@ namespace NorlaRex
             // Same brand salesman override as for the party, keyed on the sub-party ID.
             if (InfoCluster.CompanyDivisionSetup.Inventory.BrandWiseDocument == LANRERIAYesNo.Yes && InfoCluster.DocumentSetup.GetValue(m_EntryType, LANRERIADocumentSetupType.IsBrandWiesRateInDocument) == "1" && CurrentInput.BrandID != Guid.Empty)
             {
-                DataSet dsSalesMtf = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.CommonRetrivals, (FCADBQueries.LANRERIAGetQuerySubType)947,
+                DataSet dsSalesMtf = m_iUtilityDataAccess.GetData(FCADBQueries.LANRERIAGetQueryType.CommonRetrivals, FCADBQueries.LANRERIAGetQuerySubType.LANRERIA_947_CompanyDivisionsetup,
                     InfoCluster.CompanyInfo.Basic.DBName,
                     new object[] { string.Concat(" Select SalesmanAgent, SalesmanID  From MstBPBrandSalesmanMapping "
                         , " Where PartyID = '", CurrentInput.SubPartyID , "' "
