@@ -743,12 +743,12 @@ namespace NorlaRex
             LANRERIADataReportParameterInfo DivisionInfo = ReportParameters.GetParamInfo(LANRERIADataReportParameterNameEnum.Division);
             LANRERIADataReportParameterInfo PartyInfo = ReportParameters.GetParamInfo(LANRERIADataReportParameterNameEnum.PartyID);
             // The list is built from the branch parameter value, split on commas.
-            List<string> SelectedPartyID = BranchInfo.Value.Split(",".ToCharArray()).ToList();
+            List<string> SelectedBranchID = BranchInfo.Value.Split(",".ToCharArray()).ToList();
 
 
             #endregion Getting input data
 
-            DataSet ds = GetRE_LetterDataset(m_InfoCluster, m_iUtilityDataAccess, SelectedPartyID, UptoDate);
+            DataSet ds = GetRE_LetterDataset(m_InfoCluster, m_iUtilityDataAccess, SelectedBranchID, UptoDate);
 
 
             DataRow dr = null;

@@ -661,10 +661,10 @@ namespace NorlaRex
                     // separated by "|". The payable percentage used is the one from the highest
                     // landmark that CollectionPercentage has reached. For example, with
                     // "[25][10]|[50][40]" and a collection of 60, the payable percentage is 40.
-                    string[] doublerModeValues = FCAConvert.ToString(dr["PaymentLandmark"]).Split(new char[] { '|' });
+                    string[] paymentLandmarks = FCAConvert.ToString(dr["PaymentLandmark"]).Split(new char[] { '|' });
                     double payableBrokeragePercentage = 0;
                     double forCalculation = double.MinValue;
-                    foreach (var v in doublerModeValues)
+                    foreach (var v in paymentLandmarks)
                     {
                         if (!string.IsNullOrWhiteSpace(v))
                         {
