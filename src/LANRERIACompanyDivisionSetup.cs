@@ -2440,7 +2440,7 @@ namespace NorlaRex
                             case LANRERIACompanyDivisionSetupType.general_ConsolidationCurrency:
                                 // The stored value is resolved to an ID through the company
                                 // database, unlike the base currency, which is stored as a GUID.
-                                Guid ConsolidationCurrencyID = LANRERIAStaticDataAccessFunctions.GetCurrencyID(LANRERIAConvert.ToString(LANRERIAConvert.ToString(drow["LANRERIAValue"])), infoCluster.CompanyDBName, strDataDBName, objUtilityDataAccess);
+                                Guid ConsolidationCurrencyID = LANRERIAStaticDataAccessFunctions.GetCurrencyID(LANRERIAConvert.ToString(drow["LANRERIAValue"]), infoCluster.CompanyDBName, strDataDBName, objUtilityDataAccess);
                                 companyDivisionSetup.General.ConsolidationCurrency = ConsolidationCurrencyID;
                                 break;
 
@@ -2499,7 +2499,7 @@ namespace NorlaRex
                                 break;
 
                             case LANRERIACompanyDivisionSetupType.general_BarcodeDefaultSuffixCharacter:
-                                companyDivisionSetup.General.BarcodeDefaultSuffixCharacter = LANRERIAConvert.ToString(LANRERIAConvert.ToString(drow["LANRERIAValue"]));
+                                companyDivisionSetup.General.BarcodeDefaultSuffixCharacter = LANRERIAConvert.ToString(drow["LANRERIAValue"]);
                                 break;
 
                             case LANRERIACompanyDivisionSetupType.general_MaxCashPayment:
@@ -2519,7 +2519,7 @@ namespace NorlaRex
                                 break;
 
                             case LANRERIACompanyDivisionSetupType.general_BajajFinanceSecuritykey:
-                                companyDivisionSetup.General.BajajFinanceSecuritykey = LANRERIAConvert.ToString(LANRERIAConvert.ToString(drow["LANRERIAValue"]));
+                                companyDivisionSetup.General.BajajFinanceSecuritykey = LANRERIAConvert.ToString(drow["LANRERIAValue"]);
                                 break;
 
                             case LANRERIACompanyDivisionSetupType.general_ManageTimeLog:
