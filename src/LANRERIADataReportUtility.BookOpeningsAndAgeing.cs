@@ -742,6 +742,10 @@ namespace NorlaRex
 
             LANRERIAStaticDataAccessFunctions.GetTotalStockValuation(LANRERIAMenuMaster.NONE, m_InfoCluster, dtAsOnDate.Date, divisionValue, godownValue, itemValue2, itemValue, out dictItemValue, m_iUtilityDataAccess);
 
+            // The item's closing over all its rows (branches), which the item's value covers.
+            Dictionary<string, double> dictItemClosing = dtToModify.Rows.Cast<DataRow>().GroupBy(row => LANRERIAConvert.ToString(row["ItemID"]))
+                .ToDictionary(rows => rows.Key, rows => rows.Sum(row => LANRERIAConvert.ToDouble(row["ClosingBalance"])));
+
             foreach (DataRow dr in dtToModify.Rows)
             {
                 DataRow[] stockRows = stockTransDS.Tables[0].Select("ItemID = '" + dr["ItemID"] + "' and BranchID = '" + dr["BranchID"] + "'", "VDate Desc");
@@ -763,7 +767,7 @@ namespace NorlaRex
                     // Average rate per unit, for example a value of 1500 over the item's total
                     // closing of 15 across all its rows gives 100. An item missing from the
                     // valuation keeps a rate of 0, so only quantities are placed.
-                    double itemClosing = dtToModify.Rows.Cast<DataRow>().Where(r => LANRERIAConvert.ToString(r["ItemID"]) == LANRERIAConvert.ToString(dr["ItemID"])).Sum(r => LANRERIAConvert.ToDouble(r["ClosingBalance"]));
+                    double itemClosing = dictItemClosing[LANRERIAConvert.ToString(dr["ItemID"])];
                     if (itemClosing == 0) itemClosing = closing;
                     itemrateValue = dictItemValue[LANRERIAConvert.ToString(dr["ItemID"])] / itemClosing;
                 }
