@@ -213,15 +213,15 @@ namespace NorlaRex
             foreach (DataRow drCollectionProjectionRow in dtCollectionProjection.Rows)
             {
                 lngDays = dtBalanceDate.Date.Subtract(LANRERIAConvert.ToDateTime(drCollectionProjectionRow["DueDate"])).Days;
-                if (LANRERIAConvert.ToInt32(drCollectionProjectionRow["Type"]) != (int)LANRERIATransactionTypesEnum.OSAmount)
-                    lngDays = -1;
 
                 // Negated so that due dates after the balance date count as days ahead. Example: a
                 // due date 10 days after the balance date gives -10, which becomes 10 and is
                 // bucketed as future collection. Already overdue items become negative and go to
-                // NotDue. Non-outstanding rows are set to -1 first, so after negation they count
-                // as 1 day ahead.
+                // NotDue. Non-outstanding rows are set to -1 after negation, so they go to NotDue
+                // as well, as in the ageing.
                 lngDays = -1 * lngDays;
+                if (LANRERIAConvert.ToInt32(drCollectionProjectionRow["Type"]) != (int)LANRERIATransactionTypesEnum.OSAmount)
+                    lngDays = -1;
                 // As with ageing, rows must arrive ordered by PartyID for one summary row per
                 // party.
                 if (LANRERIAConvert.ToGuid(drCollectionProjectionRow["PartyID"]) != PartyID)

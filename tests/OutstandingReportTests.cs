@@ -71,6 +71,13 @@ public class OutstandingReportTests
         Assert.Equal(new object[] { 1500.0, null, 800.0, 0.0, 700.0 }, Values(rows.Rows[0], "OSAmt NotDue Ageing1 Ageing2 Ageing7"));
         Assert.Equal(new object[] { -400.0, -900.0, 0.0, 500.0, 0.0 }, Values(rows.Rows[1], "OSAmt NotDue Ageing1 Ageing2 Ageing7"));
         Assert.Equal(2, rows.Rows.Count);
+
+        // The collection projection buckets the days ahead of the due date; receipts stay NotDue there too.
+        data = new SqlServerStandIn();
+        Table(data, "VwCollectionProjection", "PartyID SubPartyID PartyName DueDate Type OSAmt OSCurAmt " + Buckets,
+            Mehta + "||Mehta Mills|2026-07-10|1|500|500", Mehta + "||Mehta Mills|2026-06-10|2|-900|-900");
+        rows = Run(data, LANRERIAMenuMaster.RptCustomerCollectionProjection, Guid.NewGuid(), "VwCollectionProjection", P(Name.BalanceDate, AsOn), P(Name.AgeingRange, "0-30|31-60"));
+        Assert.Equal(new object[] { -400.0, -900.0, 500.0 }, Values(rows.Rows.Cast<DataRow>().Single(), "OSAmt NotDue Ageing1"));
     }
 
     [Fact]
