@@ -200,7 +200,7 @@ namespace NorlaRex
                             if(String.IsNullOrWhiteSpace(opretor))
                                 opretor = "=";
 
-                            if (obj.FieldOperator.ToUpper().Trim() == "LIKE")
+                            if (opretor.ToUpper().Trim() == "LIKE")
                             {
                                 if (!String.IsNullOrWhiteSpace(infoControl.Value) &&
                                    !String.IsNullOrWhiteSpace(obj.FilterFieldName))

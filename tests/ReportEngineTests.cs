@@ -127,6 +127,12 @@ public class ReportEngineTests
         Assert.Equal(" And BranchID IN COMMA_SEPERATED_IN_PARAMETERS0 And ItemID = LANRERIA_QUERY_FORMATUNIQUEID({0})  And VDate >= LANRERIA_QUERY_FORMATDATE({1})", where.Single().Value);
         Assert.Equal(new object[] { Shirt.ToString(), new DateTime(2026, 4, 1), Main + "," + Depot }, values);
         Assert.Null(LANRERIADataReportUtility.CreateWhereClause("From Stock", Parameters(P(Name.BranchID, Main)), filters, "DataDB", data, Cluster(data, 3), out values));
+
+        // A text filter whose operator is not set compares for equality.
+        where = LANRERIADataReportUtility.CreateWhereClause("From Stock Where 1=1 LANRERIA_REPORT_PARAM1", Parameters(P(Name.UserType, "0"), P(Name.Style, "ST-01", LANRERIADataReportParamControlTypeEnum.String)),
+            new List<PrintControlProperty> { Filter("Style", "StyleNo", null) }, "DataDB", data, Cluster(data, 3), out values);
+        Assert.Equal(" And StyleNo = {0}", where.Single().Value);
+        Assert.Equal(new object[] { "'ST-01'" }, values);
     }
 
     [Fact]
