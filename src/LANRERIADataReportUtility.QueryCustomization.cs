@@ -2158,6 +2158,10 @@ namespace NorlaRex
 
                             strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", sWhere);
                         }
+                        else
+                        {
+                            strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", string.Empty);
+                        }
                     }
                     break;
                 #endregion
@@ -2183,6 +2187,10 @@ namespace NorlaRex
                                                 + ") ) ) ";
 
                             strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", sWhere);
+                        }
+                        else
+                        {
+                            strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM3", string.Empty);
                         }
                     }
 
@@ -2241,6 +2249,10 @@ namespace NorlaRex
 
                             strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", sWhere);
                         }
+                        else
+                        {
+                            strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", string.Empty);
+                        }
                     }
                     break;
 
@@ -2260,6 +2272,10 @@ namespace NorlaRex
                             sWhere += " and ID IN(Select ID1 From MapCommon Where Type = 2 and ID2 IN (" + sIDList + ")) ";
 
                             strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", sWhere);
+                        }
+                        else
+                        {
+                            strQuery = strQuery.Replace("LANRERIA_REPORT_PARAM2", string.Empty);
                         }
                     }
                     break;

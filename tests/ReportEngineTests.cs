@@ -111,6 +111,11 @@ public class ReportEngineTests
             LANRERIADataReportUtility.CustomizeDataQuery(LANRERIAMenuMaster.Menu4701_PackingAdvice, Guid.Empty, "Select Qty -LANRERIA_REPORT_PARAM2From PackingAdvice Where VDate Between '01/01/1753' And '01/01/1754'", parameters, null));
         Assert.Equal("Where AcctMonth = 4 And AcctYear = 2026", LANRERIADataReportUtility.CustomizeDataQuery(LANRERIAMenuMaster.Menu4760_TransferProductionToWarehouseWise, Guid.Empty, "Where AcctMonth = @0 And AcctYear = @1", parameters, null));
         Assert.Equal("Where VDate >= '01/01/1753'", LANRERIADataReportUtility.CustomizeDataQuery(LANRERIAMenuMaster.Menu4701_PackingAdvice, Guid.Empty, "Where VDate >= '01/01/1753'", null, null));
+
+        // Divisions apply but none is picked: the plan's division token goes, with no division filter.
+        LANRERIAInfoCluster cluster = Cluster(new SqlServerStandIn());
+        cluster.CompanyInfo.Basic.DivisionApplicable = LANRERIAYesNo.Yes;
+        Assert.Equal("From MstProject Where 1=1 ", LANRERIADataReportUtility.CustomizeDataQuery(LANRERIAMenuMaster.Menu4306_WeavingPlan, Guid.Empty, "From MstProject Where 1=1 LANRERIA_REPORT_PARAM3", parameters, cluster));
     }
 
     [Fact]
