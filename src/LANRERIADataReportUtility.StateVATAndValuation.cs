@@ -146,9 +146,8 @@ namespace NorlaRex
                             UpdateColumn(dr, "PNBVat31_ExpOutofIndiaVATPer", LANRERIAConvert.ToDouble(dr["TaxRate"]));
                         }
                     }
-                    // This condition is also true for IGST rows of any UsedFor, not only for Sale
-                    // rows.
-                    if (UsedFor == TaxUsedfor.Sale || TaxType == LANRERIATaxType.IGST)
+                    // An inter-state sale is a sale row with IGST.
+                    if (UsedFor == TaxUsedfor.Sale && TaxType == LANRERIATaxType.IGST)
                     {
                         UpdateColumn(dr, "PNBVat31_InterStateSaleValCST", LANRERIAConvert.ToDouble(dr["TaxRate"]));
                         UpdateColumn(dr, "PNBVat31_ExpOutofIndia0RateSale", LANRERIAConvert.ToDouble(dr["TaxableAmt"]));
@@ -171,7 +170,7 @@ namespace NorlaRex
                     }
                     // This reads PNBVat31_ExpOutofIndia0RateSale, which was written under the same
                     // condition a few lines above, so the two blocks must stay in this order.
-                    if (UsedFor == TaxUsedfor.Sale || TaxType == LANRERIATaxType.IGST)
+                    if (UsedFor == TaxUsedfor.Sale && TaxType == LANRERIATaxType.IGST)
                     {
                         UpdateColumn(dr, "PNBVat31_InterStateSaleTotalSale", LANRERIAConvert.ToDouble(dr["PNBVat31_ExpOutofIndia0RateSale"])
                             + LANRERIAConvert.ToDouble(dr["TaxAmount"]));

@@ -105,8 +105,8 @@ public class RegisterReportTests
         Assert.Equal(new[] { 0.0, 0, 900 }, Numbers(form23, "PNBVat24_PurFromOtherStateTaxable"));
         DataTable form31 = Run(Menu.RptFormPNBVAT31, Report("VwPNBVAT", columns, rows));
         Assert.Equal(new[] { 3000.0, 700, 900 }, Numbers(form31, "PNBVat31_OutputTax"));
-        Assert.Equal(new[] { 3000.0, 0, 900 }, Numbers(form31, "PNBVat31_ExpOutofIndia0RateSale"));
-        Assert.Equal(new[] { 3150.0, 0, 1008 }, Numbers(form31, "PNBVat31_InterStateSaleTotalSale"));
+        Assert.Equal(new[] { 0.0, 0, 900 }, Numbers(form31, "PNBVat31_ExpOutofIndia0RateSale"));
+        Assert.Equal(new[] { 0.0, 0, 1008 }, Numbers(form31, "PNBVat31_InterStateSaleTotalSale"));
         Assert.Empty(Numbers(Run(Menu.RptFormPNBVAT25, Report("VwPNBVAT", columns, rows)), "PNBVat31_OutputTax").Where(value => value != 0));
 
         Guid local = Guid.NewGuid(), central = Guid.NewGuid();
