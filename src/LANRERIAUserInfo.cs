@@ -176,9 +176,10 @@ namespace NorlaRex
     
             // FontName is stored as "family,size", for example "Arial,9". The part before the
             // comma is the family, and the part after it is the size in points.
-            System.Drawing.FontFamily checkFontStyle = new System.Drawing.FontFamily(LANRERIAConvert.ToString(row["FontName"]).Split(',')[0]);
-            // Assign a font only if the family has a regular style. Otherwise Font keeps its
-            // previous value.
+            System.Drawing.FontFamily checkFontStyle = Array.Find(System.Drawing.FontFamily.Families,
+                family => String.Equals(family.Name, LANRERIAConvert.ToString(row["FontName"]).Split(',')[0], StringComparison.OrdinalIgnoreCase));
+            // Assign a font only if the family is installed and has a regular style. Otherwise
+            // Font keeps its previous value.
             if (checkFontStyle != null && checkFontStyle.IsStyleAvailable(FontStyle.Regular))
             {
                 userInfo.Basic.Font = new Font(LANRERIAConvert.ToString(row["FontName"]).Split(',')[0], LANRERIAConvert.Tofloat(LANRERIAConvert.ToString(row["FontName"]).Split(',')[1]));

@@ -29,12 +29,12 @@ public class SettingsJobTests
         Assert.Null(LANRERIACompanyInfo.GetCompanyInfo("CompanyDB", Company, User, TestData.CompanyData(permitted: false)));
     }
 
-    static SqlServerStandIn UserData(string groupStatus = "1", string status = "1", string weekDays = "1111111", string toTime = "1900-01-01T23:59:59", string validUpto = "2099-12-31")
+    static SqlServerStandIn UserData(string groupStatus = "1", string status = "1", string weekDays = "1111111", string toTime = "1900-01-01T23:59:59", string validUpto = "2099-12-31", string font = "Arial,9")
     {
         SqlServerStandIn data = new SqlServerStandIn();
         data.AddTable("FCAGGetQueryTypeSubUserSelection",
             "ID UserName FullName UserGroupStatus Status WeekDays FromTime ToTime ValidUpto FontName AuthoritySetup".Split(' '),
-            new object[] { User, "asha", "Asha Verma", groupStatus, status, weekDays, "1900-01-01T00:00:00", toTime, validUpto, "Arial,9", "1|1|10|5|0|1|0|0|0|0|0|0" });
+            new object[] { User, "asha", "Asha Verma", groupStatus, status, weekDays, "1900-01-01T00:00:00", toTime, validUpto, font, "1|1|10|5|0|1|0|0|0|0|0|0" });
         foreach (string column in "CellNo DefCompany EmailID UserGroupID ThemeID AutoLaunchUIID Password WebThemeID CreationDate PassExpDays MailThrough SMSThrough MailVia MailServerURL PortNo SSLRequired TimeOut SMSURL EmailPassword MailServer SMSServer".Split(' '))
             data.Tables.Tables[0].Columns.Add(column);
         return data;
@@ -49,6 +49,10 @@ public class SettingsJobTests
         Assert.Equal("Asha Verma", user.Basic.FullName);
         Assert.Equal(new TimeSpan(23, 59, 59), user.Basic.TimeTo.Value.TimeOfDay);
         Assert.Equal(10, user.Authorization.AllowCreditLimitsExceed);
+
+        // A font that is not installed leaves the profile without one; the login still goes through.
+        Assert.Equal(LANRERIAUserLoginErrorType.None, LANRERIAUserInfo.CheckUserValidity("CompanyDB", "asha", DateTime.Today, UserData(font: "No Such Font,9"), out user));
+        Assert.Null(user.Basic.Font);
     }
 
     [Fact]
