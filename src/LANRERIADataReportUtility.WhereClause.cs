@@ -71,7 +71,7 @@ namespace NorlaRex
                                     parameterName == LANRERIADataReportParameterNameEnum.txtAgentCode ||
                                     obj.FltName == LANRERIAMasterListType.AgentMaster.ToString()) &&
                                     employeeKnownAs != LANRERIAEmployeeData.Name) ||
-                                    (obj.FieldOperator.ToUpper().Trim() == "ALL") ||
+                                    (LANRERIAConvert.ToString(obj.FieldOperator).ToUpper().Trim() == "ALL") ||
                                     (selectedItemsCount == 1 && userType != LANRERIAServiceUserType.None))
                                 {
                                     if (parameterName == LANRERIADataReportParameterNameEnum.txtBranchCode
@@ -174,7 +174,7 @@ namespace NorlaRex
                         }
                         else if (infoControl.ControlType == LANRERIADataReportParamControlTypeEnum.LongInt)
                         {
-                            if (obj.FieldOperator.ToUpper().Trim() == "ALL")
+                            if (LANRERIAConvert.ToString(obj.FieldOperator).ToUpper().Trim() == "ALL")
                             {
                                 queryParameters.Add(infoControl.Value);
                                 strWhereClause = strWhereClause + " And " + obj.FilterFieldName + " IN ({"

@@ -133,11 +133,12 @@ public class ReportEngineTests
         Assert.Equal(new object[] { Shirt.ToString(), new DateTime(2026, 4, 1), Main + "," + Depot }, values);
         Assert.Null(LANRERIADataReportUtility.CreateWhereClause("From Stock", Parameters(P(Name.BranchID, Main)), filters, "DataDB", data, Cluster(data, 3), out values));
 
-        // A text filter whose operator is not set compares for equality.
-        where = LANRERIADataReportUtility.CreateWhereClause("From Stock Where 1=1 LANRERIA_REPORT_PARAM1", Parameters(P(Name.UserType, "0"), P(Name.Style, "ST-01", LANRERIADataReportParamControlTypeEnum.String)),
-            new List<PrintControlProperty> { Filter("Style", "StyleNo", null) }, "DataDB", data, Cluster(data, 3), out values);
-        Assert.Equal(" And StyleNo = {0}", where.Single().Value);
-        Assert.Equal(new object[] { "'ST-01'" }, values);
+        // Filters whose operator is not set: text compares for equality, lists and numbers take their own forms.
+        where = LANRERIADataReportUtility.CreateWhereClause("From Stock Where 1=1 LANRERIA_REPORT_PARAM1", Parameters(P(Name.UserType, "0"), P(Name.Style, "ST-01", LANRERIADataReportParamControlTypeEnum.String),
+            P(Name.ItemID, Shirt.ToString()), P(Name.Order, "5", LANRERIADataReportParamControlTypeEnum.LongInt)),
+            new List<PrintControlProperty> { Filter("Style", "StyleNo", null), Filter("ItemID", "ItemID", null), Filter("Order", "OrderNo", null) }, "DataDB", data, Cluster(data, 3), out values);
+        Assert.Equal(" And StyleNo = {0} And ItemID IN COMMA_SEPERATED_IN_PARAMETERS0 And OrderNo IN ({1})", where.Single().Value);
+        Assert.Equal(new object[] { "'ST-01'", "5", Shirt.ToString() }, values);
     }
 
     [Fact]
