@@ -176,8 +176,9 @@ namespace NorlaRex
     
             // FontName is stored as "family,size", for example "Arial,9". The part before the
             // comma is the family, and the part after it is the size in points.
+            string fontFamilyName = LANRERIAConvert.ToString(row["FontName"]).Split(',')[0];
             System.Drawing.FontFamily checkFontStyle = Array.Find(System.Drawing.FontFamily.Families,
-                family => String.Equals(family.Name, LANRERIAConvert.ToString(row["FontName"]).Split(',')[0], StringComparison.OrdinalIgnoreCase));
+                family => String.Equals(family.Name, fontFamilyName, StringComparison.OrdinalIgnoreCase));
             // Assign a font only if the family is installed and has a regular style. Otherwise
             // Font keeps its previous value.
             if (checkFontStyle != null && checkFontStyle.IsStyleAvailable(FontStyle.Regular))
